@@ -428,12 +428,12 @@ public class AchievementTracker : MonoBehaviour
 					}
 				}
 
-				// Triple - array is 21 + that number...
+				// Triple - array is 41 + that number...
 				else if (hitTriple)
 				{
-					if (PlayerPrefs.GetInt(Types.prefs_track_HitScore_Darts_Array[scoreBase + 21] + playerID, 0) == 0)
+					if (PlayerPrefs.GetInt(Types.prefs_track_HitScore_Darts_Array[scoreBase + 41] + playerID, 0) == 0)
 					{
-						PlayerPrefs.SetInt (Types.prefs_track_HitScore_Darts_Array[scoreBase + 21] + playerID, 1);
+						PlayerPrefs.SetInt (Types.prefs_track_HitScore_Darts_Array[scoreBase + 41] + playerID, 1);
 						CheckForEveryValueHasBeenHitAchievement_Darts(playerID);
 					}
 				}
@@ -486,8 +486,8 @@ public class AchievementTracker : MonoBehaviour
 				// Triple
 				else if (hitTriple)
 				{
-					int trackNum = PlayerPrefs.GetInt(Types.prefs_track_HitScore_Darts_Array[scoreBase + 21] + playerID);
-					PlayerPrefs.SetInt(Types.prefs_track_HitScore_Darts_Array[scoreBase + 21] + playerID, trackNum + 1);
+					int trackNum = PlayerPrefs.GetInt(Types.prefs_track_HitScore_Darts_Array[scoreBase + 41] + playerID);
+					PlayerPrefs.SetInt(Types.prefs_track_HitScore_Darts_Array[scoreBase + 41] + playerID, trackNum + 1);
 				}
 			}
 		}

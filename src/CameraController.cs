@@ -120,7 +120,7 @@ public partial class CameraController : MonoBehaviour
 		Message.MessageType type = message.type;
 		switch(type)
 		{	
-			case Message.MessageType.OTHER:
+			case Message.MessageType.Text:
 				switch(message.text)
 				{
 					case "removeYourselfFromTheBroadcast":

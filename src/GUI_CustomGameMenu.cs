@@ -1113,14 +1113,14 @@ public class GUI_CustomGameMenu : MonoBehaviour
 	{
 		int initialGameTypeIndex = PlayerPrefs.GetInt("gameType", 0);
 		int initialTargetTypeIndex = PlayerPrefs.GetInt("targetType", 0);
-		// numTurns is saved as the dropdown index, and unlimited is saved as -1. A saved -1 is put
-		// back into the dropdown as it is.
-		int initialNumTurns = PlayerPrefs.GetInt("numTurns", 3); // turn index of 3 is t5
+		// numTurns is saved as a count of turns, and unlimited as -1. Turn index n stands for
+		// 2n - 1 turns, so a saved -1 selects index 0 (unlimited).
+		int initialNumTurns = PlayerPrefs.GetInt("numTurns", 5); // turn index of 3 is t5
 		int initialNumArrowsPerTurn = PlayerPrefs.GetInt("numArrowsPerTurn", 4);
 		
 		dropdown_Game.SelectedIndex = initialGameTypeIndex;
 		dropdown_Target.SelectedIndex = initialTargetTypeIndex;
-		dropdown_NumTurns.SelectedIndex = initialNumTurns;
+		dropdown_NumTurns.SelectedIndex = (initialNumTurns + 1) / 2;
 		// The arrows dropdown is zero-based: a saved value of 4 arrows selects index 3.
 		// OnClick_Start adds the 1 back.
 		dropdown_NumArrowsPerTurn.SelectedIndex = initialNumArrowsPerTurn - 1;
@@ -1507,13 +1507,13 @@ public class GUI_CustomGameMenu : MonoBehaviour
 		
 		if (dropdown_NumTurns.SelectedIndex == 0)
 		{
-			// Index 0 is "unlimited" and is saved as -1. Any other index is saved as it is, not as
-			// a round count.
+			// Index 0 is "unlimited" and is saved as -1. Any other index n is saved as its count
+			// of 2n - 1 turns.
 			numTurns = -1;
 		}
 		else
 		{
-			numTurns = dropdown_NumTurns.SelectedIndex;
+			numTurns = dropdown_NumTurns.SelectedIndex * 2 - 1;
 		}
 		
 		PlayerPrefs.SetInt("numTurns", numTurns);

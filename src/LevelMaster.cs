@@ -1000,13 +1000,13 @@ public class LevelMaster : MonoBehaviour
 			
 			if(at != null)
 			{
-				// Check to see if it was fired by an AI, if it was, send true over to indicate it was and an animation needs to be played
+				// Check to see if it was fired by a fast AI, if it was, send true over so the cut-scene camera is left alone
 				bool fireAnimation = false;
 				
 				// Check to see if human (type 0) is the currently shooting player type
 				if(scoreKeeper.GetCurrentPlayerType() != 0)
 				{
-					if(fastAI == 1)
+					if(scoreKeeper.GetIsCurrentPlayerFastAI())
 					{
 						fireAnimation = true;
 					}

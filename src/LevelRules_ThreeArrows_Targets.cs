@@ -1286,6 +1286,8 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 	
 	Transform specialTargetTransform;
 	public void ArrowHitASpecialTarget( GameObject projectileGO, Vector3 contactPoint, string targetName, Transform targetTransform ) {
+		specialTargetTransform = targetTransform;
+		ArrowHitANonTarget( contactPoint );
 	}
 	
 	/// <summary>

@@ -80,6 +80,8 @@ public class PrefUtilities  {
 		int thisAdventureHighestScore = 0;
 		// 9999 stands for no recorded result, so any real arrow count beats it.
 		int thisAdventureFewestArrowsUsed = 9999;
+		// Records are kept under the persistent ID, like the star ratings.
+		int persistentID = PlayerPrefs.GetInt("playerPersistentID" + playerMasterListIndex);
 		
 		// HIGHEST SCORE
 		if(sType == 1)
@@ -126,7 +128,7 @@ public class PrefUtilities  {
 			// Now we can finally look for an adventure high score...
 			
 			thisAdventureHighestScore = PlayerPrefs.GetInt(
-				"adventureHighestScore_" + levelNumber + "_" + playerMasterListIndex, 0);
+				"adventureHighestScore_" + levelNumber + "_" + persistentID, 0);
 		}
 		// FEWEST ARROWS
 		else
@@ -145,7 +147,7 @@ public class PrefUtilities  {
 				0, 2 };
 			
 			thisAdventureFewestArrowsUsed = PlayerPrefs.GetInt(
-				"adventureFewestArrowsUsed_" + levelNumber + "_" + playerMasterListIndex, 9999);
+				"adventureFewestArrowsUsed_" + levelNumber + "_" + persistentID, 9999);
 			
 		}
 		

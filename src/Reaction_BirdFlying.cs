@@ -51,7 +51,7 @@ public class Reaction_BirdFlying : MonoBehaviour {
 			isFlying = false;
 			isAlive = false;
 
-			animator.SetBool("flyout", false);
+			animator.SetBool("fly_out", false);
 			animator.SetBool("hit", true);
 		}
 	}

@@ -1,0 +1,107 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Scene-building helpers for the host: what the Unity editor did when the scenes were made
+/// (named objects, components, inspector bindings and tweens).
+/// </summary>
+public static class Kit
+{
+	public static GameObject Go(string name, Transform parent = null, string tag = null)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent;
+		if (tag != null) go.tag = tag;
+		return go;
+	}
+
+	public static T Add<T>(string name, Transform parent = null) where T : Component
+	{
+		return Go(name, parent).AddComponent<T>();
+	}
+
+	public static T Control<T>(string name, Component parent) where T : dfControl
+	{
+		return Add<T>(name, parent == null ? null : parent.transform);
+	}
+
+	public static dfLabel Label(string name, Component parent, string text = "")
+	{
+		dfLabel label = Control<dfLabel>(name, parent);
+		label.Text = text;
+		return label;
+	}
+
+	/// <summary>A button whose Click (or other mouse event) is bound to target.method, as the scenes wired them.</summary>
+	public static dfButton Button(string name, Component parent, string text, Component target,
+		string method = "SendMessage_ButtonWasClicked", string mouseEvent = "Click")
+	{
+		dfButton button = Control<dfButton>(name, parent);
+		button.Text = text;
+		if (target != null) Bind(button, mouseEvent, target, method);
+		return button;
+	}
+
+	public static dfCheckbox Checkbox(string name, Component parent, Component target, string method)
+	{
+		dfCheckbox box = Control<dfCheckbox>(name, parent);
+		if (target != null) Bind(box, "CheckChanged", target, method);
+		return box;
+	}
+
+	public static dfDropdown Dropdown(string name, Component parent, params string[] items)
+	{
+		dfDropdown dropdown = Control<dfDropdown>(name, parent);
+		dropdown.Items = items;
+		return dropdown;
+	}
+
+	public static dfEventBinding Bind(Component source, string eventName, Component target, string method)
+	{
+		dfEventBinding binding = source.gameObject.AddComponent<dfEventBinding>();
+		binding.DataSource = new dfComponentMemberInfo { Component = source, MemberName = eventName };
+		binding.DataTarget = new dfComponentMemberInfo { Component = target, MemberName = method };
+		return binding;
+	}
+
+	public static dfTweenFloat Tween(Component on, string tweenName, Component target, string property,
+		float from, float to, float length = 0.5f)
+	{
+		dfTweenFloat tween = on.gameObject.AddComponent<dfTweenFloat>();
+		tween.TweenName = tweenName;
+		tween.Target = new dfComponentMemberInfo { Component = target, MemberName = property };
+		tween.StartValue = from;
+		tween.EndValue = to;
+		tween.Length = length;
+		return tween;
+	}
+
+	/// <summary>The "fadeIn" (Opacity 0 to 1) and "fadeOut" (1 to 0) tweens that the menus look up by name.</summary>
+	public static dfTweenFloat[] Fades(dfControl control, float length = 0.5f)
+	{
+		return new dfTweenFloat[] {
+			Tween(control, "fadeIn", control, "Opacity", 0f, 1f, length),
+			Tween(control, "fadeOut", control, "Opacity", 1f, 0f, length)
+		};
+	}
+
+	/// <summary>Calls target.method when the tween completes (a TweenCompleted binding).</summary>
+	public static void OnCompleted(dfTweenPlayableBase tween, Component target, string method)
+	{
+		Bind(tween, "TweenCompleted", target, method);
+	}
+
+	/// <summary>A blank placeholder for art and sound that the code only hands around.</summary>
+	public static T Blank<T>() where T : new()
+	{
+		return new T();
+	}
+}
+
+/// <summary>
+/// Marks a container whose check boxes form one group, as DFGUI's check box GroupContainer: checking
+/// one (the host's check command) clears the others, and a checked one stays checked.
+/// </summary>
+public class CheckboxGroup : MonoBehaviour
+{
+}
