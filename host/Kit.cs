@@ -96,6 +96,50 @@ public static class Kit
 	{
 		return new T();
 	}
+
+	/// <summary>Blank placeholders, named like the fields, for the unset public AudioClip and Texture fields of a script.</summary>
+	public static void Placeholders(Component script)
+	{
+		foreach (System.Reflection.FieldInfo field in script.GetType().GetFields())
+		{
+			if (field.GetValue(script) != null) continue;
+			UnityEngine.Object blank = null;
+			if (field.FieldType == typeof(AudioClip)) blank = new AudioClip();
+			else if (field.FieldType == typeof(Texture)) blank = new Texture();
+			if (blank == null) continue;
+			blank.name = field.Name;
+			field.SetValue(script, blank);
+		}
+	}
+
+	/// <summary>A child object placed at a local position.</summary>
+	public static GameObject Part(string name, Transform parent, Vector3 localPosition, string tag = null)
+	{
+		GameObject go = Go(name, parent, tag);
+		go.transform.localPosition = localPosition;
+		go.transform.localRotation = Quaternion.identity;
+		return go;
+	}
+
+	/// <summary>A box collider (local centre and size) on the object, optionally a trigger.</summary>
+	public static BoxCollider Box(GameObject go, Vector3 center, Vector3 size, bool trigger = false)
+	{
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.center = center;
+		box.size = size;
+		box.isTrigger = trigger;
+		return box;
+	}
+
+	/// <summary>A mesh part with its own blank materials, as the renderers whose materials the scripts change.</summary>
+	public static T Mesh<T>(string name, Transform parent, int materials = 1) where T : Renderer
+	{
+		T renderer = Part(name, parent, Vector3.zero).AddComponent<T>();
+		Material[] list = new Material[materials];
+		for (int i = 0; i < materials; i++) list[i] = new Material();
+		renderer.materials = list;
+		return renderer;
+	}
 }
 
 /// <summary>

@@ -66,10 +66,7 @@ public static class MenuScenes
 		sound.audioSource_BackgroundMusic = music;
 		sound.audioSource_BackgroundMusicFinale = Kit.Add<AudioSource>("BackgroundMusicFinale");
 		sound.audioSource_EffectsAlwaysWithTheOnlyCamera = effects;
-		sound.audioClipClickButtonSound1 = Kit.Blank<AudioClip>();
-		sound.audioClipClickCheckBoxSound1 = Kit.Blank<AudioClip>();
-		sound.audioClipUnClickCheckBoxSound1 = Kit.Blank<AudioClip>();
-		sound.audioClipDropDownBoxClicked = Kit.Blank<AudioClip>();
+		Kit.Placeholders(sound);
 	}
 
 	public static void ChoosePlayer()
@@ -115,14 +112,9 @@ public static class MenuScenes
 
 		GameObject preview = Kit.Go("playerModelPreview");
 		menu.playerModelPreview = preview;
-		menu.playerModelPreview_Face = Model("playerModelPreview_Face", preview);
-		menu.playerModelPreview_Outfit = Model("playerModelPreview_Outfit", preview);
-		menu.face01 = Texture("face01"); menu.face02 = Texture("face02"); menu.face03 = Texture("face03");
-		menu.face04 = Texture("face04"); menu.face05 = Texture("face05"); menu.face06 = Texture("face06");
-		menu.face07 = Texture("face07"); menu.face08 = Texture("face08"); menu.face09 = Texture("face09");
-		menu.outfit01 = Texture("outfit01"); menu.outfit02 = Texture("outfit02"); menu.outfit03 = Texture("outfit03");
-		menu.outfit04 = Texture("outfit04"); menu.outfit05 = Texture("outfit05"); menu.outfit06 = Texture("outfit06");
-		menu.outfit07 = Texture("outfit07"); menu.outfit08 = Texture("outfit08");
+		menu.playerModelPreview_Face = Kit.Mesh<MeshRenderer>("playerModelPreview_Face", preview.transform).gameObject;
+		menu.playerModelPreview_Outfit = Kit.Mesh<MeshRenderer>("playerModelPreview_Outfit", preview.transform).gameObject;
+		Kit.Placeholders(menu);
 	}
 
 	public static void CustomGame()
@@ -309,9 +301,7 @@ public static class MenuScenes
 
 	static GameObject PrefabButton(string name, GameObject holder, Component target)
 	{
-		GameObject prefab = Kit.Button(name, holder.transform, "", target).gameObject;
-		prefab.AddComponent<CloneBindingFix>();
-		return prefab;
+		return Kit.Button(name, holder.transform, "", target).gameObject;
 	}
 
 	/// <summary>A button bound at once, as DFGUI binds when the scene is enabled, before any script's Start.</summary>
@@ -353,38 +343,5 @@ public static class MenuScenes
 		Button("button_Outfit_Prev", panel, "<", menu);
 		Kit.Label("lookLabel_Outfit", panel, "Outfit");
 		Button("button_Outfit_Next", panel, ">", menu);
-	}
-
-	static GameObject Model(string name, GameObject parent)
-	{
-		MeshRenderer renderer = Kit.Add<MeshRenderer>(name, parent.transform);
-		renderer.materials = new Material[] { Kit.Blank<Material>() };
-		return renderer.gameObject;
-	}
-
-	static Texture Texture(string name)
-	{
-		Texture texture = Kit.Blank<Texture>();
-		texture.name = name;
-		return texture;
-	}
-}
-
-/// <summary>
-/// TEMPORARY workaround: the engine stand-in's Instantiate shares the prefab's dfComponentMemberInfo
-/// objects with the clone instead of copying them with their references remapped, as Unity does.
-/// On the clone's Awake this gives its bindings their own copies, with the source remapped.
-/// </summary>
-public class CloneBindingFix : MonoBehaviour
-{
-	void Awake()
-	{
-		foreach (dfEventBinding binding in GetComponents<dfEventBinding>())
-		{
-			Component source = binding.DataSource.Component;
-			if (source != null && source.gameObject != gameObject) source = gameObject.GetComponent(source.GetType());
-			binding.DataSource = new dfComponentMemberInfo { Component = source, MemberName = binding.DataSource.MemberName };
-			binding.DataTarget = new dfComponentMemberInfo { Component = binding.DataTarget.Component, MemberName = binding.DataTarget.MemberName };
-		}
 	}
 }

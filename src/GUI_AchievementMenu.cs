@@ -88,6 +88,9 @@ public class GUI_AchievementMenu : MonoBehaviour
 			case "messageShowAchievementsMenu":
 				EnableAndShow();
 				break;
+			case "messageGoBackOneScreen":
+				if (panel.Opacity==1) GoBack();
+				break;
 		}
 	}
 

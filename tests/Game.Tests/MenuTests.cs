@@ -274,6 +274,7 @@ public class MenuTests : IDisposable
 	[InlineData("Adventure", "menuChoosePlayer")]
 	[InlineData("CustomGame", "menuCustomGame")]
 	[InlineData("Options", "menuOptions")]
+	[InlineData("Achievements", "menuAchievements")]
 	[InlineData("Help", "menuHelp")]
 	public void TheBackKeyLeavesEachMenu(string button, string menu)
 	{
