@@ -224,7 +224,8 @@ public static class GameScene
 
 	/// <summary>
 	/// An archery/darts target: its face collider (a trigger: the arrow's own segment test scores
-	/// it, LevelMaster.CheckLineAndAllTargetsIntersect) sits at targetCenter, sized to targetRadius.
+	/// it, LevelMaster.CheckLineAndAllTargetsIntersect) is sized to targetRadius, with its front
+	/// face through targetCenter, the point ArcheryTarget.OnHit measures the hit from.
 	/// </summary>
 	static ArcheryTarget Target(string name, Transform parent, bool moves, List<GameObject> late)
 	{
@@ -234,7 +235,7 @@ public static class GameScene
 		Animator animator = go.AddComponent<Animator>();
 		BoxCollider face = go.AddComponent<BoxCollider>();
 		ArcheryTarget target = go.AddComponent<ArcheryTarget>();
-		face.center = target.targetCenter;
+		face.center = target.targetCenter + new Vector3(0f, 0f, 0.05f);
 		face.size = new Vector3(2f * target.targetRadius, 2f * target.targetRadius, 0.1f);
 		face.isTrigger = true;
 		target.animator = animator;

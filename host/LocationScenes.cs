@@ -39,7 +39,7 @@ public static class LocationScenes
 	public static void Town()
 	{
 		Transform root = Root("loaded_location_town1");
-		HangingSign(root, "hangingSign1", -10f, 18f);
+		HangingSign(root, "hangingSign1", -10f, 15.5f);
 		HangingSign(root, "hangingSign2", 3f, 22f);
 		Flag(root, "flagPole1", -13f, 26f, 90f);
 		Solid(root, "houseWall1", 6f, 12f, new Vector3(1f, 4f, 4f), Stone);
@@ -50,9 +50,9 @@ public static class LocationScenes
 	public static void CastleOutside()
 	{
 		Transform root = Root("loaded_location_castle_outside1");
-		Flag(root, "flagPole1", -23.1f, 88.8f, 45f);
+		Flag(root, "flagPole1", -22.3f, 87.6f, 45f);
 		Flag(root, "flagPole2", -33.1f, 76.9f, 60f);
-		Solid(root, "castleWall1", -21.3f, 95f, new Vector3(4f, 4f, 1f), Stone);
+		Solid(root, "castleWall1", -21.3f, 94.9f, new Vector3(4f, 4f, 1f), Stone);
 		Solid(root, "castleGate1", -42.1f, 82.8f, new Vector3(4f, 5f, 0.5f), Wood);
 		Solid(root, "moat1", -23.1f, 76.6f, new Vector3(6f, 0.2f, 6f), Water);
 		root.gameObject.SetActive(true);
@@ -61,11 +61,11 @@ public static class LocationScenes
 	public static void CastleInside()
 	{
 		Transform root = Root("loaded_location_castle_inside1");
-		Flag(root, "bannerPole1", -12f, -61f, 0f);
+		Flag(root, "bannerPole1", -14.5f, -61f, 0f);
 		Flag(root, "bannerPole2", -14f, -48f, 180f);
-		HangingSign(root, "hangingSign1", -6f, -63f);
+		HangingSign(root, "hangingSign1", -5.5f, -63f);
 		Solid(root, "hallWall1", -8f, -43f, new Vector3(4f, 4f, 1f), Stone);
-		Solid(root, "table1", -2f, -65f, new Vector3(3f, 1f, 1.5f), Wood);
+		Solid(root, "table1", -2.5f, -64.5f, new Vector3(3f, 1f, 1.5f), Wood);
 		root.gameObject.SetActive(true);
 	}
 

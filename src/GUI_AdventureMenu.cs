@@ -39,6 +39,7 @@ public class GUI_AdventureMenu : MonoBehaviour
 		Message.Broadcast += OnBroadcast;
 
 		prefUtilities = new PrefUtilities();
+		chosenPlayerMasterListIndex = PlayerPrefs.GetInt("lastPlayerMasterListIndexToPlayAdventure", 0);
 	}
 
 	public void SendMessage_ButtonWasClicked(dfControl control, dfMouseEventArgs mouseEvent)

@@ -219,7 +219,6 @@ public class GUI_MainMenu : MonoBehaviour
 					break;
 				case 8: // player was playing adventure when they quit, set up current adv level, menu, and player
 					int levelBeingPlayed = PlayerPrefs.GetInt("prefsAdventureCurrentLevel", 1);
-					gui_adventureMenu.EnableAndShowRightAway(PlayerPrefs.GetInt("lastPlayerMasterListIndexToPlayAdventure", 0));
 					gui_adventureMenu.SetPrefsForAndRunThisLevel(levelBeingPlayed);
 					break;
 				// Sets up a fresh load of the game scene. This object first takes itself off the

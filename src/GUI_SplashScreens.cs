@@ -428,6 +428,16 @@ public class GUI_SplashScreens : MonoBehaviour
 		HideAllPanels();
 	}
 	
+	// The billing events are static: a destroyed splash screen would still answer the next
+	// scene's purchases with its own itemBeingBought.
+	void OnDestroy()
+	{
+		Unibiller.onBillerReady -= Unibiller_OnInitialised;
+		Unibiller.onPurchaseCompleteEvent -= Unibiller_OnPurchaseCompleteEvent;
+		Unibiller.onPurchaseCancelled -= Unibiller_OnPurchaseCancelled;
+		Unibiller.onPurchaseFailed -= Unibiller_OnPurchaseFailed;
+	}
+	
 	/// <summary>
 	/// Only SUCCESS, SUCCESS_WITH_ERRORS and CRITICAL_ERROR change the buttons; any other state
 	/// leaves them as they were, for example still showing "Connecting...".

@@ -13,6 +13,9 @@ public class PrefUtilities  {
 	/// </summary>
 	public void PrepareRegularPrefsToShowFinale(int playerMasterListIndex)
 	{
+		// The finale follows level 50; the game scene needs that level's settings even when no
+		// game was played before.
+		TransferPrefsFromAdventureLevelToRegularPrefs(Types.totalNumberOfAdventureLevels, playerMasterListIndex);
 		PlayerPrefs.SetInt("prefsAdventureShowFinaleNow",1);
 		PlayerPrefs.SetInt("playerMasterListIndexInSlot"+0,playerMasterListIndex);
 	}

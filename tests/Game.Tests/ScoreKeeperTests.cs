@@ -8,15 +8,99 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules' edges, driven on the score keeper the way the level rules call it: SetNewShotScore
-/// when an arrow lands (after ArcheryTarget's "hitDouble"/"hitTriple"), ReadyForNextShot when
-/// the score cut-scene ends. The level states it sends are recorded.
+/// ScoreKeeper: one custom game of each type played through the host, the perfect computer player
+/// against a medium one; then the rules' edges, driven on the score keeper the way the level rules
+/// call it: SetNewShotScore when an arrow lands (after ArcheryTarget's "hitDouble"/"hitTriple"),
+/// ReadyForNextShot when the score cut-scene ends. The level states it sends are recorded.
 /// </summary>
 public class ScoreKeeperTests
 {
 	const int Human = 0;
+	const string PerfectWins = "splashScreen_GameOver_WhoWins \"AI Level 11, Perfect Wins!\"";
 	readonly List<int> states = new List<int>();
 	int isGameAdventure = 0;
+
+	static void Do(HostSession host, string command)
+	{
+		Assert.DoesNotContain("error", host.Do(command));
+	}
+
+	/// <summary>
+	/// Sets up a custom game with the perfect computer player in John Smith's slot, starts it and
+	/// taps the first player's splash away; the rest plays itself.
+	/// </summary>
+	static HostSession PlayCustomGame(params string[] setUp)
+	{
+		HostSession host = new HostSession(Path.GetTempFileName());
+		Do(host, "click CustomGame");
+		foreach (string command in setUp) Do(host, command);
+		Do(host, "click customGameMenu_Button_PlayerSlot John Smith");
+		Do(host, "click AINameButton AI Level 11, Perfect");
+		Do(host, "click choosePlayerMenu_Button_OK");
+		Do(host, "click Start");
+		Do(host, "wait 3");
+		Do(host, "click splashScreen_PreGame_Button_Start");
+		Do(host, "tap");
+		return host;
+	}
+
+	[Fact]
+	public void HighestScore_ThreeLevelsAreThreeRounds_AndTheHighestTotalWins()
+	{
+		HostSession host = PlayCustomGame("select customGameMenu_Dropdown_NumTurns 1", "select customGameMenu_Dropdown_Arrows 2");
+		Do(host, "wait 40");
+		Assert.Contains("\"Round 1 is over.", host.Show());
+		for (int round = 2; round <= 3; round++)
+		{
+			Do(host, "tap");
+			Do(host, "wait 5");
+			Do(host, "click splashScreen_PreGame_Button_Start");
+			Do(host, "tap");
+			Do(host, "wait 40");
+		}
+
+		string screen = host.Show();
+		Assert.Contains(PerfectWins, screen);
+		Assert.Contains("hud_HighestScore_PlayerScore1 \"90\"", screen);
+	}
+
+	[Fact]
+	public void AroundTheWorld_TheFirstToHitOneToTwentyAndTheBullWins()
+	{
+		HostSession host = PlayCustomGame("select customGameMenu_Dropdown_Game 1", "select customGameMenu_Dropdown_Arrows 2");
+		Do(host, "wait 120");
+
+		string screen = host.Show();
+		Assert.Contains(PerfectWins, screen);
+		Assert.Contains("hud_HighestScore_Label_ScoreType \"Next Number to Hit\"", screen);
+		Assert.Contains("hud_HighestScore_PlayerScore1 \"25\"", screen);
+	}
+
+	[Fact]
+	public void ThreeOhOne_TheFirstToScoreExactly301Wins()
+	{
+		HostSession host = PlayCustomGame("select customGameMenu_Dropdown_Game 2", "select customGameMenu_Dropdown_Target 1", "select customGameMenu_Dropdown_Arrows 2");
+		Do(host, "wait 60");
+
+		string screen = host.Show();
+		Assert.Contains(PerfectWins, screen);
+		Assert.Contains("hud_HighestScore_PlayerScore1 \"301\"", screen);
+	}
+
+	[Fact]
+	public void Cricket_TheFirstToOpenAllSevenWithTheBestScoreWins()
+	{
+		HostSession host = PlayCustomGame("select customGameMenu_Dropdown_Game 3");
+		Do(host, "wait 60");
+
+		string screen = host.Show();
+		Assert.Contains(PerfectWins, screen);
+		foreach (string number in new[] { "15", "16", "17", "18", "19", "20", "bull" })
+		{
+			Assert.Contains("hud_Cricket_p1_" + number + " sprite:cricket_circle_c", screen);
+		}
+		Assert.Contains("hud_Cricket_p1_score \"25\"", screen);
+	}
 
 	ScoreKeeper StartGame(int gameType, int numTurns, int arrowsPerTurn, int numLevels, params int[] playerTypes)
 	{
