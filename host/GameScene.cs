@@ -147,8 +147,6 @@ public static class GameScene
 		SkinnedMeshRenderer smallBody = Kit.Mesh<SkinnedMeshRenderer>("smallPlayerModel_Body", small.transform);
 		small.SetActive(false);
 		splash.playerModelSmall = small;
-		splash.playerHeadRenderer = smallHead;
-		splash.playerBodyRenderer = smallBody;
 		splash.labelKeepPlayingDescription = GameObjectNamed<dfLabel>(ui, "label_KeepPlayingDescription");
 
 		GameObject finaleCam1 = Kit.Add<Camera>("finaleCam1").gameObject;
@@ -215,7 +213,6 @@ public static class GameScene
 		levelMaster.audioSource_FirstPerson = firstPersonAudio;
 		levelMaster.audioSource_EffectsAlwaysWithTheOnlyCamera = effects;
 		Kit.Placeholders(levelMaster);
-		controls.levelMaster = master;
 
 		foreach (GameObject go in late) go.SetActive(true);
 	}
@@ -240,7 +237,6 @@ public static class GameScene
 		face.isTrigger = true;
 		target.animator = animator;
 		target.moves = moves;
-		target.objectStartingPosition = go.transform.position;
 		MeshRenderer board = Kit.Mesh<MeshRenderer>("target_face", go.transform, 2);
 		board.transform.localPosition = target.targetCenter;
 		target.targetGameObject = board.gameObject;
@@ -276,8 +272,6 @@ public static class GameScene
 		MovingHittableObject mover = go.AddComponent<MovingHittableObject>();
 		mover.animator = animator;
 		mover.animSpeed = 1f;
-		mover.objectToParentProjectileTo = go.transform;
-		mover.objectToParentCameraTo = go.transform;
 		return mover;
 	}
 

@@ -22,6 +22,8 @@ public class HostSession
 	{
 		Engine.Reset();
 		typeof(Message).GetField("Broadcast", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		// A new start also starts the billing library anew, as a new process would.
+		foreach (FieldInfo field in typeof(Unibiller).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) field.SetValue(null, null);
 		if (prefsFile != null) PlayerPrefs.FilePath = prefsFile;
 		PlayerPrefs.Reload();
 		Scenes.RegisterAll();

@@ -41,7 +41,7 @@ public static class LocationScenes
 		Transform root = Root("loaded_location_town1");
 		HangingSign(root, "hangingSign1", -10f, 15.5f);
 		HangingSign(root, "hangingSign2", 3f, 22f);
-		Flag(root, "flagPole1", -13f, 26f, 90f);
+		Flag(root, "flagPole1", -16f, 26f, 90f);
 		Solid(root, "houseWall1", 6f, 12f, new Vector3(1f, 4f, 4f), Stone);
 		Solid(root, "well1", -12f, 11f, new Vector3(2f, 1f, 2f), Stone);
 		root.gameObject.SetActive(true);

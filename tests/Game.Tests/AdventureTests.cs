@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>The adventure jobs, played through the host as typed commands and read with show.</summary>
 public class AdventureTests : IDisposable
 {
-	/// <summary>Mouse-Y steps (ten of them while the bow is drawn) that put an arrow in the bull.</summary>
+	/// <summary>Mouse-Y aims, moved ten times while the bow is drawn: the bull, the bull once gravity is bought, the ground.</summary>
 	const string Bull = "1", BullWithoutGravity = "0.25", Ground = "-3";
 
 	readonly string prefs = Path.GetTempFileName();
@@ -16,26 +16,12 @@ public class AdventureTests : IDisposable
 
 	public AdventureTests()
 	{
-		FreshBillingLibrary();
 		session = new HostSession(prefs);
 	}
 
 	public void Dispose()
 	{
 		File.Delete(prefs);
-	}
-
-	/// <summary>
-	/// A new app start also starts the billing library anew: not initialised, no listeners left by
-	/// the game scenes of earlier sessions (HostSession resets only the engine and the broadcast).
-	/// </summary>
-	static void FreshBillingLibrary()
-	{
-		foreach (string name in new[] { "onBillerReady", "onPurchaseCompleteEvent", "onPurchaseCancelled", "onPurchaseFailed" })
-		{
-			typeof(Unibiller).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		}
-		typeof(Unibiller).GetProperty("Initialised").GetSetMethod(true).Invoke(null, new object[] { false });
 	}
 
 	string Do(params string[] commands)
@@ -51,9 +37,9 @@ public class AdventureTests : IDisposable
 		return text.Split('\n').Count(line => line.Contains(part));
 	}
 
-	static int PersistentID(int player = 0)
+	static int PersistentID()
 	{
-		return PlayerPrefs.GetInt("playerPersistentID" + player);
+		return PlayerPrefs.GetInt("playerPersistentID0");
 	}
 
 	void NewPlayer(string name)
@@ -106,7 +92,7 @@ public class AdventureTests : IDisposable
 		throw new Exception("the game did not end");
 	}
 
-	/// <summary>Tries a power-up on the pre-game screen (the store answers unpaid), then completes the purchase as the store would after a payment.</summary>
+	/// <summary>Tries a power-up (the store answers unpaid), then completes it as the store would after a payment.</summary>
 	void BuyForTest(string button, int item)
 	{
 		Do("click " + button);
@@ -261,12 +247,14 @@ public class AdventureTests : IDisposable
 	public void PurchasesGetReadyAndAreAnsweredUnpaidChangingNothing()
 	{
 		string atReady = null;
-		Unibiller.onBillerReady += state =>
+		Action<UnibillState> ready = state =>
 		{
 			dfButton button = Find<dfButton>("splashScreen_PreGame_Button_GetPowerUps");
 			atReady = button.Text + (button.IsEnabled ? "" : " [disabled]");
 		};
+		Unibiller.onBillerReady += ready;
 		string preGame = OpenLevel(1);
+		Unibiller.onBillerReady -= ready;
 		Assert.Equal("Connecting... [disabled]", atReady);
 		Assert.Contains("splashScreen_PreGame_Button_GetPowerUps \"Get PowerUps!\"\n", preGame);
 

@@ -271,6 +271,29 @@ public class ScoreKeeperTests
 	}
 
 	[Fact]
+	public void KeepPlayingBoughtAfterLosingA301Adventure_TheOpponentsLose100_AndTheAdventurerShootsOn()
+	{
+		isGameAdventure = 1;
+		ScoreKeeper sk = StartGame(Types.game_301, -1, 3, 1, Human, 1);
+		List<string> texts = new List<string>();
+		Message.Broadcast += m => texts.Add(m.text);
+		Misses(sk, 3);
+		Triple20(sk); Triple20(sk); Triple20(sk);
+		Misses(sk, 3);
+		Triple20(sk); Triple20(sk); Throw(sk, 1);
+		Assert.Equal(11, states.Last());
+
+		new Message("boughtKeepPlayingAdventure");
+
+		Assert.Contains("switchToHumanPlayerAfterBoughtKeepPlayingAdventure", texts);
+		Assert.False(sk.GetIsGameOver());
+		Assert.Equal(0, sk.GetCurrentPlayerIndex());
+		Assert.Equal(new[] { 0, 201 }, sk.GetTotalScoresOfAllPlayers());
+		Triple20(sk);
+		Assert.Equal(new[] { 60, 201 }, sk.GetTotalScoresOfAllPlayers());
+	}
+
+	[Fact]
 	public void AnAdventureWon_SavesItsStarsAndBestScoreUnderThePersistentID_AndOpensTheNextLevel()
 	{
 		isGameAdventure = 1;
