@@ -41,7 +41,7 @@ public static class LocationScenes
 		Transform root = Root("loaded_location_town1");
 		HangingSign(root, "hangingSign1", -10f, 15.5f);
 		HangingSign(root, "hangingSign2", 3f, 22f);
-		Flag(root, "flagPole1", -16f, 26f, 90f);
+		Flag(root, "flagPole1", -16f, 26f, 0f);
 		Solid(root, "houseWall1", 6f, 12f, new Vector3(1f, 4f, 4f), Stone);
 		Solid(root, "well1", -12f, 11f, new Vector3(2f, 1f, 2f), Stone);
 		root.gameObject.SetActive(true);
@@ -100,15 +100,15 @@ public static class LocationScenes
 
 	/// <summary>
 	/// A tree whose canopy ("birds_fly_outoftree1", LevelMaster's special target) sends its bird
-	/// flying when hit; the bird falls when hit in flight, leaves at the sky trigger and lies still
-	/// at the ground trigger.
+	/// flying when hit; the bird, perched on the canopy's front edge in reach of an arrow, falls
+	/// when hit in flight, leaves at the sky trigger and lies still at the ground trigger.
 	/// </summary>
 	static void Tree(Transform root, string name, float x, float z)
 	{
 		Solid(root, name + "_trunk", x, z, new Vector3(0.6f, 4f, 0.6f), Wood);
 		GameObject canopy = Kit.Part("birds_fly_outoftree1", root, new Vector3(x, 0f, z));
 		Kit.Box(canopy, new Vector3(0f, 6f, 0f), new Vector3(5f, 4f, 5f));
-		GameObject bird = Kit.Part(name + "_bird", root, new Vector3(x, 8.4f, z), Flesh);
+		GameObject bird = Kit.Part(name + "_bird", root, new Vector3(x, 8.4f, z - 2.5f), Flesh);
 		bird.AddComponent<Animator>();
 		bird.AddComponent<SphereCollider>().radius = 0.3f;
 		Rigidbody body = bird.AddComponent<Rigidbody>();

@@ -676,6 +676,10 @@ public class LevelMaster : MonoBehaviour
 				levelRules.SetLevelStateToNotPaused();
 			break;
 			
+			case "messageChangedEffectsVolume":
+				effectsVolumeLevel = PlayerPrefs.GetInt ( "prefsEffectsVolume", 5 );
+			break;
+			
 			case "removeAllCollidersFromListOfTargets":
 				allTargetColliders.Clear ();
 			break;
