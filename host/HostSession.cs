@@ -108,6 +108,7 @@ public class HostSession
 		}
 		else if (control is dfLabel) text = ((dfLabel)control).Text;
 		else if (control is dfTextbox) text = ((dfTextbox)control).Text;
+		else if (control is dfRichTextLabel) text = ((dfRichTextLabel)control).Text;
 		else if (control is dfPanel) sprite = ((dfPanel)control).BackgroundSprite;
 		else if (control is dfSprite)
 		{

@@ -356,8 +356,8 @@ public class PauseResumeTests : IDisposable
 		Do("key Escape");
 		Debug.LogError("no arrow left in the quiver", null);
 
-		string console = Find<dfRichTextLabel>("InGameDebug").Text;
+		string console = Do("show");
 		Assert.Contains("<p style=\"color: white\">\n [Log] : Android back button pressed</p>", console);
-		Assert.EndsWith("<p style=\"color: red\">\n [Error] : no arrow left in the quiver</p>", console);
+		Assert.Contains("<p style=\"color: red\">\n [Error] : no arrow left in the quiver</p>\"", console);
 	}
 }
