@@ -6,35 +6,16 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The adventure jobs, played through the host as typed commands and read with show.</summary>
-public class AdventureTests : IDisposable
+public class AdventureTests : HostTest
 {
 	/// <summary>Mouse-Y aims, moved ten times while the bow is drawn: the bull, the bull once gravity is bought, the ground.</summary>
 	const string Bull = "1", BullWithoutGravity = "0.25", Ground = "-3";
 
-	readonly string prefs = Path.GetTempFileName();
-	readonly HostSession session;
-
-	public AdventureTests()
+	new string Do(params string[] commands)
 	{
-		session = new HostSession(prefs);
-	}
-
-	public void Dispose()
-	{
-		File.Delete(prefs);
-	}
-
-	string Do(params string[] commands)
-	{
-		string printed = "";
-		foreach (string command in commands) printed += session.Do(command);
+		string printed = base.Do(commands);
 		Assert.DoesNotContain("error:", printed);
 		return printed;
-	}
-
-	static int Count(string text, string part)
-	{
-		return text.Split('\n').Count(line => line.Contains(part));
 	}
 
 	static int PersistentID()

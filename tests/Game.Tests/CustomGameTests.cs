@@ -8,32 +8,12 @@ using Xunit;
 /// The game jobs of a custom game against a computer opponent, for Highest Score (archery) and
 /// Around the World, 301 and Cricket (darts), played through the host and read with show.
 /// </summary>
-public class CustomGameTests : IDisposable
+public class CustomGameTests : HostTest
 {
 	// The aims (degrees of yaw and pitch) that put a full-draw arrow from the shooter on a point of
 	// the face 14 m ahead on levels 1-3: the centre, 0.3 of the radius up (darts 20) and 0.3 of the
 	// radius towards 1 (72 degrees).
 	const float CentrePitch = 6.2464f, Up03Pitch = 7.4672f, One03Pitch = 7.4075f, One03Yaw = 0.3794f;
-
-	readonly string prefs = Path.GetTempFileName();
-	readonly HostSession session;
-
-	public CustomGameTests()
-	{
-		session = new HostSession(prefs);
-	}
-
-	public void Dispose()
-	{
-		File.Delete(prefs);
-	}
-
-	string Do(params string[] commands)
-	{
-		string printed = "";
-		foreach (string command in commands) printed += session.Do(command);
-		return printed;
-	}
 
 	/// <summary>Sets up and starts a custom game: game 0-3 (301 on darts), arrows per turn unless Cricket, levels and opponent if given.</summary>
 	void StartGame(int game, int arrows, string opponent = null, bool fastComputer = true, params string[] levels)

@@ -5,33 +5,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The menu jobs, played through the host as typed commands and read with show.</summary>
-public class MenuTests : IDisposable
+public class MenuTests : HostTest
 {
-	readonly string prefs = Path.GetTempFileName();
-	HostSession session;
-
-	public MenuTests()
-	{
-		session = new HostSession(prefs);
-	}
-
-	public void Dispose()
-	{
-		File.Delete(prefs);
-	}
-
-	string Do(params string[] commands)
-	{
-		string printed = "";
-		foreach (string command in commands) printed += session.Do(command);
-		return printed;
-	}
-
-	static int Count(string text, string part)
-	{
-		return text.Split('\n').Count(line => line.Contains(part));
-	}
-
 	[Fact]
 	public void FirstStartShowsTheMainMenuAndMakesADefaultPlayer()
 	{

@@ -12,7 +12,7 @@ using Xunit;
 /// during a game and resuming it on the next start, the props that react to arrows, the
 /// screenshot key and the debug console; played through the host and read with show.
 /// </summary>
-public class PauseResumeTests : IDisposable
+public class PauseResumeTests : HostTest
 {
 	// Yaw and pitch (degrees) that put a full-draw arrow from the shooter on the face centre of
 	// levels 1-3, on the sheep, the canopy and the bird of the homestead (level 1), and on the left
@@ -21,26 +21,6 @@ public class PauseResumeTests : IDisposable
 	const float SheepYaw = -17.004f, SheepPitch = -5.421f, CanopyYaw = -21.801f, CanopyPitch = 10.662f;
 	const float BirdYaw = -22.068f, BirdPitch = 16.287f;
 	const float SignYaw = -17.045f, SignPitch = 5.26f, FlagYaw = -21.823f, FlagPitch = 8.984f;
-
-	readonly string prefs = Path.GetTempFileName();
-	HostSession session;
-
-	public PauseResumeTests()
-	{
-		session = new HostSession(prefs);
-	}
-
-	public void Dispose()
-	{
-		File.Delete(prefs);
-	}
-
-	string Do(params string[] commands)
-	{
-		string printed = "";
-		foreach (string command in commands) printed += session.Do(command);
-		return printed;
-	}
 
 	/// <summary>From the main menu to the first aim of a custom game (John Smith against the computer), set up by the commands given.</summary>
 	void StartCustomGame(params string[] setUp)
