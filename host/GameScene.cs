@@ -12,14 +12,11 @@ using UnityEngine;
 /// </summary>
 public static class GameScene
 {
-	const string ClickMethod = "SendMessage_ButtonWasClicked";
-
 	public static void Build()
 	{
 		List<GameObject> late = new List<GameObject>();
 
-		GameObject prefabs = Kit.Go("_prefabs");
-		prefabs.SetActive(false);
+		GameObject prefabs = Kit.PrefabHolder();
 		GameObject arrow = Kit.Go("arrowPrefab", prefabs.transform);
 		arrow.AddComponent<Rigidbody>();
 		Kit.Box(arrow, Vector3.zero, new Vector3(0.05f, 0.05f, 0.7f));
@@ -36,8 +33,7 @@ public static class GameScene
 		scripts.AddComponent<ScreenShot>();
 
 		Transform ui = Kit.Go("UI Root").transform;
-		ui.gameObject.AddComponent<dfGUIManager>();
-		Hud(ui, hud);
+		dfSprite strengthBar = Hud(ui, hud);
 		PreGame(ui, splash);
 		BeforePlayerShoots(ui, splash);
 		RoundOver(ui);
@@ -66,16 +62,12 @@ public static class GameScene
 		Transform lookAt = Kit.Go("cam_LookAtTarget").transform;
 		lookAt.position = new Vector3(0f, 4f, 5f);
 		cameraGo.AddComponent<LookAtTarget>().target = lookAt;
-		CameraCrossFade crossFade = cameraGo.AddComponent<CameraCrossFade>();
-		MeshRenderer crossFadeCover = Kit.Mesh<MeshRenderer>("crossFadeCover", cameraGo.transform);
-		crossFadeCover.transform.localPosition = new Vector3(0f, 0f, 0.5f);
-		crossFadeCover.enabled = false;
-		crossFade.crossFadeCover = crossFadeCover.gameObject;
+		cameraGo.AddComponent<CameraCrossFade>().crossFadeCover = Kit.Mesh<MeshRenderer>("crossFadeCover", cameraGo.transform).gameObject;
 
 		AudioSource music = Kit.Add<AudioSource>("BackgroundMusic");
-		music.clip = Kit.Blank<AudioClip>();
+		music.clip = new AudioClip();
 		AudioSource finaleMusic = Kit.Add<AudioSource>("BackgroundMusicFinale");
-		finaleMusic.clip = Kit.Blank<AudioClip>();
+		finaleMusic.clip = new AudioClip();
 		finaleMusic.gameObject.SetActive(false);
 		sound.audioSource_BackgroundMusic = music;
 		sound.audioSource_BackgroundMusicFinale = finaleMusic;
@@ -123,14 +115,13 @@ public static class GameScene
 		GameObject bot = Kit.Part("ArrowBot", firstPerson.transform, Vector3.zero);
 		Kit.Part("0", Kit.Part("FirePoints", bot.transform, Vector3.zero).transform, new Vector3(0f, 0f, 0.5f));
 		MeshRenderer crossHair = Kit.Mesh<MeshRenderer>("CrossHair", bot.transform);
-		crossHair.transform.localPosition = new Vector3(0f, 0f, 2f);
 		Transform cameraAnchor = Kit.Part("cam_FirstPerson_Position", bot.transform, Vector3.zero).transform;
 		ArrowBotControls controls = bot.AddComponent<ArrowBotControls>();
-		controls.strengthBar_Filled = GameObjectNamed<dfSprite>(ui, "hud_StrengthBar_Filled");
+		controls.strengthBar_Filled = strengthBar;
 		controls.buttonDrawBow = hud.button_DrawBow;
 		controls.buttonZoom = hud.button_Zoom;
 		controls.theCamera = camera;
-		Texture[] crossHairs = { Named("crossHair01"), Named("crossHair02"), Named("crossHair03") };
+		Texture[] crossHairs = { new Texture { name = "crossHair01" }, new Texture { name = "crossHair02" }, new Texture { name = "crossHair03" } };
 		controls.crossHair01 = pause.crossHair01 = crossHairs[0];
 		controls.crossHair02 = pause.crossHair02 = crossHairs[1];
 		controls.crossHair03 = pause.crossHair03 = crossHairs[2];
@@ -147,10 +138,9 @@ public static class GameScene
 		SkinnedMeshRenderer smallBody = Kit.Mesh<SkinnedMeshRenderer>("smallPlayerModel_Body", small.transform);
 		small.SetActive(false);
 		splash.playerModelSmall = small;
-		splash.labelKeepPlayingDescription = GameObjectNamed<dfLabel>(ui, "label_KeepPlayingDescription");
 
-		GameObject finaleCam1 = Kit.Add<Camera>("finaleCam1").gameObject;
-		GameObject finaleCam2 = Kit.Add<Camera>("finaleCam2").gameObject;
+		GameObject finaleCam1 = Kit.Go("finaleCam1");
+		GameObject finaleCam2 = Kit.Go("finaleCam2");
 		USSequencer sequence = Kit.Add<USSequencer>("sequenceFinale");
 		ParticleSystem stream = Kit.Add<ParticleSystem>("finaleParticleSystemFromPlayer");
 		GameObject finaleScripts = Kit.Go("finalePanelGameObject");
@@ -171,7 +161,6 @@ public static class GameScene
 		rules.gui_HUD = hud;
 		rules.allBarriers = barriers;
 		rules.crossHair = crossHair.gameObject;
-		rules.groundAndSky = ground;
 		rules.playerModel = player;
 		rules.playerModel_Head = head.gameObject;
 		rules.playerModel_Body = body.gameObject;
@@ -285,12 +274,11 @@ public static class GameScene
 
 	// ---- GUI
 
-	static void Hud(Transform ui, GUI_HUD hud)
+	/// <summary>The HUD; returns its strength bar, which ArrowBotControls fills.</summary>
+	static dfSprite Hud(Transform ui, GUI_HUD hud)
 	{
-		dfPanel panel = Kit.Control<dfPanel>("hud", ui);
-		dfTweenFloat[] fades = Kit.Fades(panel);
-		Kit.OnCompleted(fades[1], hud, "FadeOutComplete_HUD");
-		panel.Opacity = 0f;
+		dfPanel panel = Kit.Dialog("hud", ui);
+		Kit.OnCompleted(panel.GetComponents<dfTweenFloat>()[1], hud, "FadeOutComplete_HUD");
 
 		dfPanel aiming = Kit.Control<dfPanel>("hud_ItemsThatFadeOutOnAiming", panel);
 		Kit.Fades(aiming);
@@ -359,9 +347,11 @@ public static class GameScene
 		Kit.Fades(human);
 		dfSprite strength = Kit.Control<dfSprite>("hud_StrengthBar", human);
 		strength.SpriteName = "strength-bar";
-		Kit.Control<dfSprite>("hud_StrengthBar_Filled", strength).SpriteName = "strength-bar-filled";
-		hud.button_DrawBow = Kit.Button("hud_Button_DrawBow", human, "Draw Bow", hud, ClickMethod, "MouseDown");
-		hud.button_Zoom = Kit.Button("hud_Button_Zoom", human, "Zoom", hud, ClickMethod, "MouseDown");
+		dfSprite filled = Kit.Control<dfSprite>("hud_StrengthBar_Filled", strength);
+		filled.SpriteName = "strength-bar-filled";
+		hud.button_DrawBow = Kit.Button("hud_Button_DrawBow", human, "Draw Bow", hud, mouseEvent: "MouseDown");
+		hud.button_Zoom = Kit.Button("hud_Button_Zoom", human, "Zoom", hud, mouseEvent: "MouseDown");
+		return filled;
 	}
 
 	/// <summary>DrawBow/Zoom release handlers (second bindings; GUI_HUD re-targets the first one of every button).</summary>
@@ -373,8 +363,8 @@ public static class GameScene
 
 	static void PreGame(Transform ui, GUI_SplashScreens splash)
 	{
-		dfPanel panel = Hidden(Kit.Control<dfPanel>("splashScreen_PreGame", ui));
-		dfTweenFloat[] fades = Kit.Fades(panel);
+		dfPanel panel = Kit.Dialog("splashScreen_PreGame", ui);
+		dfTweenFloat[] fades = panel.GetComponents<dfTweenFloat>();
 		Kit.OnCompleted(fades[1], splash, "FadeOutComplete_PreGame");
 		Kit.Label("splashScreen_PreGame_LevelName", panel);
 		Kit.Label("splashScreen_PreGame_GameName", panel);
@@ -391,8 +381,7 @@ public static class GameScene
 			Kit.Label("splashScreen_PreGame_Score" + p, row);
 		}
 
-		dfPanel powerUps = Hidden(Kit.Control<dfPanel>("splashScreen_PreGame_Panel_GetPowerUps", panel));
-		Kit.Fades(powerUps);
+		dfPanel powerUps = Kit.Dialog("splashScreen_PreGame_Panel_GetPowerUps", panel);
 		Kit.Label("getPowerUps_Label_Title", powerUps, "Get PowerUps!");
 		PowerUp(powerUps, splash, "RemoveGravity", "Remove Gravity", "Your arrows fly straight");
 		PowerUp(powerUps, splash, "RemoveWind", "Remove Wind", "No wind blows your arrows");
@@ -413,8 +402,8 @@ public static class GameScene
 
 	static void BeforePlayerShoots(Transform ui, GUI_SplashScreens splash)
 	{
-		dfPanel panel = Hidden(Kit.Control<dfPanel>("splashScreen_BeforePlayerShoots", ui));
-		dfTweenFloat[] fades = Kit.Fades(panel);
+		dfPanel panel = Kit.Dialog("splashScreen_BeforePlayerShoots", ui);
+		dfTweenFloat[] fades = panel.GetComponents<dfTweenFloat>();
 		Kit.OnCompleted(fades[0], splash, "FadeInComplete_BeforePlayerShoots");
 		Kit.OnCompleted(fades[1], splash, "FadeOutComplete_BeforePlayerShoots");
 		Kit.Label("splashScreen_BeforePlayerShoots_PlayerName", panel);
@@ -423,16 +412,14 @@ public static class GameScene
 
 	static void RoundOver(Transform ui)
 	{
-		dfPanel panel = Hidden(Kit.Control<dfPanel>("splashScreen_RoundOver", ui));
-		Kit.Fades(panel);
+		dfPanel panel = Kit.Dialog("splashScreen_RoundOver", ui);
 		Kit.Label("splashScreen_RoundOver_Label", panel);
 		Kit.Label("splashScreen_RoundOver_Label_Tap", panel, "Tap to continue");
 	}
 
 	static void GameOver(Transform ui, GUI_SplashScreens splash)
 	{
-		dfPanel panel = Hidden(Kit.Control<dfPanel>("splashScreen_GameOver", ui));
-		Kit.Fades(panel);
+		dfPanel panel = Kit.Dialog("splashScreen_GameOver", ui);
 		Kit.Label("splashScreen_GameOver_Title", panel, "Game Over");
 		Kit.Label("splashScreen_GameOver_WhoWins", panel);
 		dfPanel stars = Kit.Control<dfPanel>("splashScreen_GameOver_Stars", panel);
@@ -452,10 +439,9 @@ public static class GameScene
 		Kit.Button("splashScreen_GameOver_Button_Custom_Back", custom, "Back", splash);
 		Kit.Button("splashScreen_GameOver_Button_Custom_Replay", custom, "Replay", splash);
 
-		dfPanel keepPlaying = Hidden(Kit.Control<dfPanel>("splashScreen_GameOver_Panel_AdventureKeepPlaying", panel));
-		Kit.Fades(keepPlaying);
+		dfPanel keepPlaying = Kit.Dialog("splashScreen_GameOver_Panel_AdventureKeepPlaying", panel);
 		Kit.Label("keepPlaying_Label_Title", keepPlaying, "Keep Playing");
-		Kit.Label("label_KeepPlayingDescription", keepPlaying);
+		splash.labelKeepPlayingDescription = Kit.Label("label_KeepPlayingDescription", keepPlaying);
 		Kit.Button("button_KeepPlaying_Back", keepPlaying, "Back", splash);
 		Kit.Button("button_KeepPlaying_Buy", keepPlaying, "Buy", splash);
 
@@ -504,21 +490,22 @@ public static class GameScene
 		pause.effectsVolumeNumber = Kit.Label("settingsPanel_Label_EffectsVolumeNumber", settings);
 		Kit.Button("button_effects_volume_plus", settings, "+", pause);
 		Kit.Label("settingsPanel_Label_Controls", settings, "Controls");
-		dfPanel controls = RadioGroup(settings, "settingsPanel_Group_Controls");
-		Checkbox("pauseMenu_CheckBox_Gyroscope", controls, "Gyroscope", pause, "CheckBoxChanged_Gyroscope");
-		Checkbox("pauseMenu_CheckBox_Accelerometer", controls, "Tilt", pause, "CheckBoxChanged_Accelerometer");
-		Checkbox("pauseMenu_CheckBox_Touch", controls, "Touch", pause, "CheckBoxChanged_Touch");
+		dfPanel controls = Kit.RadioGroup("settingsPanel_Group_Controls", settings);
+		Kit.Checkbox("pauseMenu_CheckBox_Gyroscope", controls, "Gyroscope", pause, "CheckBoxChanged_Gyroscope");
+		Kit.Checkbox("pauseMenu_CheckBox_Accelerometer", controls, "Tilt", pause, "CheckBoxChanged_Accelerometer");
+		Kit.Checkbox("pauseMenu_CheckBox_Touch", controls, "Touch", pause, "CheckBoxChanged_Touch");
 		Kit.Label("settingsPanel_Label_Crosshair", settings, "Cross-hair");
-		dfPanel crossHairs = RadioGroup(settings, "settingsPanel_Group_Crosshair");
-		pause.checkBox_Crosshair01 = Checkbox("pauseMenu_CheckBox_Crosshair01", crossHairs, "Cross-hair 1", pause, "CheckBoxChanged_Crosshair01");
-		pause.checkBox_Crosshair02 = Checkbox("pauseMenu_CheckBox_Crosshair02", crossHairs, "Cross-hair 2", pause, "CheckBoxChanged_Crosshair02");
-		pause.checkBox_Crosshair03 = Checkbox("pauseMenu_CheckBox_Crosshair03", crossHairs, "Cross-hair 3", pause, "CheckBoxChanged_Crosshair03");
+		dfPanel crossHairs = Kit.RadioGroup("settingsPanel_Group_Crosshair", settings);
+		pause.checkBox_Crosshair01 = Kit.Checkbox("pauseMenu_CheckBox_Crosshair01", crossHairs, "Cross-hair 1", pause, "CheckBoxChanged_Crosshair01");
+		pause.checkBox_Crosshair02 = Kit.Checkbox("pauseMenu_CheckBox_Crosshair02", crossHairs, "Cross-hair 2", pause, "CheckBoxChanged_Crosshair02");
+		pause.checkBox_Crosshair03 = Kit.Checkbox("pauseMenu_CheckBox_Crosshair03", crossHairs, "Cross-hair 3", pause, "CheckBoxChanged_Crosshair03");
 		Kit.Button("pauseMenu_Settings_Button_OK", settings, "OK", pause);
 	}
 
 	static void Achievement(Transform ui, AchievementTracker tracker)
 	{
-		dfPanel panel = Hidden(Kit.Control<dfPanel>("achievementPanel", ui));
+		dfPanel panel = Kit.Control<dfPanel>("achievementPanel", ui);
+		panel.Opacity = 0f;
 		tracker.spriteIcon_Main = Kit.Control<dfSprite>("achievementPanel_Icon_Main", panel);
 		tracker.spriteIcon_Top = Kit.Control<dfSprite>("achievementPanel_Icon_Top", panel);
 		tracker.spriteIcon_Cover = Kit.Control<dfSprite>("achievementPanel_Icon_Cover", panel);
@@ -531,12 +518,6 @@ public static class GameScene
 
 	// ---- small builders
 
-	static dfPanel Hidden(dfPanel panel)
-	{
-		panel.Opacity = 0f;
-		return panel;
-	}
-
 	/// <summary>
 	/// A tween group that shows the control and fades it out (or, from/to given, fades it in) over
 	/// its length; the stand-in plays a group's tweens together, so in-hold-out is one fade.
@@ -547,38 +528,5 @@ public static class GameScene
 		group.TweenName = name;
 		group.Tweens.Add(Kit.Tween(on, "", on, "Opacity", from, to, length));
 		return group;
-	}
-
-	/// <summary>A container whose check boxes form one radio group.</summary>
-	static dfPanel RadioGroup(dfPanel parent, string name)
-	{
-		dfPanel group = Kit.Control<dfPanel>(name, parent);
-		group.gameObject.AddComponent<CheckboxGroup>();
-		return group;
-	}
-
-	static dfCheckbox Checkbox(string name, Component parent, string caption, Component target, string method)
-	{
-		dfCheckbox box = Kit.Checkbox(name, parent, target, method);
-		Kit.Label(name + "_Label", box, caption);
-		return box;
-	}
-
-	static T GameObjectNamed<T>(Transform root, string name) where T : Component
-	{
-		foreach (Transform child in root)
-		{
-			if (child.name == name) return child.GetComponent<T>();
-			T found = GameObjectNamed<T>(child, name);
-			if (found != null) return found;
-		}
-		return null;
-	}
-
-	static Texture Named(string name)
-	{
-		Texture texture = Kit.Blank<Texture>();
-		texture.name = name;
-		return texture;
 	}
 }

@@ -181,8 +181,8 @@ public class HostSession
 	}
 
 	/// <summary>
-	/// The shown control of type T named by spec: "NAME", "NAME#N" (the N-th of that name on the
-	/// screen) or, with text, the one whose text is that.
+	/// The shown, enabled control of type T named by spec: "NAME", "NAME#N" (the N-th of that name
+	/// on the screen) or, with text, the one whose text is that.
 	/// </summary>
 	static T Pick<T>(string spec, string text, out string error) where T : dfControl
 	{
@@ -192,8 +192,14 @@ public class HostSession
 		if (hash > 0 && int.TryParse(spec.Substring(hash + 1), out nth)) name = spec.Substring(0, hash);
 		List<T> found = VisibleControls().Select(e => e.Key as T)
 			.Where(c => c != null && c.name == name && (text == "" || TextOf(c) == text)).ToList();
+		int index = Math.Max(nth, 1) - 1;
 		error = null;
-		if (nth > 0 ? found.Count >= nth : found.Count > 0) return found[Math.Max(nth, 1) - 1];
+		if (index < found.Count)
+		{
+			if (Enabled(found[index])) return found[index];
+			error = "error: " + spec + " is disabled\n";
+			return null;
+		}
 		string kind = typeof(T) == typeof(dfControl) ? "" : typeof(T).Name + " ";
 		error = "error: no " + kind + spec + (text == "" ? "" : " \"" + text + "\"") + " on the screen\n";
 		return null;
@@ -212,7 +218,6 @@ public class HostSession
 		string spec = Word(args, out string text);
 		dfControl control = Pick<dfControl>(spec, text, out string error);
 		if (control == null) return error;
-		if (!Enabled(control)) return "error: " + spec + " is disabled\n";
 		control.DoMouseDown();
 		control.DoClick();
 		control.DoMouseUp();
@@ -225,7 +230,6 @@ public class HostSession
 		string spec = Word(args, out string text);
 		dfControl control = Pick<dfControl>(spec, text, out string error);
 		if (control == null) return error;
-		if (!Enabled(control)) return "error: " + spec + " is disabled\n";
 		Input.SetMouseButton(0, true);
 		pressed = control;
 		control.DoMouseDown();
@@ -289,7 +293,6 @@ public class HostSession
 		string spec = Word(args, out string text);
 		dfTextbox box = Pick<dfTextbox>(spec, "", out string error);
 		if (box == null) return error;
-		if (!Enabled(box)) return "error: " + spec + " is disabled\n";
 		box.Text = text;
 		Engine.Frame();
 		return "";
@@ -301,7 +304,6 @@ public class HostSession
 		string spec = Word(args, out string index);
 		dfDropdown dropdown = Pick<dfDropdown>(spec, "", out string error);
 		if (dropdown == null) return error;
-		if (!Enabled(dropdown)) return "error: " + spec + " is disabled\n";
 		int item;
 		if (!int.TryParse(index, out item) || item < 0 || item >= dropdown.Items.Length) return "error: no item " + index + " in " + spec + "\n";
 		dropdown.DoMouseDown();
@@ -317,7 +319,6 @@ public class HostSession
 	{
 		dfCheckbox box = Pick<dfCheckbox>(args, "", out string error);
 		if (box == null) return error;
-		if (!Enabled(box)) return "error: " + args + " is disabled\n";
 		Transform parent = box.transform.parent;
 		if (parent != null && parent.GetComponent<CheckboxGroup>() != null)
 		{

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -7,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public static class Kit
 {
+	public const string ClickMethod = "SendMessage_ButtonWasClicked";
+
 	public static GameObject Go(string name, Transform parent = null, string tag = null)
 	{
 		GameObject go = new GameObject(name);
@@ -22,7 +23,7 @@ public static class Kit
 
 	public static T Control<T>(string name, Component parent) where T : dfControl
 	{
-		return Add<T>(name, parent == null ? null : parent.transform);
+		return Add<T>(name, parent.transform);
 	}
 
 	public static dfLabel Label(string name, Component parent, string text = "")
@@ -34,26 +35,46 @@ public static class Kit
 
 	/// <summary>A button whose Click (or other mouse event) is bound to target.method, as the scenes wired them.</summary>
 	public static dfButton Button(string name, Component parent, string text, Component target,
-		string method = "SendMessage_ButtonWasClicked", string mouseEvent = "Click")
+		string method = ClickMethod, string mouseEvent = "Click")
 	{
 		dfButton button = Control<dfButton>(name, parent);
 		button.Text = text;
-		if (target != null) Bind(button, mouseEvent, target, method);
+		Bind(button, mouseEvent, target, method);
 		return button;
 	}
 
-	public static dfCheckbox Checkbox(string name, Component parent, Component target, string method)
+	/// <summary>A captioned check box whose CheckChanged is bound to target.method.</summary>
+	public static dfCheckbox Checkbox(string name, Component parent, string caption, Component target, string method)
 	{
 		dfCheckbox box = Control<dfCheckbox>(name, parent);
-		if (target != null) Bind(box, "CheckChanged", target, method);
+		Bind(box, "CheckChanged", target, method);
+		Label(name + "_Label", box, caption);
 		return box;
 	}
 
-	public static dfDropdown Dropdown(string name, Component parent, params string[] items)
+	/// <summary>A container whose check boxes form one radio group.</summary>
+	public static dfPanel RadioGroup(string name, Component parent)
 	{
-		dfDropdown dropdown = Control<dfDropdown>(name, parent);
-		dropdown.Items = items;
-		return dropdown;
+		dfPanel group = Control<dfPanel>(name, parent);
+		group.gameObject.AddComponent<CheckboxGroup>();
+		return group;
+	}
+
+	/// <summary>A panel with "fadeIn"/"fadeOut", hidden (Opacity 0) until its script fades it in.</summary>
+	public static dfPanel Dialog(string name, Component parent)
+	{
+		dfPanel dialog = Control<dfPanel>(name, parent);
+		Fades(dialog);
+		dialog.Opacity = 0f;
+		return dialog;
+	}
+
+	/// <summary>Prefabs live active under an inactive holder, so they never start; clones are active.</summary>
+	public static GameObject PrefabHolder()
+	{
+		GameObject holder = Go("_prefabs");
+		holder.SetActive(false);
+		return holder;
 	}
 
 	public static dfEventBinding Bind(Component source, string eventName, Component target, string method)
@@ -76,12 +97,12 @@ public static class Kit
 		return tween;
 	}
 
-	/// <summary>The "fadeIn" (Opacity 0 to 1) and "fadeOut" (1 to 0) tweens that the menus look up by name.</summary>
-	public static dfTweenFloat[] Fades(dfControl control, float length = 0.5f)
+	/// <summary>The "fadeIn" (Opacity 0 to 1) and "fadeOut" (1 to 0) tweens, in that order, that the menus look up by name.</summary>
+	public static dfTweenFloat[] Fades(dfControl control)
 	{
 		return new dfTweenFloat[] {
-			Tween(control, "fadeIn", control, "Opacity", 0f, 1f, length),
-			Tween(control, "fadeOut", control, "Opacity", 1f, 0f, length)
+			Tween(control, "fadeIn", control, "Opacity", 0f, 1f),
+			Tween(control, "fadeOut", control, "Opacity", 1f, 0f)
 		};
 	}
 
@@ -89,12 +110,6 @@ public static class Kit
 	public static void OnCompleted(dfTweenPlayableBase tween, Component target, string method)
 	{
 		Bind(tween, "TweenCompleted", target, method);
-	}
-
-	/// <summary>A blank placeholder for art and sound that the code only hands around.</summary>
-	public static T Blank<T>() where T : new()
-	{
-		return new T();
 	}
 
 	/// <summary>Blank placeholders, named like the fields, for the unset public AudioClip and Texture fields of a script.</summary>

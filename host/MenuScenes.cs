@@ -7,8 +7,6 @@ using UnityEngine;
 /// </summary>
 public static class MenuScenes
 {
-	const string ClickMethod = "SendMessage_ButtonWasClicked";
-
 	public static void Preloader()
 	{
 		Kit.Add<Preloader>("Preloader");
@@ -16,7 +14,7 @@ public static class MenuScenes
 
 	public static void MainMenu()
 	{
-		GameObject prefabs = PrefabHolder();
+		GameObject prefabs = Kit.PrefabHolder();
 		GameObject root = Kit.Go("UI Root");
 		dfGUIManager manager = root.AddComponent<dfGUIManager>();
 		GameObject scripts = Kit.Go("_Scripts");
@@ -59,9 +57,8 @@ public static class MenuScenes
 		mainMenu.googleMobileAdsScript = Kit.Add<GoogleMobileAdsScript>("GoogleMobileAds");
 
 		AudioSource effects = Kit.Add<AudioSource>("Main Camera");
-		effects.gameObject.AddComponent<Camera>();
 		AudioSource music = Kit.Add<AudioSource>("BackgroundMusic");
-		music.clip = Kit.Blank<AudioClip>();
+		music.clip = new AudioClip();
 		SoundEffectsController sound = scripts.AddComponent<SoundEffectsController>();
 		sound.audioSource_BackgroundMusic = music;
 		sound.audioSource_BackgroundMusicFinale = Kit.Add<AudioSource>("BackgroundMusicFinale");
@@ -71,9 +68,9 @@ public static class MenuScenes
 
 	public static void ChoosePlayer()
 	{
-		GameObject prefabs = PrefabHolder();
+		GameObject prefabs = Kit.PrefabHolder();
 		dfPanel panel = MenuPanel("menuChoosePlayer");
-		dfTweenFloat[] fades = Kit.Fades(panel);
+		dfTweenFloat[] fades = panel.GetComponents<dfTweenFloat>();
 		GUI_ChoosePlayerMenu menu = panel.gameObject.AddComponent<GUI_ChoosePlayerMenu>();
 		menu.panel = panel;
 		menu.panel_FadeIn = fades[0];
@@ -92,20 +89,20 @@ public static class MenuScenes
 		Button("choosePlayerMenu_Button_Cancel", panel, "Cancel", menu);
 		Button("choosePlayerMenu_Button_OK", panel, "OK", menu);
 
-		dfPanel edit = Dialog("choosePlayerMenu_EditPlayerPanel", panel);
+		dfPanel edit = Kit.Dialog("choosePlayerMenu_EditPlayerPanel", panel);
 		Kit.Label("editPlayer_Label_Title", edit, "Edit Player");
 		Kit.Control<dfTextbox>("editPlayer_TextBox_PlayerName", edit);
 		LookButtons(edit, menu);
 		Button("editPlayer_Button_OK", edit, "OK", menu);
 
-		dfPanel create = Dialog("choosePlayerMenu_NewPlayerPanel", panel);
+		dfPanel create = Kit.Dialog("choosePlayerMenu_NewPlayerPanel", panel);
 		Kit.Label("newPlayer_Label_Title", create, "New Player");
 		Kit.Control<dfTextbox>("newPlayer_TextBox_PlayerName", create);
 		LookButtons(create, menu);
 		Button("newPlayer_Button_Cancel", create, "Cancel", menu);
 		Button("newPlayer_Button_OK", create, "OK", menu);
 
-		dfPanel delete = Dialog("choosePlayerMenu_AreYouSure_DeletePlayer_Container", panel);
+		dfPanel delete = Kit.Dialog("choosePlayerMenu_AreYouSure_DeletePlayer_Container", panel);
 		Kit.Label("areYouSure_DeletePlayer_Label", delete, "Are you sure you want to delete this player?");
 		Button("areYouSure_DeletePlayer_Button_Cancel", delete, "No", menu);
 		Button("areYouSure_DeletePlayer_Button_OK", delete, "Yes", menu);
@@ -119,9 +116,8 @@ public static class MenuScenes
 
 	public static void CustomGame()
 	{
-		GameObject prefabs = PrefabHolder();
+		GameObject prefabs = Kit.PrefabHolder();
 		dfPanel panel = MenuPanel("menuCustomGame");
-		Kit.Fades(panel);
 		GUI_CustomGameMenu menu = panel.gameObject.AddComponent<GUI_CustomGameMenu>();
 		menu.prefab_Button_300x50 = PrefabButton("prefab_Button_300x50", prefabs, menu);
 		menu.prefab_Button_75x75 = PrefabButton("prefab_Button_75x75", prefabs, menu);
@@ -150,9 +146,8 @@ public static class MenuScenes
 
 	public static void Levels()
 	{
-		GameObject prefabs = PrefabHolder();
+		GameObject prefabs = Kit.PrefabHolder();
 		dfPanel panel = MenuPanel("menuLevels");
-		Kit.Fades(panel);
 		GUI_LevelsMenu menu = panel.gameObject.AddComponent<GUI_LevelsMenu>();
 		menu.prefab_Button_75x75 = PrefabButton("prefab_Button_75x75", prefabs, menu);
 
@@ -184,7 +179,6 @@ public static class MenuScenes
 	public static void Options()
 	{
 		dfPanel panel = MenuPanel("menuOptions");
-		Kit.Fades(panel);
 		GUI_OptionsMenu menu = panel.gameObject.AddComponent<GUI_OptionsMenu>();
 
 		dfPanel container = Kit.Control<dfPanel>("optionsMenu_Container", panel);
@@ -200,12 +194,12 @@ public static class MenuScenes
 		Button("button_effects_volume_plus", container, "+", menu);
 
 		Kit.Label("optionsMenu_Label_Controls", container, "Controls");
-		dfPanel controls = RadioGroup("optionsMenu_Group_Controls", container);
+		dfPanel controls = Kit.RadioGroup("optionsMenu_Group_Controls", container);
 		menu.gyroscopeCheckBox = Checkbox("optionsMenu_Checkbox_Gyroscope", controls, "Gyroscope", menu, "CheckBoxChanged_Gyroscope");
 		menu.accelerometerCheckBox = Checkbox("optionsMenu_Checkbox_Accelerometer", controls, "Tilt", menu, "CheckBoxChanged_Accelerometer");
 		menu.touchCheckBox = Checkbox("optionsMenu_Checkbox_Touch", controls, "Touch", menu, "CheckBoxChanged_Touch");
 		Kit.Label("optionsMenu_Label_Crosshair", container, "Cross-hair");
-		dfPanel crosshairs = RadioGroup("optionsMenu_Group_Crosshair", container);
+		dfPanel crosshairs = Kit.RadioGroup("optionsMenu_Group_Crosshair", container);
 		menu.checkBox_Crosshair01 = Checkbox("optionsMenu_Checkbox_Crosshair01", crosshairs, "Cross-hair 1", menu, "CheckBoxChanged_Crosshair01");
 		menu.checkBox_Crosshair02 = Checkbox("optionsMenu_Checkbox_Crosshair02", crosshairs, "Cross-hair 2", menu, "CheckBoxChanged_Crosshair02");
 		menu.checkBox_Crosshair03 = Checkbox("optionsMenu_Checkbox_Crosshair03", crosshairs, "Cross-hair 3", menu, "CheckBoxChanged_Crosshair03");
@@ -214,21 +208,21 @@ public static class MenuScenes
 		Button("optionsMenu_Button_DeleteAllRecords", container, "Delete All Records", menu);
 		Button("optionsMenu_Button_OK", container, "OK", menu);
 
-		dfPanel sure = Dialog("areYouSure_DeleteAllRecords_Container", panel);
+		dfPanel sure = Kit.Dialog("areYouSure_DeleteAllRecords_Container", panel);
 		Kit.Label("areYouSure_DeleteAllRecords_Label", sure, "Are you sure you want to delete all records?");
 		Button("areYouSure_DeleteAllRecords_Button_Cancel", sure, "Cancel", menu);
 		Button("areYouSure_DeleteAllRecords_Button_Yes", sure, "Yes", menu);
 
-		dfPanel done = Dialog("confirm_AllRecordsDeleted", panel);
+		dfPanel done = Kit.Dialog("confirm_AllRecordsDeleted", panel);
 		Kit.Label("confirm_AllRecordsDeleted_Label", done, "All records were deleted.");
 		Button("confirm_AllRecordsDeleted_Button_OK", done, "OK", menu);
 	}
 
 	public static void Achievements()
 	{
-		GameObject prefabs = PrefabHolder();
+		GameObject prefabs = Kit.PrefabHolder();
 		dfPanel panel = MenuPanel("menuAchievements");
-		dfTweenFloat[] fades = Kit.Fades(panel);
+		dfTweenFloat[] fades = panel.GetComponents<dfTweenFloat>();
 		GUI_AchievementMenu menu = panel.gameObject.AddComponent<GUI_AchievementMenu>();
 		menu.panel = panel;
 		menu.panel_FadeIn = fades[0];
@@ -255,7 +249,6 @@ public static class MenuScenes
 	public static void Help()
 	{
 		dfPanel panel = MenuPanel("menuHelp");
-		Kit.Fades(panel);
 		GUI_HelpMenu menu = panel.gameObject.AddComponent<GUI_HelpMenu>();
 		menu.go = panel.gameObject;
 		menu.panel = panel;
@@ -266,37 +259,18 @@ public static class MenuScenes
 		Kit.Label("helpMenu_Step02_Label", menu.helpStep02, "Help page 2");
 		menu.buttonPrevious = Button("helpMenu_Button_Previous", panel, "Previous", menu, "OnClick_Button");
 		menu.buttonNext = Button("helpMenu_Button_Next", panel, "Next", menu, "OnClick_Button");
-		menu.buttonOK = Button("helpMenu_Button_OK", panel, "OK", menu, "OnClick_Button");
+		Button("helpMenu_Button_OK", panel, "OK", menu, "OnClick_Button");
 	}
 
-	/// <summary>The scene's own GUI root, destroyed by the main menu once the panel is moved under its root.</summary>
+	/// <summary>
+	/// The menu's panel with its "fadeIn"/"fadeOut", in the scene's own GUI root, which the main menu
+	/// destroys once the panel is moved under its root.
+	/// </summary>
 	static dfPanel MenuPanel(string sceneName)
 	{
-		return Kit.Control<dfPanel>(sceneName, Kit.Go("UI Root to delete").transform);
-	}
-
-	/// <summary>A dialog panel with "fadeIn"/"fadeOut", hidden (Opacity 0) until the menu fades it in.</summary>
-	static dfPanel Dialog(string name, Component parent)
-	{
-		dfPanel dialog = Kit.Control<dfPanel>(name, parent);
-		Kit.Fades(dialog);
-		dialog.Opacity = 0f;
-		return dialog;
-	}
-
-	static dfPanel RadioGroup(string name, Component parent)
-	{
-		dfPanel group = Kit.Control<dfPanel>(name, parent);
-		group.gameObject.AddComponent<CheckboxGroup>();
-		return group;
-	}
-
-	/// <summary>Prefabs live active under an inactive holder, so they never start; clones are active.</summary>
-	static GameObject PrefabHolder()
-	{
-		GameObject holder = Kit.Go("_prefabs");
-		holder.SetActive(false);
-		return holder;
+		dfPanel panel = Kit.Control<dfPanel>(sceneName, Kit.Go("UI Root to delete").transform);
+		Kit.Fades(panel);
+		return panel;
 	}
 
 	static GameObject PrefabButton(string name, GameObject holder, Component target)
@@ -305,7 +279,7 @@ public static class MenuScenes
 	}
 
 	/// <summary>A button bound at once, as DFGUI binds when the scene is enabled, before any script's Start.</summary>
-	static dfButton Button(string name, Component parent, string text, Component target, string method = ClickMethod)
+	static dfButton Button(string name, Component parent, string text, Component target, string method = Kit.ClickMethod)
 	{
 		dfButton button = Kit.Button(name, parent, text, target, method);
 		button.GetComponent<dfEventBinding>().Bind();
@@ -319,9 +293,8 @@ public static class MenuScenes
 
 	static dfCheckbox Checkbox(string name, Component parent, string caption, Component target, string method)
 	{
-		dfCheckbox box = Kit.Checkbox(name, parent, target, method);
+		dfCheckbox box = Kit.Checkbox(name, parent, caption, target, method);
 		box.GetComponent<dfEventBinding>().Bind();
-		Kit.Label(name + "_Label", box, caption);
 		return box;
 	}
 
@@ -329,7 +302,8 @@ public static class MenuScenes
 	static dfDropdown Dropdown(string name, Component parent, Component menu, string caption, params string[] items)
 	{
 		Kit.Label(name + "_Label", parent, caption);
-		dfDropdown dropdown = Kit.Dropdown(name, parent, items);
+		dfDropdown dropdown = Kit.Control<dfDropdown>(name, parent);
+		dropdown.Items = items;
 		Bind(dropdown, "MouseDown", menu, "DropDownBoxMouseDown");
 		Bind(dropdown, "Click", menu, "DropDownBoxClicked");
 		return dropdown;

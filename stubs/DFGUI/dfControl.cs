@@ -34,7 +34,7 @@ public abstract class dfControl : MonoBehaviour
 	public bool IsEnabled { get; set; } = true;
 	public bool IsInteractive { get; set; } = true;
 	public float Opacity { get { return opacity; } set { opacity = Mathf.Clamp01(value); } }
-	public Color32 Color { get; set; } = new Color32(255, 255, 255, 255);
+	public Color32 Color { get; set; }
 	public int ZOrder { get; set; }
 	public Vector3 RelativePosition { get; set; }
 	public float Width { get; set; }

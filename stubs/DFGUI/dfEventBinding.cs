@@ -20,13 +20,10 @@ public class dfEventBinding : MonoBehaviour
 	public dfComponentMemberInfo DataSource = new dfComponentMemberInfo();
 	public dfComponentMemberInfo DataTarget = new dfComponentMemberInfo();
 
-	[NonSerialized] bool hasStarted;
-	[NonSerialized] EventInfo boundEvent;
-	[NonSerialized] object boundSource;
-	[NonSerialized] Delegate handler;
+	Action unbind;
 
-	void Start() { hasStarted = true; Bind(); }
-	void OnEnable() { if (hasStarted) Bind(); }
+	void Start() { Bind(); }
+	void OnEnable() { if (startDone) Bind(); }
 	void OnDisable() { Unbind(); }
 
 	public void Bind()
@@ -40,19 +37,16 @@ public class dfEventBinding : MonoBehaviour
 		MethodInfo method = FindMethod(target.GetType(), DataTarget.MemberName, count);
 		if (method == null) throw new MissingMethodException(target.GetType().Name, DataTarget.MemberName);
 		bool passArgs = method.GetParameters().Length == count;
-		handler = MakeHandler(ev.EventHandlerType,
+		Delegate handler = MakeHandler(ev.EventHandlerType,
 			args => method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, passArgs ? args : null, null));
 		ev.AddEventHandler(source, handler);
-		boundEvent = ev;
-		boundSource = source;
+		unbind = () => ev.RemoveEventHandler(source, handler);
 	}
 
 	public void Unbind()
 	{
-		if (boundEvent != null) boundEvent.RemoveEventHandler(boundSource, handler);
-		boundEvent = null;
-		boundSource = null;
-		handler = null;
+		if (unbind != null) unbind();
+		unbind = null;
 	}
 
 	// The method named name taking the event's arguments, else one taking none (nearest class first).

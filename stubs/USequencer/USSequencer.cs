@@ -5,29 +5,29 @@ namespace JaltaVan
 {
 	public class USSequencer : MonoBehaviour
 	{
-		public float Duration = 10f;
+		const float Duration = 10f;
+		float runningTime;
 
 		public bool IsPlaying { get; private set; }
 		public float PlaybackRate { get; set; } = 1f;
-		public float RunningTime { get; private set; }
 
 		public void Play()
 		{
-			if (RunningTime >= Duration) RunningTime = 0f;
+			if (runningTime >= Duration) runningTime = 0f;
 			IsPlaying = true;
 		}
 
 		public void Stop()
 		{
 			IsPlaying = false;
-			RunningTime = 0f;
+			runningTime = 0f;
 		}
 
 		void Update()
 		{
 			if (!IsPlaying) return;
-			RunningTime = Mathf.Clamp(RunningTime + Time.deltaTime * PlaybackRate, 0f, Duration);
-			if (RunningTime >= Duration || (RunningTime <= 0f && PlaybackRate < 0f)) IsPlaying = false;
+			runningTime = Mathf.Clamp(runningTime + Time.deltaTime * PlaybackRate, 0f, Duration);
+			if (runningTime >= Duration || (runningTime <= 0f && PlaybackRate < 0f)) IsPlaying = false;
 		}
 	}
 }

@@ -8,17 +8,9 @@ public enum UnibillState
 	CRITICAL_ERROR = 2
 }
 
-public class PurchasableItem
-{
-	public PurchasableItem(string id) { Id = id; }
-	public string Id { get; private set; }
-}
+public class PurchasableItem { }
 
-public class PurchaseEvent
-{
-	public PurchaseEvent(PurchasableItem item) { PurchasedItem = item; }
-	public PurchasableItem PurchasedItem { get; private set; }
-}
+public class PurchaseEvent { }
 
 public static class Unibiller
 {
@@ -32,18 +24,14 @@ public static class Unibiller
 
 	public static void Initialise()
 	{
-		// In the order the game indexes them: five power-ups, then keep-playing for game types 0, 2, 1, 3.
-		string[] ids = {
-			"powerup.removegravity", "powerup.removewind", "powerup.removebarriers", "powerup.slowmotion",
-			"powerup.twoextraarrowsperturn", "keepplaying.highestscore", "keepplaying.301",
-			"keepplaying.aroundtheworld", "keepplaying.cricket"
-		};
-		AllPurchasableItems = Array.ConvertAll(ids, id => new PurchasableItem(id));
+		// The game tells them apart by index: five power-ups, then keep-playing for game types 0, 2, 1, 3.
+		AllPurchasableItems = new PurchasableItem[9];
+		for (int i = 0; i < 9; i++) AllPurchasableItems[i] = new PurchasableItem();
 		Initialised = true;
 		if (onBillerReady != null) onBillerReady(UnibillState.SUCCESS);
 	}
 
-	public static void initiatePurchase(PurchasableItem purchasable, string developerPayload = "")
+	public static void initiatePurchase(PurchasableItem purchasable, string developerPayload)
 	{
 		if (onPurchaseFailed != null) onPurchaseFailed(purchasable);
 	}
@@ -51,6 +39,6 @@ public static class Unibiller
 	// For tests only: what the store would report after a paid purchase.
 	public static void CompletePurchaseForTest(PurchasableItem item)
 	{
-		if (onPurchaseCompleteEvent != null) onPurchaseCompleteEvent(new PurchaseEvent(item));
+		if (onPurchaseCompleteEvent != null) onPurchaseCompleteEvent(new PurchaseEvent());
 	}
 }

@@ -11,11 +11,10 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		sealed class Scene { public string name; public Action build; }
 		sealed class Invocation { public MonoBehaviour target; public string method; public float due; }
 
-		static readonly List<Scene> scenes = new List<Scene>();
-		static readonly List<KeyValuePair<int, bool>> loads = new List<KeyValuePair<int, bool>>();
+		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
+		static readonly List<(int index, bool additive)> loads = new List<(int, bool)>();
 		static readonly List<Object> doomed = new List<Object>();
 		static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
@@ -24,12 +23,11 @@ namespace UnityEngine
 		internal static string sceneName;
 		static int frame;
 
-		public static float FrameSeconds { get; set; } = 1f / 30f;
-		public static float RealDeltaTime { get; private set; }
+		public const float FrameSeconds = 1f / 30f;
 		public static bool QuitRequested { get; internal set; }
 		public static IEnumerable<GameObject> AllGameObjects { get { return objects.ToArray(); } }
 
-		public static void RegisterScene(string name, Action build) { scenes.Add(new Scene { name = name, build = build }); }
+		public static void RegisterScene(string name, Action build) { scenes.Add((name, build)); }
 
 		public static void ClearScenes() { scenes.Clear(); }
 
@@ -47,7 +45,6 @@ namespace UnityEngine
 			invokes.Clear();
 			frame = 0;
 			sceneName = null;
-			RealDeltaTime = 0f;
 			QuitRequested = false;
 			Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0f;
 			Time.timeScale = 1f;
@@ -56,16 +53,9 @@ namespace UnityEngine
 			Application.logCallback = null;
 		}
 
-		public static void Run(float seconds)
-		{
-			float end = Time.realtimeSinceStartup + seconds - FrameSeconds * 0.001f;
-			while (Time.realtimeSinceStartup < end) Frame();
-		}
-
 		public static void Frame()
 		{
 			frame++;
-			RealDeltaTime = FrameSeconds;
 			Time.realtimeSinceStartup += FrameSeconds;
 			Time.deltaTime = FrameSeconds * Time.timeScale;
 			Time.time += Time.deltaTime;
@@ -73,9 +63,9 @@ namespace UnityEngine
 			FlushDestroy();
 			while (loads.Count > 0)
 			{
-				KeyValuePair<int, bool> load = loads[0];
+				(int index, bool additive) = loads[0];
 				loads.RemoveAt(0);
-				Load(load.Key, load.Value);
+				Load(index, additive);
 			}
 			StartScripts();
 			if (Time.deltaTime > 0f)
@@ -86,7 +76,6 @@ namespace UnityEngine
 			Phase("Update");
 			RunCoroutines(false);
 			RunInvokes();
-			Phase("LateUpdate");
 			PostRender();
 			RunCoroutines(true);
 			FlushDestroy();
@@ -99,7 +88,7 @@ namespace UnityEngine
 		internal static void RequestLoad(int index, bool additive)
 		{
 			if (index < 0 || index >= scenes.Count) Debug.Write(LogType.Error, "Level couldn't be loaded because it has not been added to the build settings", "");
-			else loads.Add(new KeyValuePair<int, bool>(index, additive));
+			else loads.Add((index, additive));
 		}
 
 		static void Load(int index, bool additive)
@@ -142,7 +131,7 @@ namespace UnityEngine
 			foreach (Component c in g.comps.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null && !mb.destroyed) Send(mb, name, arg);
+				if (mb != null) Send(mb, name, arg);
 			}
 		}
 
@@ -155,7 +144,7 @@ namespace UnityEngine
 			return all;
 		}
 
-		static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.on && mb.go.activeInHierarchy; }
+		static bool Live(MonoBehaviour mb) { return mb.on && mb.go.activeInHierarchy; }
 
 		static void StartScripts()
 		{
@@ -190,8 +179,7 @@ namespace UnityEngine
 
 		internal static void Quit()
 		{
-			foreach (MonoBehaviour mb in Behaviours())
-				if (!mb.destroyed) Send(mb, "OnApplicationQuit");
+			foreach (MonoBehaviour mb in Behaviours()) Send(mb, "OnApplicationQuit");
 		}
 
 		// ---- components and activation
@@ -214,7 +202,7 @@ namespace UnityEngine
 				mb.awakeDone = true;
 				Send(mb, "Awake");
 			}
-			if (mb.on && !mb.destroyed) Send(mb, "OnEnable");
+			if (mb.on) Send(mb, "OnEnable");
 		}
 
 		static List<GameObject> Subtree(GameObject g)
@@ -238,7 +226,7 @@ namespace UnityEngine
 				foreach (Component c in sub[i].comps.ToArray())
 				{
 					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb == null || mb.destroyed) continue;
+					if (mb == null) continue;
 					if (now) Wake(mb);
 					else Sleep(mb);
 				}
@@ -268,7 +256,7 @@ namespace UnityEngine
 			foreach (GameObject g in made)
 				if (g.activeInHierarchy)
 					foreach (Component c in g.comps.ToArray())
-						if (c is MonoBehaviour && !c.destroyed) Wake((MonoBehaviour)c);
+						if (c is MonoBehaviour) Wake((MonoBehaviour)c);
 			return root;
 		}
 
@@ -378,10 +366,10 @@ namespace UnityEngine
 				foreach (GameObject x in sub)
 					if (x.activeInHierarchy)
 						foreach (Component c in x.comps.ToArray())
-							if (c is MonoBehaviour && ((MonoBehaviour)c).awakeDone && ((MonoBehaviour)c).on && !c.destroyed) Send((MonoBehaviour)c, "OnDisable");
+							if (c is MonoBehaviour && ((MonoBehaviour)c).awakeDone && ((MonoBehaviour)c).on) Send((MonoBehaviour)c, "OnDisable");
 				foreach (GameObject x in sub)
 					foreach (Component c in x.comps.ToArray())
-						if (c is MonoBehaviour && ((MonoBehaviour)c).awakeDone && !c.destroyed) Send((MonoBehaviour)c, "OnDestroy");
+						if (c is MonoBehaviour && ((MonoBehaviour)c).awakeDone) Send((MonoBehaviour)c, "OnDestroy");
 				foreach (GameObject x in sub)
 				{
 					x.destroyed = true;

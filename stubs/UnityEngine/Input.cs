@@ -73,11 +73,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			Array.Clear(held, 0, held.Length);
-			Array.Clear(pendingDown, 0, held.Length);
-			Array.Clear(pendingUp, 0, held.Length);
-			Array.Clear(down, 0, held.Length);
-			Array.Clear(up, 0, held.Length);
+			foreach (bool[] buttons in new[] { held, pendingDown, pendingUp, down, up }) Array.Clear(buttons);
 			pendingAxes.Clear();
 			axes.Clear();
 			pendingKeys.Clear();

@@ -16,8 +16,6 @@ namespace UnityEngine
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static float Cos(float f) { return MathF.Cos(f); }
 		public static int FloorToInt(float f) { return (int)MathF.Floor(f); }
-		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Lerp(float from, float to, float t) { return from + (to - from) * Clamp01(t); }
 		public static float Pow(float f, float p) { return MathF.Pow(f, p); }
 		public static float Sin(float f) { return MathF.Sin(f); }
@@ -205,22 +203,18 @@ namespace UnityEngine
 	{
 		public byte r, g, b, a;
 
-		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-
 		public static implicit operator Color32(Color c)
 		{
-			return new Color32(Byte(c.r), Byte(c.g), Byte(c.b), Byte(c.a));
+			return new Color32 { r = Byte(c.r), g = Byte(c.g), b = Byte(c.b), a = Byte(c.a) };
 		}
-		public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
 
 		static byte Byte(float f) { return (byte)MathF.Round(Mathf.Clamp01(f) * 255f); }
 	}
 
+	// Only handed to GUILayout.BeginArea and Texture2D.ReadPixels, which draw and read nothing here.
 	public struct Rect
 	{
-		public float x, y, width, height;
-
-		public Rect(float left, float top, float width, float height) { x = left; y = top; this.width = width; this.height = height; }
+		public Rect(float left, float top, float width, float height) { }
 	}
 
 	public struct Ray
@@ -241,7 +235,7 @@ namespace UnityEngine
 		// Distance to the entry point; negative when the ray starts inside (as Unity).
 		public bool IntersectRay(Ray ray, out float distance)
 		{
-			return Slab(ray.origin - center, ray.direction, extents, out distance, out int axis);
+			return Slab(ray.origin - center, ray.direction, extents, out distance, out _);
 		}
 
 		// Ray (origin o relative to the box centre, direction d) against a box of half size h.

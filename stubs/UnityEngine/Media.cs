@@ -12,19 +12,18 @@ namespace UnityEngine
 	{
 		[NonSerialized] readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 		[NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		internal string state;
 
 		public float speed { get; set; } = 1f;
 
 		public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
 		public void SetInteger(string name, int value) { ints[name] = value; }
 		public void SetBool(string name, bool value) { bools[name] = value; }
-		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
+		public void Play(string stateName, int layer, float normalizedTime) { }
 	}
 
 	public sealed class AudioClip : Object
 	{
-		public float length { get; set; } = 1f;
+		public float length { get; } = 1f;
 	}
 
 	// isPlaying stays true for the clip's length (real time) after Play or PlayOneShot.
@@ -126,8 +125,8 @@ namespace UnityEngine
 			MemoryStream png = new MemoryStream();
 			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
 			MemoryStream header = new MemoryStream();
-			header.Write(BigEndian(width), 0, 4);
-			header.Write(BigEndian(height), 0, 4);
+			header.Write(BigEndian((uint)width), 0, 4);
+			header.Write(BigEndian((uint)height), 0, 4);
 			header.Write(new byte[] { 8, 6, 0, 0, 0 }, 0, 5);
 			Chunk(png, "IHDR", header.ToArray());
 			MemoryStream data = new MemoryStream();
@@ -142,14 +141,13 @@ namespace UnityEngine
 		}
 
 		static byte[] BigEndian(uint v) { return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
-		static byte[] BigEndian(int v) { return BigEndian((uint)v); }
 
 		static void Chunk(Stream s, string type, byte[] body)
 		{
 			byte[] typed = new byte[4 + body.Length];
 			Encoding.ASCII.GetBytes(type, 0, 4, typed, 0);
 			Array.Copy(body, 0, typed, 4, body.Length);
-			s.Write(BigEndian(body.Length), 0, 4);
+			s.Write(BigEndian((uint)body.Length), 0, 4);
 			s.Write(typed, 0, typed.Length);
 			s.Write(BigEndian(Crc(typed)), 0, 4);
 		}
@@ -168,13 +166,10 @@ namespace UnityEngine
 
 	public sealed class ParticleSystem : Component
 	{
-		internal bool playing;
-		internal float simulated;
-
-		public float startLifetime { get; set; } = 5f;
-		public void Clear() { simulated = 0f; }
-		public void Play() { playing = true; }
-		public void Simulate(float t) { simulated += t; }
+		public float startLifetime { get; } = 5f;
+		public void Clear() { }
+		public void Play() { }
+		public void Simulate(float t) { }
 	}
 
 	public sealed class GUILayoutOption { }

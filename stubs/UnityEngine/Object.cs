@@ -29,7 +29,7 @@ namespace UnityEngine
 				if (!g.activeInHierarchy) continue;
 				if (type.IsInstanceOfType(g)) found.Add(g);
 				foreach (Component c in g.comps)
-					if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
+					if (type.IsInstanceOfType(c)) found.Add(c);
 			}
 			Array result = Array.CreateInstance(type, found.Count);
 			for (int i = 0; i < found.Count; i++) result.SetValue(found[i], i);
@@ -39,8 +39,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Engine.Clone((GameObject)original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject clone = Engine.Clone((GameObject)original, g => { g.transform.position = position; g.transform.rotation = rotation; });
-			return clone;
+			return Engine.Clone((GameObject)original, g => { g.transform.position = position; g.transform.rotation = rotation; });
 		}
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
@@ -57,25 +56,23 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> comps = new List<Component>();
 		internal bool active = true;
-		string tagName = "Untagged";
-		readonly Transform tr;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
-			tr = new Transform();
-			tr.go = this;
-			comps.Add(tr);
+			transform = new Transform();
+			transform.go = this;
+			comps.Add(transform);
 			Engine.objects.Add(this);
 		}
 
-		public Transform transform { get { return tr; } }
+		public Transform transform { get; }
 		public bool activeSelf { get { return active; } }
-		public bool activeInHierarchy { get { return active && (tr.par == null || tr.par.go.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return active && (transform.par == null || transform.par.go.activeInHierarchy); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public string tag { get { return tagName; } set { tagName = value; } }
+		public string tag { get; set; } = "Untagged";
 
 		public void SetActive(bool value)
 		{
@@ -93,7 +90,7 @@ namespace UnityEngine
 		{
 			List<GameObject> found = new List<GameObject>();
 			foreach (GameObject g in Engine.objects)
-				if (g.tagName == tag && g.activeInHierarchy) found.Add(g);
+				if (g.tag == tag && g.activeInHierarchy) found.Add(g);
 			return found.ToArray();
 		}
 

@@ -52,7 +52,6 @@ namespace UnityEngine
 					if (c is Rigidbody) bodies.Add((Rigidbody)c);
 			foreach (Rigidbody rb in bodies)
 			{
-				if (rb.destroyed) continue;
 				if (!rb.go.activeInHierarchy)
 				{
 					rb.swept = false;
@@ -139,8 +138,8 @@ namespace UnityEngine
 				}
 				else
 				{
-					Engine.SendAll(own.go, "OnCollisionEnter", new Collision(h.other, point, h.normal));
-					Engine.SendAll(h.other.go, "OnCollisionEnter", new Collision(own, point, -h.normal));
+					Engine.SendAll(own.go, "OnCollisionEnter", new Collision(h.other, point));
+					Engine.SendAll(h.other.go, "OnCollisionEnter", new Collision(own, point));
 				}
 			}
 			rb.touching = touching;
@@ -194,7 +193,7 @@ namespace UnityEngine
 			Vector3 n;
 			bool inside;
 			if (!Usable || !Cast(ray, Vector3.zero, out t, out n, out inside) || inside || t > distance) return false;
-			hitInfo = new RaycastHit(this, ray.GetPoint(t), n, t);
+			hitInfo = new RaycastHit(this, ray.GetPoint(t), t);
 			return true;
 		}
 
@@ -243,7 +242,6 @@ namespace UnityEngine
 
 	public sealed class SphereCollider : Collider
 	{
-		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 
 		float WorldRadius()
@@ -255,12 +253,12 @@ namespace UnityEngine
 		internal override Bounds WorldBounds()
 		{
 			float r = WorldRadius();
-			return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r) * 2f);
+			return new Bounds(transform.position, new Vector3(r, r, r) * 2f);
 		}
 
 		internal override bool Cast(Ray ray, Vector3 grow, out float t, out Vector3 normal, out bool inside)
 		{
-			Vector3 c = transform.TransformPoint(center);
+			Vector3 c = transform.position;
 			float r = WorldRadius() + Math.Max(grow.x, Math.Max(grow.y, grow.z));
 			Vector3 m = ray.origin - c;
 			float b = Vector3.Dot(m, ray.direction), q = m.sqrMagnitude - r * r, disc = b * b - q;
@@ -276,36 +274,32 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		Collider hitCollider;
 		internal float distance;
-		internal Vector3 normal;
 
-		internal RaycastHit(Collider c, Vector3 point, Vector3 normal, float distance)
+		internal RaycastHit(Collider c, Vector3 point, float distance)
 		{
-			hitCollider = c;
+			collider = c;
 			this.point = point;
-			this.normal = normal;
 			this.distance = distance;
 		}
 
-		public Collider collider { get { return hitCollider; } }
-		public Vector3 point { get; set; }
+		public Collider collider { get; }
+		public Vector3 point { get; }
 	}
 
 	public struct ContactPoint
 	{
-		internal ContactPoint(Vector3 point, Vector3 normal) { this.point = point; this.normal = normal; }
+		internal ContactPoint(Vector3 point) { this.point = point; }
 
 		public Vector3 point { get; }
-		public Vector3 normal { get; }
 	}
 
 	public class Collision
 	{
-		internal Collision(Collider other, Vector3 point, Vector3 normal)
+		internal Collision(Collider other, Vector3 point)
 		{
 			collider = other;
-			contacts = new[] { new ContactPoint(point, normal) };
+			contacts = new[] { new ContactPoint(point) };
 		}
 
 		public Collider collider { get; }
