@@ -69,16 +69,20 @@ public class CustomGameTests : HostTest
 		return screen.Contains("hud_Button_DrawBow \"Draw Bow\"\n") && !screen.Contains("splashScreen_");
 	}
 
-	/// <summary>Plays on (the human shooting as given, taps for the rest) until the screen shows the text.</summary>
+	/// <summary>
+	/// Plays on (the human shooting as given, tapping where the screen asks for it, else waiting: a blind tap can skip a
+	/// screen that is just appearing) until the screen shows the text; returns the screen once it has faded in.
+	/// </summary>
 	string PlayTo(string text, Func<string> humanShot)
 	{
 		for (int step = 0; step < 600; step++)
 		{
 			string screen = Do("show");
-			if (screen.Contains(text)) return screen;
+			if (screen.Contains(text)) return Do("wait 1", "show");
 			if (HumansTurn(screen)) Assert.Equal("", humanShot());
 			else if (screen.Contains("splashScreen_PreGame_Button_Start")) Do("click splashScreen_PreGame_Button_Start");
-			else Do("tap");
+			else if (screen.Contains(" \"Tap to continue\"\n")) Do("tap");
+			else Do("wait 0.5");
 		}
 		throw new Exception("never showed " + text);
 	}

@@ -237,25 +237,27 @@ public class PauseResumeTests : HostTest
 	public void SheepBleatAndAHitSheepLooksShockedTheCameraFollowsItAndTheShotScoresNothing()
 	{
 		StartCustomGame();
+		SheepController sheep = Find<SheepController>("sheep1");
+		// Shot as soon as it bleats: its next bleat comes 2 s or more later, so none turns its face before the look.
 		bool bleated = false;
-		for (int i = 0; i < 24 && !bleated; i++)
+		for (int frame = 0; frame < 360 && !bleated; frame++)
 		{
-			Do("wait 0.5");
-			bleated = new[] { "sheep1", "sheep2" }.Any(name => Find<AudioSource>(name).isPlaying && Texture(name + "_face") == "face_OpenedMouth");
+			Do("wait 0.03");
+			bleated = sheep.audioSource_Voice.isPlaying && Texture("sheep1_face") == "face_OpenedMouth";
 		}
 		Assert.True(bleated);
-		Do("wait 1");
 
 		Shoot(SheepYaw, SheepPitch);
 		string hit = Do("wait 0.5", "show");
 
-		SheepController sheep = Find<SheepController>("sheep1");
 		Assert.Equal("face_Shocked", Texture("sheep1_face"));
 		Assert.True(sheep.audioSource_Voice.isPlaying);
 		Assert.True(sheep.audioSource_HitSound.isPlaying);
 		Assert.Equal("sheep1", Find<Camera>("Main Camera").transform.parent.name);
 		Assert.Contains("achievementPanel_Title \"Baaaa that hurt!\"", hit);
 		string counted = Do("wait 3", "tap", "wait 2", "show");
+		// A bleat's open mouth closes before its sound ends, so the face is looked at once the sheep is quiet.
+		for (int frame = 0; frame < 40 && sheep.audioSource_Voice.isPlaying; frame++) Do("wait 0.03");
 		Assert.Equal("face_Normal", Texture("sheep1_face"));
 		Assert.Contains("hud_HighestScore_PlayerScore1 \"0\"", counted);
 		Assert.Contains("hud_HighestScore_NumShotsLeft \"3\"", counted);
