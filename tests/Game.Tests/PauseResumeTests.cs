@@ -38,21 +38,6 @@ public class PauseResumeTests : HostTest
 			"click levelChosen 3", "click levelsMenu_Button_RemoveLevel", "click levelsMenu_Button_OK" };
 	}
 
-	/// <summary>Draws the bow fully, aims by yaw and pitch (degrees; a full draw turns 0.6 degree per unit moved, at most 5 a frame), lets go.</summary>
-	string Shoot(float yaw, float pitch)
-	{
-		List<string> commands = new List<string> { "press hud_Button_DrawBow", "wait 1" };
-		while (Math.Abs(yaw) > 1e-4f || Math.Abs(pitch) > 1e-4f)
-		{
-			float y = Mathf.Clamp(yaw, -5f, 5f), p = Mathf.Clamp(pitch, -5f, 5f);
-			commands.Add(FormattableString.Invariant($"move {y / 0.6f} {p / 0.6f}"));
-			yaw -= y;
-			pitch -= p;
-		}
-		commands.Add("release");
-		return Do(commands.ToArray());
-	}
-
 	static T Find<T>(string name) where T : Component
 	{
 		return Engine.AllGameObjects.First(go => go.name == name && go.activeInHierarchy).GetComponent<T>();
