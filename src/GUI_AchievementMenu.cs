@@ -86,6 +86,11 @@ public class GUI_AchievementMenu : MonoBehaviour
 				HideMenuRightAway();
 				break;
 			case "messageShowAchievementsMenu":
+				// Players may have been made or deleted since Start. The redraw puts the label back
+				// on player 0, so the selection and the badges go back to that player too.
+				RedrawScrollPanel_Players();
+				selected_ButtonIndex = old_selectedButtonIndex = 0;
+				UpdateAchievementBadgesForSelectedPlayer();
 				EnableAndShow();
 				break;
 			case "messageGoBackOneScreen":

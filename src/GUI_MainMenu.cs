@@ -204,6 +204,7 @@ public class GUI_MainMenu : MonoBehaviour
 				case 0: // regular start
 					break;
 				case 3: // main menu
+					PlayerPrefs.SetInt("prefsStateOnQuit", 0);
 					mainMenu_Panel.Opacity = 1.0f;
 					break;
 				case 6: // custom game menu
@@ -229,6 +230,7 @@ public class GUI_MainMenu : MonoBehaviour
 					Application.LoadLevel("Scene1");
 					break;
 				default:
+					PlayerPrefs.SetInt("prefsStateOnQuit", 0);
 					mainMenu_Panel.Opacity = 1.0f;
 					break;
 				}

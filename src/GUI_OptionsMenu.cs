@@ -311,6 +311,7 @@ public class GUI_OptionsMenu : MonoBehaviour
 			// Broadcast straight after DeleteAll, so the main menu recreates the defaults and the
 			// default player before anything reads the emptied prefs.
 			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetInt("prefsStateOnQuit", 4);
 			new Message("allPreferencesWereJustReset");
 			ResetAllOptionsToDefaults();
 			areYouSure_DeleteAllRecords_FadeOut.Play();

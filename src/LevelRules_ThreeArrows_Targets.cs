@@ -1287,6 +1287,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 	Transform specialTargetTransform;
 	public void ArrowHitASpecialTarget( GameObject projectileGO, Vector3 contactPoint, string targetName, Transform targetTransform ) {
 		specialTargetTransform = targetTransform;
+		cameraController.SetFollowTransformWithCutSceneCamera(false);
 		ArrowHitANonTarget( contactPoint );
 	}
 	

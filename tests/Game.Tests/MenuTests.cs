@@ -227,6 +227,18 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
+	public void AchievementsListAPlayerMadeAfterTheMenuWasFirstShown()
+	{
+		Do("click Achievements", "key Escape", "click Adventure", "click choosePlayerMenu_Button_New",
+			"type newPlayer_TextBox_PlayerName Ann Page", "click newPlayer_Button_OK", "key Escape");
+
+		string list = Do("click Achievements", "show");
+
+		Assert.Contains("playerNameButton_Achievements \"Ann Page\"", list);
+		Assert.Contains("playerNameButton_Achievements \"John Smith\"", list);
+	}
+
+	[Fact]
 	public void HelpPagesGoForwardAndBack()
 	{
 		string first = Do("click Help", "show");
@@ -270,6 +282,29 @@ public class MenuTests : HostTest
 		Assert.True(session.HasQuit);
 		Assert.Equal("error: the app has quit\n", Do("show"));
 		Assert.Contains("numHumanPlayersSavedInPrefs", File.ReadAllText(prefs));
+	}
+
+	[Fact]
+	public void TheBackKeyOnTheMainMenuAsksBeforeQuittingAfterARestartFromAnotherMenu()
+	{
+		Do("click Options", "quit");
+
+		session = new HostSession(prefs);
+
+		Assert.Contains("areYouSure_Quit_Label \"Are you sure you want to quit?\"", Do("key Escape", "show"));
+	}
+
+	[Fact]
+	public void TheBackKeyLeavesOptionsAfterDeleteAllRecords()
+	{
+		Do("click Options", "click optionsMenu_Button_DeleteAllRecords", "click areYouSure_DeleteAllRecords_Button_Yes",
+			"click confirm_AllRecordsDeleted_Button_OK");
+
+		string main = Do("key Escape", "show");
+
+		Assert.DoesNotContain("menuOptions", main);
+		Assert.DoesNotContain("areYouSure", main);
+		Assert.Contains("  Options \"Options\"", main);
 	}
 
 	[Fact]

@@ -268,6 +268,22 @@ public class PauseResumeTests : HostTest
 	}
 
 	[Fact]
+	public void AfterATargetHitTheMissCutSceneOfAFlagHitNoLongerFollowsTheTarget()
+	{
+		StartCustomGame(OnlyLevel("21"));
+		Transform camera = Find<Camera>("Main Camera").transform;
+		Shoot(0f, CentrePitch);
+		Do("wait 1");
+		Assert.NotNull(camera.parent);
+		Do("wait 2", "tap", "wait 2");
+
+		Shoot(FlagYaw, FlagPitch);
+		Do("wait 1");
+
+		Assert.Null(camera.parent);
+	}
+
+	[Fact]
 	public void AHangingSignSwingsAndAFlagFlapsWhenHit()
 	{
 		StartCustomGame(OnlyLevel("21"));
