@@ -192,7 +192,7 @@ public class AchievementTracker : MonoBehaviour
 				
 				if (num3Bullseyes > 0)
 				{
-					multiplierString = "X" + num3Bullseyes;
+					multiplierString = "X" + (num3Bullseyes + 1);
 				}
 				
 				QueueAchievement (Types.achieve_3BullseyesInARow_Archery, multiplierString);
@@ -206,7 +206,7 @@ public class AchievementTracker : MonoBehaviour
 
 				if (num6Bullseyes > 0)
 				{
-					multiplierString = "X" + num6Bullseyes;
+					multiplierString = "X" + (num6Bullseyes + 1);
 				}
 				
 				QueueAchievement (Types.achieve_6BullseyesInARow_Archery, multiplierString);					
@@ -220,7 +220,7 @@ public class AchievementTracker : MonoBehaviour
 				
 				if (num10Bullseyes > 0)
 				{
-					multiplierString = "X" + num10Bullseyes;
+					multiplierString = "X" + (num10Bullseyes + 1);
 				}
 				
 				QueueAchievement (Types.achieve_10BullseyesInARow_Archery, multiplierString);			
@@ -273,7 +273,7 @@ public class AchievementTracker : MonoBehaviour
 
 				if (num3Bullseyes > 0)
 				{
-					multiplierString = "X" + num3Bullseyes;
+					multiplierString = "X" + (num3Bullseyes + 1);
 				}
 				
 				QueueAchievement (Types.achieve_3BullseyesInARow_Darts, multiplierString);
@@ -287,7 +287,7 @@ public class AchievementTracker : MonoBehaviour
 				
 				if (num6Bullseyes > 0)
 				{
-					multiplierString = "X" + num6Bullseyes;
+					multiplierString = "X" + (num6Bullseyes + 1);
 				}
 				
 				QueueAchievement (Types.achieve_6BullseyesInARow_Darts, multiplierString);					
@@ -301,7 +301,7 @@ public class AchievementTracker : MonoBehaviour
 
 				if (num10Bullseyes > 0)
 				{
-					multiplierString = "X" + num10Bullseyes;
+					multiplierString = "X" + (num10Bullseyes + 1);
 				}
 				
 				QueueAchievement (Types.achieve_10BullseyesInARow_Darts, multiplierString);			
@@ -335,7 +335,7 @@ public class AchievementTracker : MonoBehaviour
 
 				if (num3Tripple20s > 0)
 				{
-					multiplierString = "X" + num3Tripple20s;
+					multiplierString = "X" + (num3Tripple20s + 1);
 				}
 				
 				QueueAchievement (Types.achieve_3Triple20InARow, multiplierString);
@@ -652,7 +652,15 @@ public class AchievementTracker : MonoBehaviour
 				int numGroup100s = oldNumGamesWon / 100;
 				PlayerPrefs.SetInt(Types.achieve_Win100Games.prefKey + playerID, numGroup100s);
 				
-				QueueAchievement (Types.achieve_Win100Games, "X" + numGroup100s);
+				if (numGroup100s > 1)
+				{
+					QueueAchievement (Types.achieve_Win100Games, "X" + numGroup100s);
+				}
+
+				else
+				{
+					QueueAchievement (Types.achieve_Win100Games);
+				}
 			}
 
 

@@ -18,7 +18,7 @@ public class ArcheryTarget : MonoBehaviour {
 	public float animStartingPercent;
 	
 	public float animSpeed = 0.6f;
-	private float originalAnimSpeed = 0.6f;
+	private float originalAnimSpeed;
 	
 	public Transform objectControlledByAnimationPosition;
 	public Vector3 objectStartingPosition;
@@ -36,6 +36,10 @@ public class ArcheryTarget : MonoBehaviour {
 	public GameObject highlightSliceParent;
 	public GameObject highlightSlice;
 
+	void Awake() {
+		originalAnimSpeed = animSpeed;
+	}
+	
 	public void OnEnable() {
 		animator.speed = animSpeed;
 		
@@ -150,8 +154,8 @@ public class ArcheryTarget : MonoBehaviour {
 	}
 	
 	public void SlowAnimationSpeedToOneThird() {
-		// This divides the fixed originalAnimSpeed, not the inspector animSpeed, so repeated calls
-		// do not compound.
+		// This divides the inspector speed saved in Awake, not the current animSpeed, so repeated
+		// calls do not compound.
 		animSpeed = originalAnimSpeed / 3;	
 		
 		animator.speed = animSpeed;
@@ -167,7 +171,7 @@ public class ArcheryTarget : MonoBehaviour {
 		
 		yield return new WaitForEndOfFrame();
 
-		currentVelocity = (pos - this.transform.position) / Time.deltaTime;
+		currentVelocity = (this.transform.position - pos) / Time.deltaTime;
 	}
 	
 	public IEnumerator PlayOneShot(string paramName) {

@@ -92,8 +92,7 @@ public partial class CameraController : MonoBehaviour
 		// controller is enabled.
 		lm = (LevelMaster)GameObject.FindWithTag("GameController").GetComponent("LevelMaster");
 		
-		// Subscribes on every enable; there is no unsubscribe on disable, so the broadcast can
-		// only be left through removeYourselfFromTheBroadcast.
+		// Subscribes on every enable and leaves on disable, or on removeYourselfFromTheBroadcast.
 		Message.Broadcast+=OnBroadcast;
 		easingFunction = dfEasingFunctions.GetFunction(easingType);
 		
@@ -113,6 +112,11 @@ public partial class CameraController : MonoBehaviour
 				}
 			}
 		fadeCoverSprite = fadeCover.GetComponent<dfSprite>();
+	}
+	
+	void OnDisable()
+	{
+		Message.Broadcast-=OnBroadcast;
 	}
 	
 	void OnBroadcast(Message message)

@@ -62,10 +62,9 @@ public partial class CameraController : MonoBehaviour {
 		if(Time.time <= timeStepOneEnds)
 		{
 			FadeOutCrossHairs();
-			MoveCutSceneCameraToViewTargetBasedOnRound_Gradual(focusPoint, currentTime, timeStartingMovingCamera, timeStepOneEnds);
-			// Updated after the move, so the first frame passes currentTime equal to the start
-			// time and later frames pass the previous frame's time.
+			// Updated before the move, so each frame passes its own time.
 			currentTime=Time.time;
+			MoveCutSceneCameraToViewTargetBasedOnRound_Gradual(focusPoint, currentTime, timeStartingMovingCamera, timeStepOneEnds);
 		}	
 		else if(isStepComplete_2a==false)
 		{

@@ -16,6 +16,7 @@ float timeToCrossFade=0.25f;
 	float timeCrossFadeWillComplete;
 	
 	Color tempColor;
+	Texture2D screenCap;
 	
 	/// <summary>
 	/// Capture happens after the camera renders so ReadPixels copies the finished frame. The flag
@@ -25,8 +26,9 @@ float timeToCrossFade=0.25f;
 	{
 		if(grabScreenCapture==true)
 		{
-			//Get a screenshot of the game as seen by the main camera
-			Texture2D screenCap = new Texture2D(Screen.width,Screen.height);
+			//Get a screenshot of the game as seen by the main camera, in place of the last one
+			if(screenCap!=null) Destroy(screenCap);
+			screenCap = new Texture2D(Screen.width,Screen.height);
 			     
 			     screenCap.ReadPixels(new Rect(0,0,(float)Screen.width,(float)Screen.height),0,0);
 			     screenCap.Apply();

@@ -20,6 +20,11 @@ public class GUIWindowRight : MonoBehaviour
 		}
 	}
 	private bool mIsSubscribed;
+	
+	void OnDestroy()
+	{
+		Message.Broadcast -= OnBroadcast;
+	}
 	/// <summary>
 	/// Static, so every instance shows and appends to the same log.
 	/// </summary>

@@ -78,9 +78,12 @@ public class GUI_AchievementMenu : MonoBehaviour
 				break;
 			case "allPlayersWereJustSetBackToDefaults":
 				// This adds buttons without clearing old ones, and the redraw that follows clears
-				// and adds them again.
+				// and adds them again. The redraw puts the label back on player 0, so the
+				// selection and the badges go back to that player too.
 				LoadAllHumanPlayersIntoButtons();
 				RedrawScrollPanel_Players();
+				selected_ButtonIndex = old_selectedButtonIndex = 0;
+				UpdateAchievementBadgesForSelectedPlayer();
 				break;
 			case "messageHideAllMenusExceptMainRightAway":
 				HideMenuRightAway();

@@ -1002,6 +1002,11 @@ public class GUI_ChoosePlayerMenu : MonoBehaviour {
 		//Name
 		textBox_Edit_PlayerName.Text = selected_ButtonPlayerName; //You took this from the save button
 		
+		//Face and clothes of the selected player; the new player panel may have changed the previews
+		Properties_PlayerNameButton selectedButton = GetSelectedPlayerNameButton().GetComponent<Properties_PlayerNameButton>();
+		currentFacePreview = selectedButton.faceNumber;
+		currentOutfitPreview = selectedButton.outfitNumber;
+		
 		//Shown
 		panel_EditPlayer.Enable();
 		panel_EditPlayer_FadeIn.Play();
@@ -1103,6 +1108,7 @@ public class GUI_ChoosePlayerMenu : MonoBehaviour {
 		string newName = textBox_Edit_PlayerName.Text;
 		
 		scriptOfChangedButton.playerButtonName = newName;
+		selected_ButtonPlayerName = newName;
 		scriptOfChangedButton.faceNumber = currentFacePreview;
 		scriptOfChangedButton.outfitNumber = currentOutfitPreview;
 		

@@ -792,6 +792,7 @@ public class GUI_CustomGameMenu : MonoBehaviour
 		}
 		
 		numPlayerSlotsVisible =  0;
+		button_AddPlayerSlot.IsVisible = true;
 		
 		// VERY IMPORTANT TO DO, OTHERWISE WE WILL NEVER RESET THE NUMBER OF
 		// PLAYERS THAT ARE ACTUALLY IN PERSISTENT MEMORY!
@@ -826,14 +827,14 @@ public class GUI_CustomGameMenu : MonoBehaviour
 			// if the player we delete is the SAME player as the only player left in the slots
 			if (masterListIndex == fill_playerMasterListIndexInSlot)
 			{
-				// put the default player (master list index 0) in the first slot instead
+				// put the default player (master list index 0) in the slot it filled instead
 				playerSlotIndexes[fill_playerSlotIndex] = 0;
 				
 				
 				Properties_PlayerSlot p = CreatePlayerSlotPropertiesFromSavedIndex(0);
 				
 				p.player.playerMasterListIndex = 0;
-				p.playerSlotIndex = 0;
+				p.playerSlotIndex = fill_playerSlotIndex;
 				
 				AddPlayerPropertiesIntoSlot(p);
 				

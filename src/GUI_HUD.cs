@@ -281,30 +281,29 @@ public class GUI_HUD : MonoBehaviour
 			
 			if (minStarScoreOfThisLevel < maxStarScoreOfThisLevel) // this is for normal scoring, higher scores are better
 			{
-				// Higher-is-better bar: star marks sit at threshold / span, not (threshold - min)
-				// / span. Example: min 0, max 200, one star 50 gives a mark at 0.25 of the bar,
-				// 73.75 pixels from its left edge.
+				// Higher-is-better bar: star marks sit at (threshold - min) / span. Example: min 0,
+				// max 200, one star 50 gives a mark at 0.25 of the bar, 73.75 pixels from its left
+				// edge.
 				amountToFill = (maxStarScoreOfThisLevel - minStarScoreOfThisLevel);
 				
-				// The bar starts empty here and full in the lower-is-better branch, so the stars
-				// are set from whatever starOne/Two/ThreePercent hold before they are assigned
-				// below.
+				// The bar starts empty here and full in the lower-is-better branch, once the
+				// stars' marks are set.
+				starOnePercent = (float) (oneStarScoreOfThisLevel - minStarScoreOfThisLevel) / (float) amountToFill;
+				starTwoPercent = (float) (twoStarScoreOfThisLevel - minStarScoreOfThisLevel) / (float) amountToFill;
+				starThreePercent = (float) (threeStarScoreOfThisLevel - minStarScoreOfThisLevel) / (float) amountToFill;
 				UpdateStarBarFilledAmount(0f);
-				starOnePercent = (float) oneStarScoreOfThisLevel / (float) amountToFill;
-				starTwoPercent = (float) twoStarScoreOfThisLevel / (float) amountToFill;
-				starThreePercent = (float) threeStarScoreOfThisLevel / (float) amountToFill;
 			}
 			else // this if for cricket where lower scores are better
 			{
 				// Lower-is-better bar: the span is min minus max and each mark sits at 1 minus
-				// threshold / span. Example: min 100, max 20, two star 40 gives a span of 80 and a
-				// mark at 0.5.
+				// (threshold - max) / span. Example: min 100, max 20, two star 40 gives a span of
+				// 80 and a mark at 0.75.
 				amountToFill = (minStarScoreOfThisLevel - maxStarScoreOfThisLevel);
 				
+				starOnePercent = 1f - (float) (oneStarScoreOfThisLevel - maxStarScoreOfThisLevel) / (float) amountToFill;
+				starTwoPercent = 1f - (float) (twoStarScoreOfThisLevel - maxStarScoreOfThisLevel) / (float) amountToFill;
+				starThreePercent = 1f - (float) (threeStarScoreOfThisLevel - maxStarScoreOfThisLevel) / (float) amountToFill;
 				UpdateStarBarFilledAmount(1f);
-				starOnePercent = 1f - (float) oneStarScoreOfThisLevel / (float) amountToFill;
-				starTwoPercent = 1f - (float) twoStarScoreOfThisLevel  / (float) amountToFill;
-				starThreePercent = 1f - (float) threeStarScoreOfThisLevel  / (float) amountToFill;
 			}
 			
 			// Each star panel is centred on its mark by taking half its width off the bar
@@ -944,11 +943,10 @@ public class GUI_HUD : MonoBehaviour
 				largeHitScore_FadeUp_FadeDown_Fast.Play();
 				break;
 				
-			// Normal_Fast sets colour and scale but plays no tween, so the text stays at whatever
-			// opacity it last had.
 			case score_Normal_Fast:
 				largeHitScore.Color = Types.beige;
 				largeHitScore.TextScale = 1.0f;
+				largeHitScore_FadeUp_FadeDown_Fast.Play();
 				break;
 				
 			case score_Good_Fast:

@@ -268,7 +268,8 @@ public class GUI_LevelsMenu : MonoBehaviour
 				int tempLevelNumber;
 				// The level number comes from the selected available button's text.
 				int.TryParse(selected_Button_LevelAvailable.Text, out tempLevelNumber);				
-				AddLevelToListOfChosenLevels(tempLevelNumber);
+				if (list_SelectedLevels_ButtonGameObjects.Count < maxNumChosenLevelsAllowed)
+					AddLevelToListOfChosenLevels(tempLevelNumber);
 				break;				
 			case "levelsMenu_Button_RemoveLevel":
 				RemoveSelectedLevelFromListOfChosenLevels();
@@ -592,8 +593,8 @@ public class GUI_LevelsMenu : MonoBehaviour
 	
 	private void HighlightUpDownLevelArrowsBasedOnGivenIndex(int index)
 	{		
-		// With an empty list neither arrow applies.
-		if (list_SelectedLevels_ButtonGameObjects.Count == 0)
+		// With fewer than two entries neither arrow applies.
+		if (list_SelectedLevels_ButtonGameObjects.Count <= 1)
 		{
 			levelsMenu_Button_MoveLevelUp.Disable();
 			levelsMenu_Button_MoveLevelDown.Disable();		
@@ -601,7 +602,6 @@ public class GUI_LevelsMenu : MonoBehaviour
 			return;
 		}
 		
-		// A single entry has index 0 and takes this branch, which leaves Down enabled.
 		if (index == 0)
 		{
 			levelsMenu_Button_MoveLevelUp.Disable();
@@ -630,8 +630,8 @@ public class GUI_LevelsMenu : MonoBehaviour
 		//Initialise the chosen level list if there's nothing to load
 		if (numberOfChosenLevels==0) 
 		{			
-			// Defaults are one entry when only one level is allowed, otherwise three entries
-			// written as 0, 1 and 2.
+			// Defaults are one entry when only one level is allowed, otherwise levels 1, 2 and
+			// 3.
 			if (maxNumChosenLevelsAllowed==1)
 			{
 				PlayerPrefs.SetInt("numberOfChosenLevels", 1);
@@ -642,7 +642,7 @@ public class GUI_LevelsMenu : MonoBehaviour
 				PlayerPrefs.SetInt("numberOfChosenLevels", 3);
 				for (int i=0;i<3;i++)
 				{
-					PlayerPrefs.SetInt("chosenLevelNameBase" + i, i);
+					PlayerPrefs.SetInt("chosenLevelNameBase" + i, i + 1);
 				}				
 			}
 			

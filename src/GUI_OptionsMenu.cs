@@ -409,6 +409,9 @@ public class GUI_OptionsMenu : MonoBehaviour
 	{
 		fastAICheckBox.IsChecked = true;
 		fewerCutScenesCheckBox.IsChecked = false;
+		checkBox_Crosshair01.IsChecked = true;
+		checkBox_Crosshair02.IsChecked = false;
+		checkBox_Crosshair03.IsChecked = false;
 	}
 	
 	/// <summary>

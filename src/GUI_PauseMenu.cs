@@ -128,6 +128,9 @@ public class GUI_PauseMenu : MonoBehaviour
 		
 			// "Are you sure you want to restart?"
 			case "areYouSure_Restart_Button_Yes":
+				// Removing all powerUps before restarting the level
+				RemoveAllPowerUps();
+
 				// Hide all menus and just show the loading screen
 				loadingPanel.Enable();			
 				// Opacity is reset to 1 because an earlier fade-out may have left the panel

@@ -1101,7 +1101,7 @@ public class LevelPropArranger : MonoBehaviour
 		/// </summary>
 		IEnumerator LoadLocation (int locationAsInt)
 		{
-				GameObject go = new GameObject ();
+				GameObject go = null;
 		
 				if (locationAsInt == -1) // finale
 				{

@@ -1155,7 +1155,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 		int idealScoreBase = scoreKeeper.GetNextIdealScore_BaseForPlayer(curPlayerIndex);
 		int idealScoreModi = scoreKeeper.GetNextIdealScore_ModifierForPlayer(curPlayerIndex);
 		
-		Description_Shot description_Shot = ai_Archery_Darts.GetNextShot(iPlayerPos, iTargetPosition, iTargetCenter, targetType, gameType, fireStrengthMax, gGravityRegular, levelPropArranger.GetWindSpeed(), pType, roundScore, idealScoreBase, idealScoreModi, currentTargetRadius, -targetVelocity, targetAcceleration, currentTargetAT);
+		Description_Shot description_Shot = ai_Archery_Darts.GetNextShot(iPlayerPos, iTargetPosition, iTargetCenter, targetType, gameType, fireStrengthMax, gGravityRegular, levelPropArranger.GetWindSpeed(), pType, roundScore, idealScoreBase, idealScoreModi, currentTargetRadius, targetVelocity, targetAcceleration, currentTargetAT);
 		
 		if (description_Shot.fire) {
 			// The temporary object only turns the chosen rotation into a forward direction to

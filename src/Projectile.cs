@@ -63,6 +63,9 @@ public class Projectile : MonoBehaviour {
 	{
 		ageInAir = 0;
 		ageInGround = 0;
+		// A reused arrow starts fresh: a return to the pool scheduled for its last flight would
+		// otherwise stop this one.
+		CancelInvoke("changeTagToReady");
 	}
 	
 	public void FixedUpdate () 
@@ -88,7 +91,8 @@ public class Projectile : MonoBehaviour {
 			return;
 		}
 		
-		// Stuck arrows expire here; the Invoke afterwards runs on an object already made inactive.
+		// Stuck arrows expire here; the Invoke afterwards runs on an object already made inactive,
+		// unless the pool reuses it first, which cancels it.
 		if(tag == "inGround" && ageInGround >= lifeSpanInGround)
 		{
 			tag = "stopped";

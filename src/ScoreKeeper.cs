@@ -972,11 +972,11 @@ public class ScoreKeeper {
 		
 		if(minStarScore < maxStarScore)
 		{
-			fillAmount = GetStarMetric() / (maxStarScore - minStarScore);
+			fillAmount = (GetStarMetric() - minStarScore) / (maxStarScore - minStarScore);
 		}
 		else if(minStarScore > maxStarScore)
 		{
-			fillAmount = 1f - GetStarMetric() / (minStarScore - maxStarScore);
+			fillAmount = 1f - (GetStarMetric() - maxStarScore) / (minStarScore - maxStarScore);
 		}
 		
 		new Message_UpdatedStarBarFillAmount(Mathf.Clamp01(fillAmount));

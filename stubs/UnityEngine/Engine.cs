@@ -399,6 +399,11 @@ namespace UnityEngine
 			invokes.Add(new Invocation { target = mb, method = method, due = Time.time + delay });
 		}
 
+		internal static void CancelInvoke(MonoBehaviour mb, string method)
+		{
+			invokes.RemoveAll(i => i.target == mb && i.method == method);
+		}
+
 		static void RunInvokes()
 		{
 			foreach (Invocation inv in invokes.Where(i => i.due <= Time.time).OrderBy(i => i.due).ToArray())

@@ -167,6 +167,8 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 
+		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
+
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 	}
 

@@ -303,6 +303,12 @@ public class AdventureTests : HostTest
 		Assert.False(arrow.useGravity);
 		Assert.Equal(0f, arrow.velocity.x);
 		Assert.Equal(0f, arrow.velocity.y);
+
+		// A restart, like a quit, gives the power-ups up.
+		string restarted = Do("wait 4", "click hud_Button_Pause", "click pauseMenu_Button_Restart", "click areYouSure_Restart_Button_Yes",
+			"wait 3", "click splashScreen_PreGame_Button_GetPowerUps", "show");
+		Assert.Contains("button_GetPowerUps_SlowMotion \"Slow Motion\"\n", restarted);
+		Assert.Equal(0, PlayerPrefs.GetInt("prefsPowerUpSlowMotion"));
 	}
 
 	[Fact]

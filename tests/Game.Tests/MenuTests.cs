@@ -55,6 +55,10 @@ public class MenuTests : HostTest
 		Assert.Contains("editPlayer_TextBox_PlayerName \"Robin\"", edit);
 		string edited = Do("type editPlayer_TextBox_PlayerName Robin Hood", "click editPlayer_Button_OK", "show");
 		Assert.Contains("playerNameButton \"Robin Hood\"", edited);
+		string again = Do("click choosePlayerMenu_Button_New", "click newPlayer_Button_Cancel", "click choosePlayerMenu_Button_Edit", "show");
+		Assert.Contains("editPlayer_TextBox_PlayerName \"Robin Hood\"", again);
+		Assert.Contains("playerModelPreview face03 outfit02", again);
+		Do("click editPlayer_Button_OK");
 
 		string sure = Do("click playerNameButton John Smith", "click choosePlayerMenu_Button_Delete", "show");
 		Assert.Contains("areYouSure_DeletePlayer_Label \"Are you sure you want to delete this player?\"", sure);
@@ -126,6 +130,19 @@ public class MenuTests : HostTest
 		string removed = Do("click customGameMenu_Button_DeletePlayerSlot#3", "show");
 		Assert.DoesNotContain("AI Level 8", removed);
 		Assert.Equal(2, Count(removed, "customGameMenu_Button_PlayerSlot"));
+
+		// The only player left, in the second slot, is deleted: the default player takes that slot.
+		Do("click customGameMenu_Button_AddPlayerSlot", "click customGameMenu_Button_AddPlayerSlot",
+			"click customGameMenu_Button_PlayerSlot#4", "click choosePlayerMenu_Button_New", "type newPlayer_TextBox_PlayerName Robin",
+			"click newPlayer_Button_OK", "click playerNameButton Robin", "click choosePlayerMenu_Button_OK",
+			"click customGameMenu_Button_DeletePlayerSlot#1", "click customGameMenu_Button_DeletePlayerSlot#1",
+			"click customGameMenu_Button_PlayerSlot#1", "click playerNameButton Robin", "click choosePlayerMenu_Button_Delete",
+			"click areYouSure_DeletePlayer_Button_OK", "click choosePlayerMenu_Button_Cancel");
+		string slots = Do("show");
+		Assert.Contains("customGameMenu_Button_PlayerSlot \"Choose Player\"\n      customGameMenu_Button_DeletePlayerSlot\n", slots);
+		Assert.Contains("customGameMenu_Button_PlayerSlot \"John Smith\"", slots);
+		Assert.DoesNotContain("Robin", slots);
+		Assert.Equal(1, PlayerPrefs.GetInt("numPlayersLoadedIntoPlayerSlots"));
 	}
 
 	[Fact]
