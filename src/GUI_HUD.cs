@@ -288,9 +288,9 @@ public class GUI_HUD : MonoBehaviour
 				
 				// The bar starts empty here and full in the lower-is-better branch, once the
 				// stars' marks are set.
-				starOnePercent = (float) (oneStarScoreOfThisLevel - minStarScoreOfThisLevel) / (float) amountToFill;
-				starTwoPercent = (float) (twoStarScoreOfThisLevel - minStarScoreOfThisLevel) / (float) amountToFill;
-				starThreePercent = (float) (threeStarScoreOfThisLevel - minStarScoreOfThisLevel) / (float) amountToFill;
+				starOnePercent = (oneStarScoreOfThisLevel - minStarScoreOfThisLevel) / amountToFill;
+				starTwoPercent = (twoStarScoreOfThisLevel - minStarScoreOfThisLevel) / amountToFill;
+				starThreePercent = (threeStarScoreOfThisLevel - minStarScoreOfThisLevel) / amountToFill;
 				UpdateStarBarFilledAmount(0f);
 			}
 			else // this if for cricket where lower scores are better
@@ -300,9 +300,9 @@ public class GUI_HUD : MonoBehaviour
 				// 80 and a mark at 0.75.
 				amountToFill = (minStarScoreOfThisLevel - maxStarScoreOfThisLevel);
 				
-				starOnePercent = 1f - (float) (oneStarScoreOfThisLevel - maxStarScoreOfThisLevel) / (float) amountToFill;
-				starTwoPercent = 1f - (float) (twoStarScoreOfThisLevel - maxStarScoreOfThisLevel) / (float) amountToFill;
-				starThreePercent = 1f - (float) (threeStarScoreOfThisLevel - maxStarScoreOfThisLevel) / (float) amountToFill;
+				starOnePercent = 1f - (oneStarScoreOfThisLevel - maxStarScoreOfThisLevel) / amountToFill;
+				starTwoPercent = 1f - (twoStarScoreOfThisLevel - maxStarScoreOfThisLevel) / amountToFill;
+				starThreePercent = 1f - (threeStarScoreOfThisLevel - maxStarScoreOfThisLevel) / amountToFill;
 				UpdateStarBarFilledAmount(1f);
 			}
 			
