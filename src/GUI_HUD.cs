@@ -699,7 +699,7 @@ public class GUI_HUD : MonoBehaviour
 		// Maps cricket hit status codes to mark sprites. 0 means no mark, 1 and 2 mean one and two
 		// slashes, 100 and 104 mean a circle. Any code not in this table throws
 		// KeyNotFoundException at the lookups below.
-		Dictionary<int,string> dt = new Dictionary<int, string>(){{0, string.Empty}, {1, cs1}, {2,cs2}, {100,cc},{104,cc},{101,string.Empty},{102, cs1}, {103, cs2}};
+		Dictionary<int,string> markSpriteForHitStatus = new Dictionary<int, string>(){{0, string.Empty}, {1, cs1}, {2,cs2}, {100,cc},{104,cc},{101,string.Empty},{102, cs1}, {103, cs2}};
 
 		int[] totalScores = scoreKeeper.GetTotalScoresOfAllPlayers();
 		int hitStatus;
@@ -733,39 +733,39 @@ public class GUI_HUD : MonoBehaviour
 				score_Cricket_HorizontalLines[i].IsVisible = true;
 				
 				hitStatus = scoreKeeper.GetCricketHitStatus(i, 15);
-				score_Cricket_15[i].SpriteName = dt[hitStatus];
+				score_Cricket_15[i].SpriteName = markSpriteForHitStatus[hitStatus];
 				// Status 104 also shows the cross-out for that number across the whole board. It
 				// is enough for any one player to have it.
 				if(hitStatus == 104)
 					crossOuts[5].IsVisible = true;
 				
 				hitStatus = scoreKeeper.GetCricketHitStatus(i, 16);
-				score_Cricket_16[i].SpriteName = dt[hitStatus];
+				score_Cricket_16[i].SpriteName = markSpriteForHitStatus[hitStatus];
 				if(hitStatus == 104)
 					crossOuts[4].IsVisible = true;
 				
 				hitStatus = scoreKeeper.GetCricketHitStatus(i, 17);
-				score_Cricket_17[i].SpriteName = dt[hitStatus];
+				score_Cricket_17[i].SpriteName = markSpriteForHitStatus[hitStatus];
 				if(hitStatus == 104)
 					crossOuts[3].IsVisible = true;
 				
 				hitStatus = scoreKeeper.GetCricketHitStatus(i, 18);
-				score_Cricket_18[i].SpriteName = dt[hitStatus];
+				score_Cricket_18[i].SpriteName = markSpriteForHitStatus[hitStatus];
 				if(hitStatus == 104)
 					crossOuts[2].IsVisible = true;
 				
 				hitStatus = scoreKeeper.GetCricketHitStatus(i, 19);
-				score_Cricket_19[i].SpriteName = dt[hitStatus];
+				score_Cricket_19[i].SpriteName = markSpriteForHitStatus[hitStatus];
 				if(hitStatus == 104)
 					crossOuts[1].IsVisible = true;
 				
 				hitStatus = scoreKeeper.GetCricketHitStatus(i, 20);
-				score_Cricket_20[i].SpriteName = dt[hitStatus];
+				score_Cricket_20[i].SpriteName = markSpriteForHitStatus[hitStatus];
 				if(hitStatus == 104)
 					crossOuts[0].IsVisible = true;
 				
 				hitStatus = scoreKeeper.GetCricketHitStatus(i, 25);
-				score_Cricket_Bull[i].SpriteName = dt[hitStatus];
+				score_Cricket_Bull[i].SpriteName = markSpriteForHitStatus[hitStatus];
 				if(hitStatus == 104)
 					crossOuts[6].IsVisible = true;
 
