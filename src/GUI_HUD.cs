@@ -500,7 +500,7 @@ public class GUI_HUD : MonoBehaviour
 	{
 		button_DrawBow.Enable();
 		// Control type 3 never gets the zoom button.
-		if (controlType == 3)
+		if (controlType == Types.controlType_Touch)
 		{
 			button_Zoom.Disable();
 		}
@@ -515,7 +515,7 @@ public class GUI_HUD : MonoBehaviour
 	private void UpdateControlType()
 	{
 		// Control type 1 is used when none has been saved.
-		controlType = PlayerPrefs.GetInt("controlTypeChosen",1);
+		controlType = PlayerPrefs.GetInt("controlTypeChosen",Types.controlType_Gyroscope);
 		
 		ShowDrawBowButtons();
 	}
@@ -564,8 +564,8 @@ public class GUI_HUD : MonoBehaviour
 		
 		// This only disables zoom for type 3 and never enables it. Enabling is left to
 		// ShowDrawBowButtons.
-		controlType = PlayerPrefs.GetInt("controlTypeChosen",1);
-		if (controlType == 3)
+		controlType = PlayerPrefs.GetInt("controlTypeChosen",Types.controlType_Gyroscope);
+		if (controlType == Types.controlType_Touch)
 		{
 			button_Zoom.Disable();
 		}
@@ -575,8 +575,8 @@ public class GUI_HUD : MonoBehaviour
 		// the cricket panel. Other values leave the panels as they were.
 		switch (gameType)
 		{
-			case 0:
-			case 2:
+			case Types.game_HighestScore:
+			case Types.game_301:
 				scorePanel_HighestScore.IsVisible = true;
 				scorePanel_Cricket.IsVisible = false;
 				if (numberOfPlayers == 1)
@@ -588,17 +588,17 @@ public class GUI_HUD : MonoBehaviour
 					scoreType.Text = "Total Scores";	
 				}
 				break;
-			case 1:
+			case Types.game_AroundTheWorld:
 				scorePanel_HighestScore.IsVisible = true;
 				scorePanel_Cricket.IsVisible = false;
 				scoreType.Text = "Next Number to Hit";
 				break;
-			case 3:
+			case Types.game_Cricket:
 				UpdateCricketScoreHUD();
 				break;
 		}
 		
-		if (gameType != 3) // Cricket is the only game type that does not use the HightestScoreHUD
+		if (gameType != Types.game_Cricket) // Cricket is the only game type that does not use the HightestScoreHUD
 		{
 			
 			
@@ -608,7 +608,7 @@ public class GUI_HUD : MonoBehaviour
 			numShotsLeft.Text = scoreKeeper.GetNumberOfArrowsLeftInTurnOfCurrentPlayer().ToString();
 			
 			
-			if (gameType == 1) // show next ideal score of the round
+			if (gameType == Types.game_AroundTheWorld) // show next ideal score of the round
 			{
 				
 				int[] nextIdealScores = scoreKeeper.GetNextIdealScoresOfAllPlayers();
@@ -699,7 +699,7 @@ public class GUI_HUD : MonoBehaviour
 		// Maps cricket hit status codes to mark sprites. 0 means no mark, 1 and 2 mean one and two
 		// slashes, 100 and 104 mean a circle. Any code not in this table throws
 		// KeyNotFoundException at the lookups below.
-		Dictionary<int,string> markSpriteForHitStatus = new Dictionary<int, string>(){{0, string.Empty}, {1, cs1}, {2,cs2}, {100,cc},{104,cc},{101,string.Empty},{102, cs1}, {103, cs2}};
+		Dictionary<int,string> markSpriteForHitStatus = new Dictionary<int, string>(){{0, string.Empty}, {1, cs1}, {2,cs2}, {Types.cricket_openByMe,cc},{Types.cricket_closed,cc},{Types.cricket_openByOpponent_closed0,string.Empty},{Types.cricket_openByOpponent_closed1, cs1}, {Types.cricket_openByOpponent_closed2, cs2}};
 
 		int[] totalScores = scoreKeeper.GetTotalScoresOfAllPlayers();
 		int hitStatus;
@@ -736,37 +736,37 @@ public class GUI_HUD : MonoBehaviour
 				score_Cricket_15[i].SpriteName = markSpriteForHitStatus[hitStatus];
 				// Status 104 also shows the cross-out for that number across the whole board. It
 				// is enough for any one player to have it.
-				if(hitStatus == 104)
+				if(hitStatus == Types.cricket_closed)
 					crossOuts[5].IsVisible = true;
 				
 				hitStatus = scoreKeeper.GetCricketHitStatus(i, 16);
 				score_Cricket_16[i].SpriteName = markSpriteForHitStatus[hitStatus];
-				if(hitStatus == 104)
+				if(hitStatus == Types.cricket_closed)
 					crossOuts[4].IsVisible = true;
 				
 				hitStatus = scoreKeeper.GetCricketHitStatus(i, 17);
 				score_Cricket_17[i].SpriteName = markSpriteForHitStatus[hitStatus];
-				if(hitStatus == 104)
+				if(hitStatus == Types.cricket_closed)
 					crossOuts[3].IsVisible = true;
 				
 				hitStatus = scoreKeeper.GetCricketHitStatus(i, 18);
 				score_Cricket_18[i].SpriteName = markSpriteForHitStatus[hitStatus];
-				if(hitStatus == 104)
+				if(hitStatus == Types.cricket_closed)
 					crossOuts[2].IsVisible = true;
 				
 				hitStatus = scoreKeeper.GetCricketHitStatus(i, 19);
 				score_Cricket_19[i].SpriteName = markSpriteForHitStatus[hitStatus];
-				if(hitStatus == 104)
+				if(hitStatus == Types.cricket_closed)
 					crossOuts[1].IsVisible = true;
 				
 				hitStatus = scoreKeeper.GetCricketHitStatus(i, 20);
 				score_Cricket_20[i].SpriteName = markSpriteForHitStatus[hitStatus];
-				if(hitStatus == 104)
+				if(hitStatus == Types.cricket_closed)
 					crossOuts[0].IsVisible = true;
 				
 				hitStatus = scoreKeeper.GetCricketHitStatus(i, 25);
 				score_Cricket_Bull[i].SpriteName = markSpriteForHitStatus[hitStatus];
-				if(hitStatus == 104)
+				if(hitStatus == Types.cricket_closed)
 					crossOuts[6].IsVisible = true;
 
 				score_Cricket_15[i].IsVisible = true;
@@ -869,7 +869,7 @@ public class GUI_HUD : MonoBehaviour
 		int gameType = scoreKeeper.GetGameType();
 		// In total-score games the pop-up grows with the score: up to 3 gives 0.8, up to 6 gives
 		// 1.0, up to 9 gives 1.2, and 10 or more gives 1.4.
-		if ((gameType == 0) || (gameType == 2))
+		if ((gameType == Types.game_HighestScore) || (gameType == Types.game_301))
 		{
 			int lastHitScore = scoreKeeper.GetLastHitScoreInt();
 			if (lastHitScore <= 3)
