@@ -564,7 +564,7 @@ public class GUI_SplashScreens : MonoBehaviour
 		preGame_GameName.Text = temp_GameName;
 		
 		// -1 is the stored marker for no limit on turns or arrows and is shown as "Unlimited".
-		if ( temp_NumTurns == -1 )
+		if ( temp_NumTurns == Types.numberOfTurns_unlimited )
 		{
 			preGame_NumTurns.Text = "Unlimited";
 		}
@@ -572,7 +572,7 @@ public class GUI_SplashScreens : MonoBehaviour
 		{
 			preGame_NumTurns.Text = temp_NumTurns.ToString();
 		}
-		if ( temp_NumArrowsPerTurn == -1 )
+		if ( temp_NumArrowsPerTurn == Types.numberOfArrowsPerRoundUnlimited )
 		{
 			preGame_ArrowsPerTurn.Text = "Unlimited";
 		}
@@ -584,7 +584,7 @@ public class GUI_SplashScreens : MonoBehaviour
 		preGame_LevelName.Text = "Level " + scoreKeeper.GetCurrentLevelName();
 		
 		// The round line is shown only for game type 0; other types clear it.
-		if ( temp_GameType != 0 )
+		if ( temp_GameType != Types.game_HighestScore )
 		{
 			preGame_RoundNumOfTotal.Text = string.Empty;
 		}
@@ -614,7 +614,7 @@ public class GUI_SplashScreens : MonoBehaviour
 				
 				// Scores are shown only for game types 0 and 2; temp_Scores must hold at least as
 				// many entries as there are players.
-				if ( temp_GameType == 0 || temp_GameType == 2 )
+				if ( temp_GameType == Types.game_HighestScore || temp_GameType == Types.game_301 )
 				{
 					preGame_PlayerScores[i].IsVisible = true;
 					preGame_PlayerScores[i].Text = temp_Scores[i].ToString();
@@ -762,7 +762,7 @@ public class GUI_SplashScreens : MonoBehaviour
 			this.whoWins.OutlineColor = Types.black;
 			this.whoWins.OutlineSize = 2;
 		}
-		else if ( temp_WinningPlayerString == "It's a Tie!" || temp_WinningPlayerType != 0 )
+		else if ( temp_WinningPlayerString == "It's a Tie!" || temp_WinningPlayerType != Types.human )
 		{
 			this.whoWins.Color = Types.beige;
 			this.whoWins.Outline = true;
@@ -816,7 +816,7 @@ public class GUI_SplashScreens : MonoBehaviour
 			
 			// Winning type 0 is treated as the human winning the adventure level; only then are
 			// stars shown.
-			if ( temp_WinningPlayerType == 0 )
+			if ( temp_WinningPlayerType == Types.human )
 			{
 				buttonPanel_Custom.enabled = false;
 				buttonPanel_Custom.IsVisible = false;
@@ -1121,7 +1121,7 @@ public class GUI_SplashScreens : MonoBehaviour
 				// Level number comes from the first chosen-level key; at 50 or above the adventure
 				// is finished and the finale is shown instead of loading another level.
 				int tempLevelNum = PlayerPrefs.GetInt("chosenLevelNameBase" + 0);
-				if ( tempLevelNum < 50 ) 
+				if ( tempLevelNum < Types.totalNumberOfAdventureLevels ) 
 				{
 					loadingPanel.Enable();
 					loadingPanel.Opacity = 1.0f;
