@@ -1144,7 +1144,7 @@ public class GUI_CustomGameMenu : MonoBehaviour
 				
 				PlayerPrefs.SetInt("playerPersistentID"+0, newID);
 				PlayerPrefs.SetString("playerName"+newID, "John Smith");
-				PlayerPrefs.SetInt("playerType"+newID, 0);
+				PlayerPrefs.SetInt("playerType"+newID, Types.human);
 				PlayerPrefs.SetInt("playerFace"+newID, 1);
 				PlayerPrefs.SetInt("playerOutfit"+newID, 1);
 				PlayerPrefs.SetInt("adventureLevelStarRating_"+1+"_"+newID, 0);
@@ -1471,20 +1471,20 @@ public class GUI_CustomGameMenu : MonoBehaviour
 		
 		switch (dropdown_Game.SelectedIndex)
 		{
-			case 0: // Highest Score
-				gameType = 0;
+			case index_Game_HighestScore: // Highest Score
+				gameType = Types.game_HighestScore;
 				gameName = "Highest Score";
 				break;
-			case 1: // Around The World
-				gameType = 1;
+			case index_Game_AroundTheWorld: // Around The World
+				gameType = Types.game_AroundTheWorld;
 				gameName = "Around The World";
 				break;
-			case 2: // 301
-				gameType = 2;
+			case index_Game_301: // 301
+				gameType = Types.game_301;
 				gameName = "301";
 				break;
-			case 3: // Cricket
-				gameType = 3;
+			case index_Game_Cricket: // Cricket
+				gameType = Types.game_Cricket;
 				gameName = "Cricket";
 				break;
 		}
@@ -1494,11 +1494,11 @@ public class GUI_CustomGameMenu : MonoBehaviour
 		
 		switch (dropdown_Target.SelectedIndex)
 		{
-			case 0: // Archery
-				targetType = 0;
+			case index_Target_Archery: // Archery
+				targetType = Types.target_Archery;
 				break;
-			case 1: // Darts
-				targetType = 1;
+			case index_Target_Darts: // Darts
+				targetType = Types.target_Darts;
 				break;
 		}
 		
@@ -1506,11 +1506,11 @@ public class GUI_CustomGameMenu : MonoBehaviour
 		
 		// UNLIMITED rounds == -1
 		
-		if (dropdown_NumTurns.SelectedIndex == 0)
+		if (dropdown_NumTurns.SelectedIndex == index_NumTurns_Unlimited)
 		{
 			// Index 0 is "unlimited" and is saved as -1. Any other index n is saved as its count
 			// of 2n - 1 turns.
-			numTurns = -1;
+			numTurns = Types.numberOfTurns_unlimited;
 		}
 		else
 		{
