@@ -9,7 +9,7 @@ public class GUI_AdventureMenu : MonoBehaviour
 {
 	public GameObject prefab_Button_AdventureLevel;
 
-	private int totalNumButtons = 50;
+	private int totalNumButtons = Types.totalNumberOfAdventureLevels;
 
 	private PrefUtilities prefUtilities;
 
@@ -22,7 +22,7 @@ public class GUI_AdventureMenu : MonoBehaviour
 	/// <summary>
 	/// Must hold totalNumButtons slots, since buttons are stored at levelNumber - 1.
 	/// </summary>
-	GameObject[] adventureButtons = new GameObject[50];
+	GameObject[] adventureButtons = new GameObject[Types.totalNumberOfAdventureLevels];
 
 	private int chosenPlayerMasterListIndex;
 
