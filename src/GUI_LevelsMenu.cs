@@ -466,8 +466,7 @@ public class GUI_LevelsMenu : MonoBehaviour
 		
 		// y = 85 * index + 10, so the third entry (index 2) sits at 180.
 		button.RelativePosition = new Vector3(distanceFromLeftOfContainer, (distanceBetweenLevelButtons*list_SelectedLevels_ButtonGameObjects.Count)+10, 0);
-		string temp = p_levelNumber.ToString();
-		button.Text = temp;
+		button.Text = p_levelNumber.ToString();
 			
 		//Bind an event to perform when the button is clicked			
 		dfEventBinding eventBinding = button.GetComponent<dfEventBinding>();						
