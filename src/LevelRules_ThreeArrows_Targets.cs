@@ -50,10 +50,10 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 	const int gcallMethod_SwitchToAIPlayer = 1;
 	const int gcallMethod_TransitionTo_PreRound = 2;
 
-	const int gCameraTransition_WhooshWhoosh30Style = 0;
-	const int gCameraTransition_GhastlyDegredation = 1;
-	const int gCameraTransition_FadeToBlackLegacy = 2;
-	const int gCameraTransition_StayinAlive = 3;
+	const int gCameraTransition_CrossFade = 0;
+	const int gCameraTransition_FadeToWhite = 1;
+	const int gCameraTransition_FadeToBlack = 2;
+	const int gCameraTransition_FadeToTan = 3;
 	const int gCameraTransition_NoneAtAll = 4;
 
 	const string gPrefsCurrentRoundIndex = "prefsCurrentRoundIndex";
@@ -205,7 +205,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 	/// </summary>
 	public void RunInitialSteps() {
 		
-		cameraTransistionToUse = PlayerPrefs.GetInt("cameraTransistionToUse", gCameraTransition_StayinAlive);
+		cameraTransistionToUse = PlayerPrefs.GetInt("cameraTransistionToUse", gCameraTransition_FadeToTan);
 		
 		cameraCrossFade = go_Camera_Main.GetComponent<CameraCrossFade>();
 		
@@ -233,7 +233,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 	/// </summary>
 	public void RunInitialStepsFromResumingQuitGame() {
 		
-		cameraTransistionToUse = PlayerPrefs.GetInt("cameraTransistionToUse", gCameraTransition_StayinAlive);
+		cameraTransistionToUse = PlayerPrefs.GetInt("cameraTransistionToUse", gCameraTransition_FadeToTan);
 		
 		cameraCrossFade = go_Camera_Main.GetComponent<CameraCrossFade>();
 		
@@ -296,7 +296,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 			PutCorrectSkinOnPlayerModel();
 			break;
 		case "messageChangedCameraTransistionType" :
-			cameraTransistionToUse = PlayerPrefs.GetInt("cameraTransistionToUse", gCameraTransition_StayinAlive);
+			cameraTransistionToUse = PlayerPrefs.GetInt("cameraTransistionToUse", gCameraTransition_FadeToTan);
 			break;
 		}
 	}
@@ -1186,13 +1186,13 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 	/// later one after FadeInCoverComplete has set the flag.
 	/// </summary>
 	void HandleCameraTransistion( int methodName ) {
-		if ( gCameraTransition_WhooshWhoosh30Style == cameraTransistionToUse ) {
+		if ( gCameraTransition_CrossFade == cameraTransistionToUse ) {
 			readyToDrawModifiedCamera = StartCrossFadingCamera();
 			
 			if ( readyToDrawModifiedCamera ) {
 				CallPassedMethodName( methodName );
 			}
-		} else if ( gCameraTransition_GhastlyDegredation == cameraTransistionToUse ) {
+		} else if ( gCameraTransition_FadeToWhite == cameraTransistionToUse ) {
 			// noFadeYetStarted is shared by the three fade styles, so it is set back to true only
 			// after the action runs; leaving it false would stop every later transition from
 			// starting a fade.
@@ -1205,7 +1205,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 				cameraController.FadeFromWhite();
 				noFadeYetStarted = true;
 			}
-		} else if ( gCameraTransition_FadeToBlackLegacy == cameraTransistionToUse ) {
+		} else if ( gCameraTransition_FadeToBlack == cameraTransistionToUse ) {
 			if( noFadeYetStarted ) {
 				noFadeYetStarted = false;
 				cameraController.FadeToBlack();
@@ -1215,7 +1215,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 				cameraController.FadeFromBlack();
 				noFadeYetStarted = true;
 			}
-		} else if ( gCameraTransition_StayinAlive == cameraTransistionToUse ) {
+		} else if ( gCameraTransition_FadeToTan == cameraTransistionToUse ) {
 			if( noFadeYetStarted ) {
 				noFadeYetStarted = false;
 				cameraController.FadeToTan();
