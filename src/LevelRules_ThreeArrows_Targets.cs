@@ -38,8 +38,8 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 
 	const int gNo = 0;
 	const int gYes = 1;
-	const int gGameTypeHuntTheFox = 0;
-	const int gTargetTypeSimpleTargetNoDistraction = 0;
+	const int gGameTypeHighestScore = 0;
+	const int gTargetTypeArchery = 0;
 	const int gPlayerTypeIsHuman = 0;
 	const int gNoStateQuit = 0;
 	const int gLevelNumberFinale = -1;
@@ -178,8 +178,8 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 		Message.Broadcast += OnBroadcast;
 		
 		// grab prefs values, just in case
-		gameType = PlayerPrefs.GetInt("gameType", gGameTypeHuntTheFox);
-		targetType = PlayerPrefs.GetInt("targetType", gTargetTypeSimpleTargetNoDistraction);
+		gameType = PlayerPrefs.GetInt("gameType", gGameTypeHighestScore);
+		targetType = PlayerPrefs.GetInt("targetType", gTargetTypeArchery);
 		// Fast AI defaults to on when the pref has never been written.
 		fastAI = ( gYes == PlayerPrefs.GetInt("isFastAIEnabled", gYes) );
 		currentStep = PlayerPrefs.GetInt("oqLevelRulesCurrentStep", 1);
@@ -837,7 +837,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 		int levelBeaten = PlayerPrefs.GetInt("prefsAdventureShowFinaleNow", gNo);
 		
 		if ( gYes == levelBeaten ) {
-			levelPropArranger.ArrangePropsForThisLevelNumber( gLevelNumberFinale, gTargetTypeSimpleTargetNoDistraction, 0 );
+			levelPropArranger.ArrangePropsForThisLevelNumber( gLevelNumberFinale, gTargetTypeArchery, 0 );
 		} else {
 			levelPropArranger.ArrangePropsForThisLevelNumber( levelNumber, targetType, 0 );
 		}
