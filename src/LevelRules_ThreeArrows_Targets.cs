@@ -48,7 +48,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 
 	const int gcallMethod_SwitchToHumanPlayer = 0;
 	const int gcallMethod_SwitchToAIPlayer = 1;
-	const int gcallMethod_TransitionTo_PreRound = 2;
+	const int gcallMethod_CurrentStepPlusPlus = 2;
 
 	const int gCameraTransition_CrossFade = 0;
 	const int gCameraTransition_FadeToWhite = 1;
@@ -653,7 +653,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 				}
 			} else if ( 3 == currentStep ) {
 				// cross fade
-				HandleCameraTransistion(gcallMethod_TransitionTo_PreRound);
+				HandleCameraTransistion(gcallMethod_CurrentStepPlusPlus);
 			} else if ( 4 == currentStep ) {
 				// reset round and give out the new targetPositions
 				currentStep = 1;
@@ -759,7 +759,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 			PlayerPrefs.SetInt("prefsAdventureFinaleOpen_"+playerPersistentIDForThisIndex, 1);
 			if ( 1 == currentStep ) {
 				
-				HandleCameraTransistion(gcallMethod_TransitionTo_PreRound);
+				HandleCameraTransistion(gcallMethod_CurrentStepPlusPlus);
 				
 			} else if ( 2 == currentStep ) {
 				scoreKeeper.SetCurrentPlayerIndexTo0();
@@ -1233,7 +1233,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Maps the transition's action code to work. gcallMethod_TransitionTo_PreRound only bumps
+	/// Maps the transition's action code to work. gcallMethod_CurrentStepPlusPlus only bumps
 	/// currentStep, which moves the PostRound and finale step sequences to their next step.
 	/// </summary>
 	void CallPassedMethodName( int methodName ) {
@@ -1242,7 +1242,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 			SwitchToHumanPlayer();
 		} else if ( gcallMethod_SwitchToAIPlayer == methodName ) {
 			SwitchToAIPlayer();
-		} else if ( gcallMethod_TransitionTo_PreRound == methodName ) {
+		} else if ( gcallMethod_CurrentStepPlusPlus == methodName ) {
 			currentStep++;
 		}
 	}
