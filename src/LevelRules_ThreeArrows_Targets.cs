@@ -183,8 +183,8 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 		// Fast AI defaults to on when the pref has never been written.
 		fastAI = ( gYes == PlayerPrefs.GetInt("isFastAIEnabled", gYes) );
 		currentStep = PlayerPrefs.GetInt("oqLevelRulesCurrentStep", 1);
-		levelState = PlayerPrefs.GetInt("oqLevelState", 0);
-		levelStateBeforePause = PlayerPrefs.GetInt("oqLevelStateBeforePause", 0);
+		levelState = PlayerPrefs.GetInt("oqLevelState", gLevelStatePreRound);
+		levelStateBeforePause = PlayerPrefs.GetInt("oqLevelStateBeforePause", gLevelStatePreRound);
 		
 		listOfLevelNumbers.Clear();
 		listOfLevelNumbers.AddRange( p_listOfLevelNumbers );
@@ -214,7 +214,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 		// Passing -1 appears to turn off timed projectile reuse; arrows are instead recycled
 		// explicitly through ReuseAllArrows.
 		lm.Set_NumSecondsBeforeReuse_Projectile(-1);
-		levelState = 0;
+		levelState = gLevelStatePreRound;
 		
 		ResetRules_Round();
 		
@@ -309,8 +309,8 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 	
 		if ( gLevelStateSwitchToOtherPlayer_BlankScreenBeforeAdventureFinale == levelState ) {
 			PlayerPrefs.SetInt( "prefsPlayerLeftAGame", 1 );
-			PlayerPrefs.SetInt( "oqLevelState", 0 );
-			PlayerPrefs.SetInt( "oqLevelStateBeforePause", 0 );
+			PlayerPrefs.SetInt( "oqLevelState", gLevelStatePreRound );
+			PlayerPrefs.SetInt( "oqLevelStateBeforePause", gLevelStatePreRound );
 			PlayerPrefs.SetInt( "oqLevelRulesCurrentStep", 1 );
 			PlayerPrefs.SetInt( "prefsStateOnQuit", gNoStateQuit );
 		} else {
