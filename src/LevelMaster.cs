@@ -1005,20 +1005,20 @@ public class LevelMaster : MonoBehaviour
 			if(at != null)
 			{
 				// Check to see if it was fired by a fast AI, if it was, send true over so the cut-scene camera is left alone
-				bool fireAnimation = false;
+				bool hitByAFastAI = false;
 				
 				// Check to see if human (type 0) is the currently shooting player type
 				if(scoreKeeper.GetCurrentPlayerType() != 0)
 				{
 					if(scoreKeeper.GetIsCurrentPlayerFastAI())
 					{
-						fireAnimation = true;
+						hitByAFastAI = true;
 					}
 				}
 				
 				at.SetTargetType ( targetType );
 				
-				int hitScore = at.OnHit ( cameraController, projectileGO, intersectPoint, fireAnimation );
+				int hitScore = at.OnHit ( cameraController, projectileGO, intersectPoint, hitByAFastAI );
 				levelRules.ArrowHitATarget ( hitScore );
 			}
 
