@@ -183,11 +183,11 @@ public class LevelMaster : MonoBehaviour
 		// Determine if we are in adventure mode or not and adjust state accordingly
 		if(isGameAdventure == 1)
 		{
-			PlayerPrefs.SetInt ( "prefsStateOnQuit", 8 );		// Quit while in adventure mode
+			PlayerPrefs.SetInt ( "prefsStateOnQuit", Types.soqPlayingAdventureGame );		// Quit while in adventure mode
 		}
 		else
 		{
-			PlayerPrefs.SetInt ( "prefsStateOnQuit", 7 );		// Quit while in versus mode
+			PlayerPrefs.SetInt ( "prefsStateOnQuit", Types.soqPlayingCustomGame );		// Quit while in versus mode
 		}
 		
 		
@@ -425,9 +425,9 @@ public class LevelMaster : MonoBehaviour
 		
 		
 		// If numRounds == -1, it means we are in the AroundTheWorld mode where they play until they lose so just set it to numArrowsInRound to -1
-		if(numRounds == -1)
+		if(numRounds == Types.numberOfTurns_unlimited)
 		{
-			PlayerPrefs.SetInt ( "prefsNumArrowsPerRound", -1 );
+			PlayerPrefs.SetInt ( "prefsNumArrowsPerRound", Types.numberOfArrowsPerRoundUnlimited );
 		}
 		else
 		{
@@ -442,7 +442,7 @@ public class LevelMaster : MonoBehaviour
 		int stateOnQuit = PlayerPrefs.GetInt ( "prefsStateOnQuit", 0 );
 		
 		
-		if(stateOnQuit == 7	||	stateOnQuit == 8)
+		if(stateOnQuit == Types.soqPlayingCustomGame	||	stateOnQuit == Types.soqPlayingAdventureGame)
 		{
 			new Message ( "messageShowLoadingScreen" );
 			
@@ -496,7 +496,7 @@ public class LevelMaster : MonoBehaviour
 		
 		
 		// Game type 1 is the AroundTheWorld mode
-		if(gameType != 1)
+		if(gameType != Types.game_AroundTheWorld)
 		{
 			scoreKeeper.HideHighlightsOnTargetsUsedForAroundTheWorld();
 		}
@@ -518,7 +518,7 @@ public class LevelMaster : MonoBehaviour
 		lr.SetScoreKeeper (scoreKeeper);
 		lr.PassInInitialValues (levelNumberList);
 		
-		if(stateOnQuit == 7	||	stateOnQuit == 8)
+		if(stateOnQuit == Types.soqPlayingCustomGame	||	stateOnQuit == Types.soqPlayingAdventureGame)
 		{
 			lr.RunInitialStepsFromResumingQuitGame();
 		}
@@ -1008,7 +1008,7 @@ public class LevelMaster : MonoBehaviour
 				bool hitByAFastAI = false;
 				
 				// Check to see if human (type 0) is the currently shooting player type
-				if(scoreKeeper.GetCurrentPlayerType() != 0)
+				if(scoreKeeper.GetCurrentPlayerType() != Types.human)
 				{
 					if(scoreKeeper.GetIsCurrentPlayerFastAI())
 					{
