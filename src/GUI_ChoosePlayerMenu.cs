@@ -345,7 +345,7 @@ public class GUI_ChoosePlayerMenu : MonoBehaviour {
 	{
 		Texture newTexture = null;
 		
-        switch((mouseEvent.Source as dfControl).name)
+        switch(mouseEvent.Source.name)
 		{
 			
 			
@@ -391,11 +391,11 @@ public class GUI_ChoosePlayerMenu : MonoBehaviour {
 			
 			//Human Player Name Button clicked!
 			case "playerNameButton":
-				selected_ButtonIndex 			= (mouseEvent.Source as dfControl).GetComponent<Properties_PlayerNameButton>().index;
-				selected_ButtonPlayerName 		= (mouseEvent.Source as dfControl).GetComponent<Properties_PlayerNameButton>().playerButtonName;
+				selected_ButtonIndex 			= mouseEvent.Source.GetComponent<Properties_PlayerNameButton>().index;
+				selected_ButtonPlayerName 		= mouseEvent.Source.GetComponent<Properties_PlayerNameButton>().playerButtonName;
 				
-				currentFacePreview = (mouseEvent.Source as dfControl).GetComponent<Properties_PlayerNameButton>().faceNumber;
-				currentOutfitPreview = (mouseEvent.Source as dfControl).GetComponent<Properties_PlayerNameButton>().outfitNumber;
+				currentFacePreview = mouseEvent.Source.GetComponent<Properties_PlayerNameButton>().faceNumber;
+				currentOutfitPreview = mouseEvent.Source.GetComponent<Properties_PlayerNameButton>().outfitNumber;
 				
 				MakePlayerModelLookLikeTheSelectedPlayer();
 				HighlightThisPlayerNameButton(selected_ButtonIndex);
@@ -413,11 +413,11 @@ public class GUI_ChoosePlayerMenu : MonoBehaviour {
 			
 			//AI Player Name Button clicked!
 			case "AINameButton":
-				selected_ButtonIndex 			= (mouseEvent.Source as dfControl).GetComponent<Properties_PlayerNameButton>().index;
-				selected_ButtonPlayerName 		= (mouseEvent.Source as dfControl).GetComponent<Properties_PlayerNameButton>().playerButtonName;
+				selected_ButtonIndex 			= mouseEvent.Source.GetComponent<Properties_PlayerNameButton>().index;
+				selected_ButtonPlayerName 		= mouseEvent.Source.GetComponent<Properties_PlayerNameButton>().playerButtonName;
 				
-				currentFacePreview = (mouseEvent.Source as dfControl).GetComponent<Properties_PlayerNameButton>().faceNumber;
-				currentOutfitPreview = (mouseEvent.Source as dfControl).GetComponent<Properties_PlayerNameButton>().outfitNumber;
+				currentFacePreview = mouseEvent.Source.GetComponent<Properties_PlayerNameButton>().faceNumber;
+				currentOutfitPreview = mouseEvent.Source.GetComponent<Properties_PlayerNameButton>().outfitNumber;
 				
 				MakePlayerModelLookLikeTheSelectedPlayer();
 				HighlightThisPlayerNameButton(selected_ButtonIndex);
