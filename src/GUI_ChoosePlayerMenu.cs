@@ -965,19 +965,19 @@ public class GUI_ChoosePlayerMenu : MonoBehaviour {
 		}
 		
 		//Adventure Level Star Ratings
-		for(int i = 1; i <= 50; i++)
+		for(int i = 1; i <= Types.totalNumberOfAdventureLevels; i++)
 		{
 			PlayerPrefs.DeleteKey("adventureLevelStarRating_" + i + "_" + p);
 		}
 		
 		//adventureHighestScore_37_12345678
-		for(int i = 1; i <= 50; i++)
+		for(int i = 1; i <= Types.totalNumberOfAdventureLevels; i++)
 		{
 			PlayerPrefs.DeleteKey("adventureHighestScore_" + i + "_" + p);
 		}
 		
 		//adventureFewestArrowsUsed_37_12345678
-		for(int i = 1; i <= 50; i++)
+		for(int i = 1; i <= Types.totalNumberOfAdventureLevels; i++)
 		{
 			PlayerPrefs.DeleteKey("adventureFewestArrowsUsed_" + i + "_" + p);
 		}
@@ -1141,7 +1141,7 @@ public class GUI_ChoosePlayerMenu : MonoBehaviour {
 		PlayerPrefs.SetInt("playerPersistentID" + (numHumanPlayersSavedInPrefs - 1), personalID);
 		
 		//Save this new player's info, marked by personal ID
-		PlayerPrefs.SetInt("playerType" + personalID, 0); //human player
+		PlayerPrefs.SetInt("playerType" + personalID, Types.human); //human player
 		PlayerPrefs.SetString("playerName" + personalID, textBox_New_PlayerName.Text);
 		PlayerPrefs.SetInt("playerFace" + personalID, currentFacePreview);
 		PlayerPrefs.SetInt("playerOutfit" + personalID, currentOutfitPreview);
@@ -1156,7 +1156,7 @@ public class GUI_ChoosePlayerMenu : MonoBehaviour {
 		}
 		else
 		{
-			for(int i = 1; i <= 50; i++)
+			for(int i = 1; i <= Types.totalNumberOfAdventureLevels; i++)
 			{
 				PlayerPrefs.SetInt("adventureLevelStarRating_" + i + "_" + personalID, 0);
 			}
