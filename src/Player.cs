@@ -268,7 +268,7 @@ public class Player {
 		{
 			// Float division is needed before rounding up; integer division would drop the partial
 			// turn.
-			returnNum = Mathf.CeilToInt((float)(numArrowsLeftInRound / (float)numArrowsPerTurn));
+			returnNum = Mathf.CeilToInt(numArrowsLeftInRound / (float)numArrowsPerTurn);
 		}
 		return returnNum;
 	}
