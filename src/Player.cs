@@ -255,7 +255,7 @@ public class Player {
 		int returnNum = 0;
 		
 		// infinite turns...
-		if(numTurns == -1)
+		if(numTurns == Types.numberOfTurns_unlimited)
 		{
 			returnNum = numTurns;
 		}
