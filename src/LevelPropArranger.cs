@@ -280,7 +280,7 @@ public class LevelPropArranger : MonoBehaviour
 				// These are the Adventure level increase from the original game ---------------------------------------------
 
 				case 11: //1
-						wind_MinSpeed = (float)0.6f;
+						wind_MinSpeed = 0.6f;
 						wind_MaxSpeed = (float)1;
 						targetIntToUse = 1;
 						targetZ = (float)8;
@@ -290,8 +290,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 0;
 						break;
 				case 12: //2
-						wind_MinSpeed = (float)0.6f;
-						wind_MaxSpeed = (float)1.2f;
+						wind_MinSpeed = 0.6f;
+						wind_MaxSpeed = 1.2f;
 						targetIntToUse = 2;
 						targetZ = (float)8;
 						locationLayout = 2;
@@ -300,8 +300,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 90;
 						break;
 				case 13: //3
-						wind_MinSpeed = (float)0.6f;
-						wind_MaxSpeed = (float)1.4f;
+						wind_MinSpeed = 0.6f;
+						wind_MaxSpeed = 1.4f;
 						targetIntToUse = 1;
 						targetZ = (float)9;
 						locationLayout = 2;
@@ -310,8 +310,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 180;
 						break;
 				case 14: //4
-						wind_MinSpeed = (float)0.6f;
-						wind_MaxSpeed = (float)1.4f;
+						wind_MinSpeed = 0.6f;
+						wind_MaxSpeed = 1.4f;
 						targetIntToUse = 1;
 						targetZ = (float)9;
 						locationLayout = 2;
@@ -320,8 +320,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = -80;
 						break;
 				case 15: //5
-						wind_MinSpeed = (float)0.6f;
-						wind_MaxSpeed = (float)1.6f;
+						wind_MinSpeed = 0.6f;
+						wind_MaxSpeed = 1.6f;
 						targetIntToUse = 1;
 						targetZ = (float)10;
 						locationLayout = 2;
@@ -330,8 +330,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 10;
 						break;
 				case 16: //6
-						wind_MinSpeed = (float)0.6f;
-						wind_MaxSpeed = (float)1.6f;
+						wind_MinSpeed = 0.6f;
+						wind_MaxSpeed = 1.6f;
 						targetIntToUse = 1;
 						targetZ = (float)10;
 						locationLayout = 2;
@@ -340,8 +340,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 0;
 						break;
 				case 17: //7
-						wind_MinSpeed = (float)0.6f;
-						wind_MaxSpeed = (float)1.6f;
+						wind_MinSpeed = 0.6f;
+						wind_MaxSpeed = 1.6f;
 						targetIntToUse = 1;
 						targetZ = (float)10;
 						locationLayout = 2;
@@ -350,8 +350,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = -30;
 						break;
 				case 18: //8
-						wind_MinSpeed = (float)0.8f;
-						wind_MaxSpeed = (float)1.8f;
+						wind_MinSpeed = 0.8f;
+						wind_MaxSpeed = 1.8f;
 						targetIntToUse = 1;
 						targetZ = (float)11;
 						staticPlankLayout = 1;
@@ -361,8 +361,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 225;
 						break;
 				case 19: //9
-						wind_MinSpeed = (float)0.8f;
-						wind_MaxSpeed = (float)1.8f;
+						wind_MinSpeed = 0.8f;
+						wind_MaxSpeed = 1.8f;
 						targetIntToUse = 1;
 						targetZ = (float)11;
 						locationLayout = 2;
@@ -371,8 +371,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 68;
 						break;
 				case 20: //10
-						wind_MinSpeed = (float)0.8f;
-						wind_MaxSpeed = (float)1.8f;
+						wind_MinSpeed = 0.8f;
+						wind_MaxSpeed = 1.8f;
 						targetIntToUse = 1;
 						targetZ = (float)11;
 						locationLayout = 2;
@@ -392,8 +392,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 0;
 						break;
 				case 22: //12
-						wind_MinSpeed = (float)1.1f;
-						wind_MaxSpeed = (float)2.2f;
+						wind_MinSpeed = 1.1f;
+						wind_MaxSpeed = 2.2f;
 						targetIntToUse = 2;
 						targetZ = (float)12;
 						staticPlankLayout = 1;
@@ -403,8 +403,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 61;
 						break;
 				case 23: //13
-						wind_MinSpeed = (float)1.2f;
-						wind_MaxSpeed = (float)2.4f;
+						wind_MinSpeed = 1.2f;
+						wind_MaxSpeed = 2.4f;
 						targetIntToUse = 1;
 						targetZ = (float)12;
 						movingPlankLayout = 1;
@@ -414,8 +414,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = -152;
 						break;
 				case 24: //14
-						wind_MinSpeed = (float)1.4f;
-						wind_MaxSpeed = (float)2.8f;
+						wind_MinSpeed = 1.4f;
+						wind_MaxSpeed = 2.8f;
 						targetIntToUse = 1;
 						targetZ = (float)13;
 						locationLayout = 3;
@@ -424,7 +424,7 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = -196f;
 						break;
 				case 25: //15
-						wind_MinSpeed = (float)1.5f;
+						wind_MinSpeed = 1.5f;
 						wind_MaxSpeed = (float)3;
 						targetIntToUse = 2;
 						targetZ = (float)13;
@@ -434,7 +434,7 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = -256;
 						break;
 				case 26: //16
-						wind_MinSpeed = (float)1.5f;
+						wind_MinSpeed = 1.5f;
 						wind_MaxSpeed = (float)3;
 						targetIntToUse = 2;
 						targetZ = (float)13;
@@ -445,8 +445,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = -293;
 						break;
 				case 27: //17
-						wind_MinSpeed = (float)1.6f;
-						wind_MaxSpeed = (float)3.6f;
+						wind_MinSpeed = 1.6f;
+						wind_MaxSpeed = 3.6f;
 						targetIntToUse = 1;
 						targetZ = (float)13;
 						locationLayout = 3;
@@ -455,8 +455,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = -36;
 						break;
 				case 28: //18
-						wind_MinSpeed = (float)1.6f;
-						wind_MaxSpeed = (float)3.6f;
+						wind_MinSpeed = 1.6f;
+						wind_MaxSpeed = 3.6f;
 						targetIntToUse = 2;
 						targetZ = (float)14;
 						locationLayout = 3;
@@ -465,8 +465,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 45;
 						break;
 				case 29: //19
-						wind_MinSpeed = (float)1.8f;
-						wind_MaxSpeed = (float)3.8f;
+						wind_MinSpeed = 1.8f;
+						wind_MaxSpeed = 3.8f;
 						targetIntToUse = 1;
 						targetZ = (float)14;
 						movingPlankLayout = 2;
@@ -476,8 +476,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = -8;
 						break;
 				case 30: //20
-						wind_MinSpeed = (float)1.8f;
-						wind_MaxSpeed = (float)3.8f;
+						wind_MinSpeed = 1.8f;
+						wind_MaxSpeed = 3.8f;
 						targetIntToUse = 1;
 						targetZ = (float)14;
 						staticPlankLayout = 1;
@@ -499,8 +499,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 215;
 						break;
 				case 32: //2
-						wind_MinSpeed = (float)2.2f;
-						wind_MaxSpeed = (float)4.2f;
+						wind_MinSpeed = 2.2f;
+						wind_MaxSpeed = 4.2f;
 						targetIntToUse = 2;
 						targetZ = (float)15;
 						staticPlankLayout = 1;
@@ -510,8 +510,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 252;
 						break;
 				case 33: //3
-						wind_MinSpeed = (float)2.4f;
-						wind_MaxSpeed = (float)4.4f;
+						wind_MinSpeed = 2.4f;
+						wind_MaxSpeed = 4.4f;
 						targetIntToUse = 2;
 						targetZ = (float)16;
 						staticPlankLayout = 1;
@@ -521,8 +521,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 180;
 						break;
 				case 34: //4
-						wind_MinSpeed = (float)2.6f;
-						wind_MaxSpeed = (float)4.6f;
+						wind_MinSpeed = 2.6f;
+						wind_MaxSpeed = 4.6f;
 						targetIntToUse = 2;
 						targetZ = (float)16;
 						staticPlankLayout = 1;
@@ -544,8 +544,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 150;
 						break;
 				case 36: //6
-						wind_MinSpeed = (float)3.3f;
-						wind_MaxSpeed = (float)5.3f;
+						wind_MinSpeed = 3.3f;
+						wind_MaxSpeed = 5.3f;
 						targetIntToUse = 2;
 						targetZ = (float)17;
 						staticPlankLayout = 1;
@@ -555,8 +555,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 89;
 						break;
 				case 37: //7
-						wind_MinSpeed = (float)3.5f;
-						wind_MaxSpeed = (float)5.5f;
+						wind_MinSpeed = 3.5f;
+						wind_MaxSpeed = 5.5f;
 						targetIntToUse = 2;
 						targetZ = (float)18;
 						staticPlankLayout = 1;
@@ -566,8 +566,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 32;
 						break;
 				case 38: //8
-						wind_MinSpeed = (float)3.7f;
-						wind_MaxSpeed = (float)5.7f;
+						wind_MinSpeed = 3.7f;
+						wind_MaxSpeed = 5.7f;
 						targetIntToUse = 2;
 						targetZ = (float)19;
 						staticPlankLayout = 1;
@@ -577,8 +577,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 102;
 						break;
 				case 39: //9
-						wind_MinSpeed = (float)3.9f;
-						wind_MaxSpeed = (float)5.9f;
+						wind_MinSpeed = 3.9f;
+						wind_MaxSpeed = 5.9f;
 						targetIntToUse = 2;
 						targetZ = (float)19;
 						staticPlankLayout = 1;
@@ -610,8 +610,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 90;
 						break;
 				case 42: //2
-						wind_MinSpeed = (float)4.5f;
-						wind_MaxSpeed = (float)6.5f;
+						wind_MinSpeed = 4.5f;
+						wind_MaxSpeed = 6.5f;
 						targetIntToUse = 2;
 						targetZ = (float)17;
 						staticPlankLayout = 1;
@@ -632,8 +632,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = -90;
 						break;
 				case 44: //4
-						wind_MinSpeed = (float)5.5f;
-						wind_MaxSpeed = (float)7.5f;
+						wind_MinSpeed = 5.5f;
+						wind_MaxSpeed = 7.5f;
 						targetIntToUse = 2;
 						targetZ = (float)19;
 						staticPlankLayout = 1;
@@ -655,8 +655,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 180;
 						break;
 				case 46: //6
-						wind_MinSpeed = (float)6.5f;
-						wind_MaxSpeed = (float)8.5f;
+						wind_MinSpeed = 6.5f;
+						wind_MaxSpeed = 8.5f;
 						targetIntToUse = 2;
 						targetZ = (float)23;
 						movingPlankLayout = 3;
@@ -678,8 +678,8 @@ public class LevelPropArranger : MonoBehaviour
 						locationRotY = 90;
 						break;
 				case 48: //8
-						wind_MinSpeed = (float)7.5f;
-						wind_MaxSpeed = (float)9.5f;
+						wind_MinSpeed = 7.5f;
+						wind_MaxSpeed = 9.5f;
 						targetIntToUse = 1;
 						targetZ = (float)27;
 						movingPlankLayout = 4;
