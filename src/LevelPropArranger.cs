@@ -61,63 +61,39 @@ public class LevelPropArranger : MonoBehaviour
 
 		public int GetDistanceToTarget (int levelNumber)
 		{
-				int theTarget;
-		
 				// Every query runs the main method with infoToGet above 0. The level switch still
 				// runs, so targetZ, wind, location and plank fields now hold the queried level's
 				// values until the next call. Call ArrangePropsForThisLevelNumber with infoToGet 0
 				// after any queries, before reading GetTargetPosition or other state.
-				theTarget = (int)ArrangePropsForThisLevelNumber (levelNumber, 0, 1);
-		
-				return theTarget;
+				return (int)ArrangePropsForThisLevelNumber (levelNumber, 0, 1);
 		}
 
 		public int GetIsTargetMovingAsInt (int levelNumber)
 		{
-				int theTarget;
-		
 				// Returns 1 when the level uses the moving target (targetIntToUse 2), otherwise 0.
-				theTarget = (int)ArrangePropsForThisLevelNumber (levelNumber, 0, 2);
-		
-				return theTarget;
+				return (int)ArrangePropsForThisLevelNumber (levelNumber, 0, 2);
 		}
 
 		public int GetLevelLocationAsInt (int levelNumber)
 		{
-				int theTarget;
-		
-				theTarget = (int)ArrangePropsForThisLevelNumber (levelNumber, 0, 3);
-		
-				return theTarget;
+				return (int)ArrangePropsForThisLevelNumber (levelNumber, 0, 3);
 		}
 
 		public int GetPlanksUsedAsInt (int levelNumber)
 		{
-				int theTarget;
-		
 				// Returns staticPlankLayout * 5 + movingPlankLayout, in the range 0 to 19. For
 				// example, static 1 with moving 4 returns 9.
-				theTarget = (int)ArrangePropsForThisLevelNumber (levelNumber, 0, 4);
-		
-				return theTarget;
+				return (int)ArrangePropsForThisLevelNumber (levelNumber, 0, 4);
 		}
 
 		public float GetWindMin (int levelNumber)
 		{
-				float theTarget;
-		
-				theTarget = ArrangePropsForThisLevelNumber (levelNumber, 0, 5);
-		
-				return theTarget;
+				return ArrangePropsForThisLevelNumber (levelNumber, 0, 5);
 		}
 
 		public float GetWindMax (int levelNumber)
 		{
-				float theTarget;
-		
-				theTarget = ArrangePropsForThisLevelNumber (levelNumber, 0, 6);
-		
-				return theTarget;
+				return ArrangePropsForThisLevelNumber (levelNumber, 0, 6);
 		}
 
 		public void LoadAllEnvironmentsForFinale ()
