@@ -691,13 +691,13 @@ public class LevelPropArranger : MonoBehaviour
 		
 				// Step 2 -------------------------------------------- Getting info only
 		
-				float theGoTo;
+				float infoToReturn;
 		
 				// Query path: return early, before any PlayerPrefs write, scene change, random
 				// wind or message.
 				if (infoToGet != 0) {
 				
-						theGoTo = (float)0;
+						infoToReturn = (float)0;
 				
 						switch (infoToGet) {
 					
@@ -705,22 +705,22 @@ public class LevelPropArranger : MonoBehaviour
 						case 1:
 								// Distance reported is the truncated targetZ plus 10. For example,
 								// level 50 with targetZ 30 gives 40.
-								theGoTo = (int)targetZ + 10;
+								infoToReturn = (int)targetZ + 10;
 								break;
 					
 						// get is target moving - for GetIsTargetMovingAsInt(int levelNumber) 
 						case 2:
 								// Any targetIntToUse other than 1 or 2 leaves the result at 0.
 								if (targetIntToUse == 1) {
-										theGoTo = 0;
+										infoToReturn = 0;
 								} else if (targetIntToUse == 2) {
-										theGoTo = 1;
+										infoToReturn = 1;
 								}
 								break;
 					
 						// get level location - for GetLevelLocationAsInt(int levelNumber) 
 						case 3:
-								theGoTo = locationLayout;
+								infoToReturn = locationLayout;
 								break;
 					
 						// get plank layout int - for GetPlanksUsedAsInt(int levelNumber) 
@@ -731,76 +731,76 @@ public class LevelPropArranger : MonoBehaviour
 								case 0:
 										switch (movingPlankLayout) {
 										case 0:
-												theGoTo = (float)0;
+												infoToReturn = (float)0;
 												break;
 										case 1:
-												theGoTo = (float)1;
+												infoToReturn = (float)1;
 												break;
 										case 2:
-												theGoTo = (float)2;
+												infoToReturn = (float)2;
 												break;
 										case 3:
-												theGoTo = (float)3;
+												infoToReturn = (float)3;
 												break;
 										case 4:
-												theGoTo = (float)4;
+												infoToReturn = (float)4;
 												break;
 										}
 										break;
 								case 1:
 										switch (movingPlankLayout) {
 										case 0:
-												theGoTo = (float)5;
+												infoToReturn = (float)5;
 												break;
 										case 1:
-												theGoTo = (float)6;
+												infoToReturn = (float)6;
 												break;
 										case 2:
-												theGoTo = (float)7;
+												infoToReturn = (float)7;
 												break;
 										case 3:
-												theGoTo = (float)8;
+												infoToReturn = (float)8;
 												break;
 										case 4:
-												theGoTo = (float)9;
+												infoToReturn = (float)9;
 												break;
 										}
 										break;
 								case 2:
 										switch (movingPlankLayout) {
 										case 0:
-												theGoTo = (float)10;
+												infoToReturn = (float)10;
 												break;
 										case 1:
-												theGoTo = (float)11;
+												infoToReturn = (float)11;
 												break;
 										case 2:
-												theGoTo = (float)12;
+												infoToReturn = (float)12;
 												break;
 										case 3:
-												theGoTo = (float)13;
+												infoToReturn = (float)13;
 												break;
 										case 4:
-												theGoTo = (float)14;
+												infoToReturn = (float)14;
 												break;
 										}
 										break;
 								case 3:
 										switch (movingPlankLayout) {
 										case 0:
-												theGoTo = (float)15;
+												infoToReturn = (float)15;
 												break;
 										case 1:
-												theGoTo = (float)16;
+												infoToReturn = (float)16;
 												break;
 										case 2:
-												theGoTo = (float)17;
+												infoToReturn = (float)17;
 												break;
 										case 3:
-												theGoTo = (float)18;
+												infoToReturn = (float)18;
 												break;
 										case 4:
-												theGoTo = (float)19;
+												infoToReturn = (float)19;
 												break;
 										}
 										break;
@@ -809,16 +809,16 @@ public class LevelPropArranger : MonoBehaviour
 					
 						// get wind min - for GetWindMin(int levelNumber) 
 						case 5:
-								theGoTo = wind_MinSpeed;
+								infoToReturn = wind_MinSpeed;
 								break;
 					
 						// get wind max - for GetWindMax(int levelNumber) 
 						case 6:
-								theGoTo = wind_MaxSpeed;
+								infoToReturn = wind_MaxSpeed;
 								break;
 						}
 				
-						return theGoTo;
+						return infoToReturn;
 				}
 		
 		
@@ -1007,9 +1007,9 @@ public class LevelPropArranger : MonoBehaviour
 						// Simulates each cloud 10 to 90 percent of one lifetime ahead, so the sky
 						// starts filled instead of empty.
 						float thepercent = Random.Range ((float)0.1, (float)0.9);
-						ParticleSystem thetheparticlemz = theclouds [ii].GetComponent<ParticleSystem> ();
-						thetheparticlemz.Simulate (thetheparticlemz.startLifetime * thepercent);
-						thetheparticlemz.Play ();
+						ParticleSystem cloudParticles = theclouds [ii].GetComponent<ParticleSystem> ();
+						cloudParticles.Simulate (cloudParticles.startLifetime * thepercent);
+						cloudParticles.Play ();
 				}
 		
 				// The arrange path always returns 0. Only queries return level data.
