@@ -668,15 +668,15 @@ public class AchievementTracker : MonoBehaviour
 			// the array length throws. Every defeat is counted, but only the first is queued.
 			for (int i = 0; i < beatenAITypes.Count; i++)
 			{
-				int runThisTime = beatenAITypes[i];
+				int beatenAIType = beatenAITypes[i];
 
-				int numTimesDefeated = PlayerPrefs.GetInt(Types.beatAIAchieveArray[runThisTime - 1].prefKey + playerID, 0);
+				int numTimesDefeated = PlayerPrefs.GetInt(Types.beatAIAchieveArray[beatenAIType - 1].prefKey + playerID, 0);
 				numTimesDefeated ++;
-				PlayerPrefs.SetInt(Types.beatAIAchieveArray[runThisTime - 1].prefKey + playerID, numTimesDefeated);
+				PlayerPrefs.SetInt(Types.beatAIAchieveArray[beatenAIType - 1].prefKey + playerID, numTimesDefeated);
 
 				if (numTimesDefeated == 1)
 				{
-					QueueAchievement (Types.beatAIAchieveArray[runThisTime - 1]);
+					QueueAchievement (Types.beatAIAchieveArray[beatenAIType - 1]);
 				}
 			}
 
