@@ -163,7 +163,7 @@ public class AchievementTracker : MonoBehaviour
 		///////////////////////////////////////////////////////////////////////////////////////
 
 		// First bullseye, and 3, 6 and 10 bullseyes in a row
-		bool didHitArcheryBullsEye = targetType == 0 && bullsEye;
+		bool didHitArcheryBullsEye = targetType == Types.target_Archery && bullsEye;
 		// The streak counter lives in PlayerPrefs, so a run carries over into later games and
 		// sessions.
 		if (didHitArcheryBullsEye)
@@ -232,7 +232,7 @@ public class AchievementTracker : MonoBehaviour
 		
 		
 		// Archery player didnt hit a bullseye, reset the counter
-		else if (targetType == 0)
+		else if (targetType == Types.target_Archery)
 		{
 			// Only archery shots break the archery run; darts shots leave it untouched.
 			PlayerPrefs.SetInt("track_StringOfBullseyes_Archery" + playerID, 0);
@@ -248,7 +248,7 @@ public class AchievementTracker : MonoBehaviour
 		///////////////////////////////////////////////////////////////////////////////////////
 
 		// First bullseye, and 3, 6 and 10 bullseyes in a row
-		bool didHitDartsBullsEye = (targetType == 1) && (bullsEye || doubleBullsEye);
+		bool didHitDartsBullsEye = (targetType == Types.target_Darts) && (bullsEye || doubleBullsEye);
 		if (didHitDartsBullsEye)
 		{
 			// First darts bullseye
@@ -313,14 +313,14 @@ public class AchievementTracker : MonoBehaviour
 
 
 		// Dart player didnt hit a bullseye, reset the counter
-		else if (targetType == 1)
+		else if (targetType == Types.target_Darts)
 		{
 			PlayerPrefs.SetInt("track_StringOfBullseyes_Darts" + playerID, 0);
 		}
 
 
 		// Triple 20 3x in a row: track "track_StringOfTriple20s"
-		bool isTriple20 = (targetType == 1) && hitTriple && (scoreBase == 20);
+		bool isTriple20 = (targetType == Types.target_Darts) && hitTriple && (scoreBase == 20);
 		if (isTriple20)
 		{
 			int tripleTwentys = PlayerPrefs.GetInt("track_StringOfTriple20s" + playerID, 0);
@@ -345,7 +345,7 @@ public class AchievementTracker : MonoBehaviour
 		}
 
 		// Darts player didnt hit a triple 20, reset the counter
-		else if (targetType == 1)
+		else if (targetType == Types.target_Darts)
 		{
 			// Any other darts shot, including a bullseye, breaks the triple-20 run.
 			PlayerPrefs.SetInt("track_StringOfTriple20s" + playerID, 0);
@@ -355,7 +355,7 @@ public class AchievementTracker : MonoBehaviour
 
 
 		// Hit EVERY score array - only while we dont have the achievement yet
-		if (scoreBase > 0 && targetType == 0 && PlayerPrefs.GetInt(Types.achieve_HitEveryScore_Archery.prefKey + playerID, 0) == 0)
+		if (scoreBase > 0 && targetType == Types.target_Archery && PlayerPrefs.GetInt(Types.achieve_HitEveryScore_Archery.prefKey + playerID, 0) == 0)
 		{
 			if (PlayerPrefs.GetInt(Types.prefs_track_HitScore_Archery_Array[scoreBase - 1] + playerID, 0) == 0)
 			{
@@ -364,7 +364,7 @@ public class AchievementTracker : MonoBehaviour
 			}
 		}
 		// Already has achievement - the only thing we need to do is update the count
-		else if (scoreBase > 0 && targetType == 0 && PlayerPrefs.GetInt(Types.achieve_HitEveryScore_Archery.prefKey + playerID, 0) > 0)
+		else if (scoreBase > 0 && targetType == Types.target_Archery && PlayerPrefs.GetInt(Types.achieve_HitEveryScore_Archery.prefKey + playerID, 0) > 0)
 		{
 			// Once the award is held, slots become hit counts instead of flags. GetInt returns 0
 			// for a key that is missing.
@@ -374,7 +374,7 @@ public class AchievementTracker : MonoBehaviour
 
 		
 		// Hit EVERY score array - only while we dont have the achievement yet
-		if (scoreBase > 0 && targetType == 1 && PlayerPrefs.GetInt(Types.achieve_HitEveryScore_Darts.prefKey + playerID, 0) == 0)
+		if (scoreBase > 0 && targetType == Types.target_Darts && PlayerPrefs.GetInt(Types.achieve_HitEveryScore_Darts.prefKey + playerID, 0) == 0)
 		{
 			// We always need an array position. If it's 25, we have to handle it special.
 			if (scoreBase == 25)
@@ -440,7 +440,7 @@ public class AchievementTracker : MonoBehaviour
 			}
 		}
 		// Already has achievement - the only thing we need to do is update the count
-		else if (scoreBase > 0 && targetType == 1 && PlayerPrefs.GetInt(Types.achieve_HitEveryScore_Darts.prefKey + playerID, 0) > 0)
+		else if (scoreBase > 0 && targetType == Types.target_Darts && PlayerPrefs.GetInt(Types.achieve_HitEveryScore_Darts.prefKey + playerID, 0) > 0)
 		{
 			// Special case for 25 bull, to grab proper array
 			if (scoreBase == 25)
