@@ -304,7 +304,7 @@ public class ArrowBotControls : MonoBehaviour {
 				HandleTextMessage( message );
 				break;
 			case Message.MessageType.ButtonClicked:
-				OnClick_Button( ((Message_ButtonClicked)((object)message)).control, ((Message_ButtonClicked)((object)message)).mouseEvent );
+				OnClick_Button( ((Message_ButtonClicked)message).control, ((Message_ButtonClicked)message).mouseEvent );
 				break;
 		}
 	}//end OnBroadcast
