@@ -121,8 +121,7 @@ public partial class CameraController : MonoBehaviour
 	
 	void OnBroadcast(Message message)
 	{
-		Message.MessageType type = message.type;
-		switch(type)
+		switch(message.type)
 		{	
 			case Message.MessageType.Text:
 				switch(message.text)

@@ -279,7 +279,7 @@ public class GUI_MainMenu : MonoBehaviour
 	/// </summary>
 	public void SendMessage_ButtonWasClicked(dfControl control, dfMouseEventArgs mouseEvent)
 	{
-		Message_ButtonClicked message = new Message_ButtonClicked(control, mouseEvent);
+		new Message_ButtonClicked(control, mouseEvent);
 	}
 	
 	// Handle messages from the GlobalEventDispatcher
@@ -562,8 +562,7 @@ public class GUI_MainMenu : MonoBehaviour
 		
 		// Each menu scene carries its own GUI root. That leftover root is destroyed once the menu
 		// has been moved under dfGUI_Root.
-		GameObject tempGO = GameObject.Find("UI Root to delete");
-		Destroy(tempGO);
+		Destroy(GameObject.Find("UI Root to delete"));
 	
 		// Reapplied because the newly parented panels arrive at their unscaled size.
 		SetUIScaleToFitScreen();

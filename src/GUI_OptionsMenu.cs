@@ -236,7 +236,7 @@ public class GUI_OptionsMenu : MonoBehaviour
 	
 	public void SendMessage_ButtonWasClicked(dfControl control, dfMouseEventArgs mouseEvent)
 	{
-		Message_ButtonClicked message = new Message_ButtonClicked(control, mouseEvent);
+		new Message_ButtonClicked(control, mouseEvent);
 	}
 	
 	// Handle messages from the GlobalEventDispatcher
