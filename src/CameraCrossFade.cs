@@ -64,8 +64,8 @@ float timeToCrossFade=0.25f;
 		
 		float elapsedTime = Time.time-timeCrossFadeStarted;
 		
-		float distRemaining = elapsedTime/timeToCrossFade;
-		crossFadeAlpha=1.0f-distRemaining;
+		float fractionElapsed = elapsedTime/timeToCrossFade;
+		crossFadeAlpha=1.0f-fractionElapsed;
 		
 		if(crossFadeAlpha<0.0f)
 		{
