@@ -279,8 +279,8 @@ public partial class CameraController : MonoBehaviour {
 		
 		Vector3 locationOfArrowInFlight=lm.GetArrowInFlight_Position();
 		go_Camera_Main.transform.LookAt(locationOfArrowInFlight);
-		float defaultDistance=Vector3.Distance (locationOfArrowInFlight, go_Camera_Main.transform.position);
-		go_Camera_Main.transform.Translate(Vector3.forward*defaultDistance*0.1f);
+		float distanceToArrow=Vector3.Distance (locationOfArrowInFlight, go_Camera_Main.transform.position);
+		go_Camera_Main.transform.Translate(Vector3.forward*distanceToArrow*0.1f);
 
 		float temp;
 		float sub;
