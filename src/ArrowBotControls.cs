@@ -163,7 +163,7 @@ public class ArrowBotControls : MonoBehaviour {
 			// Type 3 is mouse or touch aiming. Holding outside the draw button only aims. Holding
 			// the button aims, draws and zooms together. Letting go anywhere clears both button
 			// flags.
-			if( controlType == 3 ) {
+			if( controlType == Types.controlType_Touch ) {
 				if( Input.GetMouseButton(0) ) {
 					
 					if( button_DrawBow_IsMouseDown == false ) {
@@ -193,7 +193,7 @@ public class ArrowBotControls : MonoBehaviour {
 			else {
 				// In gyro mode, the gyro is reattached after a shot has detached it. The camera
 				// rotation is reset first, so the next aim starts fresh.
-				if( controlType == 1 && gyroController.IsGyroAttached() == false ) {
+				if( controlType == Types.controlType_Gyroscope && gyroController.IsGyroAttached() == false ) {
 					gyroController.DetachGyro();
 					gyroController.ResetCameraRotation();
 					gyroController.AttachGyro();
@@ -369,7 +369,7 @@ public class ArrowBotControls : MonoBehaviour {
 	/// release, handled in OnControlledUpdate, ends it.
 	/// </summary>
 	public void Button_DrawBow_OnMouseLeave( dfControl control, dfMouseEventArgs mouseEvent ) {
-		if( controlType == 3 ) {
+		if( controlType == Types.controlType_Touch ) {
 			
 		}
 		else {
@@ -422,7 +422,7 @@ public class ArrowBotControls : MonoBehaviour {
 		else if( shouldDrawBow == false && bowDraw_Percent > 0 && reloading == false ) {
 			// In gyro mode, aim is frozen before the shot. The control loop reattaches the gyro on
 			// a later frame, once it sees it detached.
-			if( controlType == 1 ) {
+			if( controlType == Types.controlType_Gyroscope ) {
 				gyroController.DetachGyro();
 			}
 			
@@ -592,31 +592,31 @@ public class ArrowBotControls : MonoBehaviour {
 		// Control types are 1 gyro, 2 accelerometer and 3 mouse or touch. If the device lacks the
 		// chosen sensor, the code falls back to the other sensor, else to 3. The corrected choice
 		// is saved back to PlayerPrefs.
-		controlType = PlayerPrefs.GetInt("controlTypeChosen",1);
+		controlType = PlayerPrefs.GetInt("controlTypeChosen",Types.controlType_Gyroscope);
 		
 		
-		if( controlType == 1 && !SystemInfo.supportsGyroscope ) {
+		if( controlType == Types.controlType_Gyroscope && !SystemInfo.supportsGyroscope ) {
 			if( !SystemInfo.supportsAccelerometer ) {
-				controlType = 3;
+				controlType = Types.controlType_Touch;
 			}
 			else {
-				controlType = 2;
+				controlType = Types.controlType_Accelerometer;
 			}
 			
 			PlayerPrefs.SetInt("controlTypeChosen", controlType);
 		}
-		else if( controlType == 2 && !SystemInfo.supportsAccelerometer ) {
+		else if( controlType == Types.controlType_Accelerometer && !SystemInfo.supportsAccelerometer ) {
 			if( !SystemInfo.supportsGyroscope ) {
-				controlType = 3;
+				controlType = Types.controlType_Touch;
 			}
 			else {
-				controlType = 1;
+				controlType = Types.controlType_Gyroscope;
 			}
 			
 			PlayerPrefs.SetInt("controlTypeChosen", controlType);
 		}
 		
-		if( SystemInfo.supportsGyroscope && controlType == 1 ) {
+		if( SystemInfo.supportsGyroscope && controlType == Types.controlType_Gyroscope ) {
 			if( Input.gyro.enabled == false ) {
 				Input.gyro.enabled = true;
 			}
@@ -627,7 +627,7 @@ public class ArrowBotControls : MonoBehaviour {
 	
 	
 	private void Update_MouseRotation() {
-		if( controlType == 3 ) {
+		if( controlType == Types.controlType_Touch ) {
 			if( axes == RotationAxes.MouseXAndY ) {
 				// Read the mouse input axis
 				
@@ -679,7 +679,7 @@ public class ArrowBotControls : MonoBehaviour {
 				transform.localEulerAngles = new Vector3(0, rotationY, 0);
 			}
 		}
-		else if( controlType == 2 ) {
+		else if( controlType == Types.controlType_Accelerometer ) {
 			if( bowDraw_Percent == 0 && useDrawBowButton == false ) {
 				rotationX = 0;
 				rotationY = 0;
@@ -702,7 +702,7 @@ public class ArrowBotControls : MonoBehaviour {
 			
 			
 		}
-		else if( controlType == 1 ) {
+		else if( controlType == Types.controlType_Gyroscope ) {
 			// definitely use gyro!
 			gyroController.OnControlledUpdate();
 		}

@@ -147,14 +147,14 @@ public class GUI_OptionsMenu : MonoBehaviour
 		// Get the control type options (1 = gyroscope, 2 = accelerometer, 3 = touch)
 		canUseControl_Gyroscope = PlayerPrefs.GetInt("isControlAvailable_Gyroscope", 0);
 		canUseControl_Accelerometer = PlayerPrefs.GetInt("isControlAvailable_Accelerometer", 0);
-		int controlType = PlayerPrefs.GetInt("controlTypeChosen", 1);
+		int controlType = PlayerPrefs.GetInt("controlTypeChosen", Types.controlType_Gyroscope);
 		gyroscopeCheckBox.IsChecked = false;
 		accelerometerCheckBox.IsChecked = false;
 		touchCheckBox.IsChecked = false;
 		if(canUseControl_Gyroscope == 1)
 		{
 			gyroscopeCheckBox.Enable();
-			if(controlType == 1)
+			if(controlType == Types.controlType_Gyroscope)
 			{
 				gyroscopeCheckBox.IsChecked = true;
 			}
@@ -163,15 +163,15 @@ public class GUI_OptionsMenu : MonoBehaviour
 		{
 			gyroscopeCheckBox.IsChecked = false;
 			gyroscopeCheckBox.Disable();
-			if(controlType == 1)
+			if(controlType == Types.controlType_Gyroscope)
 			{
-				controlType = 2;
+				controlType = Types.controlType_Accelerometer;
 			}
 		}
 		if(canUseControl_Accelerometer == 1)
 		{
 			accelerometerCheckBox.Enable();
-			if(controlType == 2)
+			if(controlType == Types.controlType_Accelerometer)
 			{
 				accelerometerCheckBox.IsChecked = true;
 			}
@@ -180,18 +180,18 @@ public class GUI_OptionsMenu : MonoBehaviour
 		{
 			accelerometerCheckBox.IsChecked = false;
 			accelerometerCheckBox.Disable();
-			if(controlType == 2)
+			if(controlType == Types.controlType_Accelerometer)
 			{
-				controlType = 3;
+				controlType = Types.controlType_Touch;
 			}
 		}
 		if((canUseControl_Gyroscope == 0) &&
 		   (canUseControl_Accelerometer == 0) &&
-		   (controlType != 3))
+		   (controlType != Types.controlType_Touch))
 		{
-			controlType = 3;
+			controlType = Types.controlType_Touch;
 		}
-		if(controlType == 3)
+		if(controlType == Types.controlType_Touch)
 		{
 			touchCheckBox.IsChecked = true;
 		}
@@ -422,7 +422,7 @@ public class GUI_OptionsMenu : MonoBehaviour
 	{
 		if(gyroscopeCheckBox.IsChecked == true)
 		{
-			PlayerPrefs.SetInt("controlTypeChosen", 1);
+			PlayerPrefs.SetInt("controlTypeChosen", Types.controlType_Gyroscope);
 			new Message("controlTypeChanged");
 			new Message("messageCheckBoxClicked");
 		}
@@ -432,7 +432,7 @@ public class GUI_OptionsMenu : MonoBehaviour
 	{
 		if(accelerometerCheckBox.IsChecked == true)
 		{
-			PlayerPrefs.SetInt("controlTypeChosen", 2);
+			PlayerPrefs.SetInt("controlTypeChosen", Types.controlType_Accelerometer);
 			new Message("controlTypeChanged");
 			new Message("messageCheckBoxClicked");
 		}
@@ -442,7 +442,7 @@ public class GUI_OptionsMenu : MonoBehaviour
 	{
 		if(touchCheckBox.IsChecked == true)
 		{
-			PlayerPrefs.SetInt("controlTypeChosen", 3);
+			PlayerPrefs.SetInt("controlTypeChosen", Types.controlType_Touch);
 			new Message("controlTypeChanged");
 			new Message("messageCheckBoxClicked");
 		}
