@@ -513,8 +513,8 @@ public class ArrowBotControls : MonoBehaviour {
 			crossHair.GetComponent<MeshRenderer>().materials[0].color = new Color( tempColor.r, tempColor.g, tempColor.b, zoom_PercentComplete );
 			
 			
-			if( state_BowZoom != 1 ) {
-				state_BowZoom = 1;
+			if( state_BowZoom != Types.zoomingIn ) {
+				state_BowZoom = Types.zoomingIn;
 			}
 			
 			// Remembered so that a later zoom-out can start from the level reached. Without it, an
@@ -525,7 +525,7 @@ public class ArrowBotControls : MonoBehaviour {
 			zoomingIn = false;
 			
 			// Fully zoomed and still held.
-			state_BowZoom = 2;
+			state_BowZoom = Types.zoomedAllTheWayIn;
 		}
 		else if( zoom_PercentComplete > 0 ) {
 			zoomingIn = false;
@@ -571,19 +571,19 @@ public class ArrowBotControls : MonoBehaviour {
 			if( zoom_PercentComplete == 0 ) {
 				zoomingOut = false;
 				
-				if( state_BowZoom != 4 ) {
-					state_BowZoom = 4;
+				if( state_BowZoom != Types.zoomedAllTheWayOut ) {
+					state_BowZoom = Types.zoomedAllTheWayOut;
 				}
 			}
 			else {
-				if( state_BowZoom != 3 ) {
-					state_BowZoom = 3;
+				if( state_BowZoom != Types.zoomingOut ) {
+					state_BowZoom = Types.zoomingOut;
 				}
 			}
 			
 		}
-		else if( state_BowZoom != 4 ) {
-			state_BowZoom = 4;
+		else if( state_BowZoom != Types.zoomedAllTheWayOut ) {
+			state_BowZoom = Types.zoomedAllTheWayOut;
 		}
 	}//end Update_ZoomOnTarget
 	
