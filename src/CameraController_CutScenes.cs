@@ -89,22 +89,22 @@ public partial class CameraController : MonoBehaviour {
 			// updates the HUD.
 			switch(scoreType)
 			{
-				case 0:
+				case Types.scoreType_Zero:
 					new Message("displayLastHitScore_Zero");
 					break;
-				case 1:
+				case Types.scoreType_Bad:
 					new Message("displayLastHitScore_Bad");
 					break;
-				case 2:
+				case Types.scoreType_Normal:
 					new Message("displayLastHitScore_Normal");
 					break;
-				case 3:
+				case Types.scoreType_Good:
 					new Message("displayLastHitScore_Good");
 					break;
-				case 4:
+				case Types.scoreType_Great:
 					new Message("displayLastHitScore_Great");
 					break;
-				case 5:
+				case Types.scoreType_Excellent:
 					new Message("displayLastHitScore_Excellent");
 					break;
 			}			
