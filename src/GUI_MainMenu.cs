@@ -103,7 +103,7 @@ public class GUI_MainMenu : MonoBehaviour
 			tempID = Random.Range(20000,999999);
 			PlayerPrefs.SetInt("playerPersistentID"+ 0, tempID);
 			PlayerPrefs.SetString("playerName"+ tempID, "John Smith");
-			PlayerPrefs.SetInt("playerType"+ tempID, 0);
+			PlayerPrefs.SetInt("playerType"+ tempID, Types.human);
 			PlayerPrefs.SetInt("playerFace"+ tempID, 1);
 			PlayerPrefs.SetInt("playerOutfit"+ tempID, 1);
 			PlayerPrefs.SetInt("adventureLevelStarRating_"+ 1 +"_" + tempID, 0); // get 0 stars on level 1
@@ -484,7 +484,7 @@ public class GUI_MainMenu : MonoBehaviour
 			tempID = Random.Range(20000,999999);
 			PlayerPrefs.SetInt("playerPersistentID"+ 0, tempID);
 			PlayerPrefs.SetString("playerName"+ tempID, "John Smith");
-			PlayerPrefs.SetInt("playerType"+ tempID, 0);
+			PlayerPrefs.SetInt("playerType"+ tempID, Types.human);
 			PlayerPrefs.SetInt("playerFace"+ tempID, 1);
 			PlayerPrefs.SetInt("playerOutfit"+ tempID, 1);
 			PlayerPrefs.SetInt("adventureLevelStarRating_"+ 1 +"_" + tempID, 0); // get 0 stars on level 1
