@@ -39,7 +39,7 @@ public class PrefUtilities  {
 		
 		// Star layout: min, one, two, three, max thresholds, then the rating type (1 highest
 		// score, 2 fewest arrows).
-		float[] srsm = new float[6];
+		float[] starThresholds = new float[6];
 		
 		int defaultScoreTenOneStarPointsPerShot = 0;
 		int defaultScoreTenTwoStarPointsPerShot = 0;
@@ -97,7 +97,7 @@ public class PrefUtilities  {
 			// of shots.
 			if(gameType == 3)
 			{
-				srsm = new float[6] { 0, defaultScoreTenOneStarPointsPerShot, 
+				starThresholds = new float[6] { 0, defaultScoreTenOneStarPointsPerShot, 
 					defaultScoreTenTwoStarPointsPerShot, defaultScoreTenThreeStarPointsPerShot, 
 					defaultScoreTenThreeStarPointsPerShot, 1 };
 			}
@@ -108,7 +108,7 @@ public class PrefUtilities  {
 				
 				if(targetType == 0)
 				{
-					srsm = new float[6] { 0, 
+					starThresholds = new float[6] { 0, 
 						turnsTimesArrows * defaultScoreTenOneStarPointsPerShot, 
 						turnsTimesArrows * defaultScoreTenTwoStarPointsPerShot, 
 						turnsTimesArrows * defaultScoreTenThreeStarPointsPerShot,
@@ -117,9 +117,9 @@ public class PrefUtilities  {
 				}
 				else if(targetType == 1)
 				{
-					// Target type 1 doubles every threshold; other target types leave srsm all
+					// Target type 1 doubles every threshold; other target types leave starThresholds all
 					// zeros.
-					srsm = new float[6] { 0, 
+					starThresholds = new float[6] { 0, 
 						turnsTimesArrows * defaultScoreTenOneStarPointsPerShot * 2f, 
 						turnsTimesArrows * defaultScoreTenTwoStarPointsPerShot * 2f, 
 						turnsTimesArrows * defaultScoreTenThreeStarPointsPerShot * 2f,
@@ -145,7 +145,7 @@ public class PrefUtilities  {
 			
 			// The level's minimum arrow count goes in slot 0 and max is 0, since fewer arrows is
 			// better here.
-			srsm = new float[6] { arrowsMinStarScoreForThisLevel, arrowsMaxStarThreeRatingNumArrows, 
+			starThresholds = new float[6] { arrowsMinStarScoreForThisLevel, arrowsMaxStarThreeRatingNumArrows, 
 				arrowsMaxStarTwoRatingNumArrows, arrowsMaxStarOneRatingNumArrows, 
 				0, 2 };
 			
@@ -220,13 +220,13 @@ public class PrefUtilities  {
 		PlayerPrefs.SetInt("lastPlayerMasterListIndexToPlayAdventure",playerMasterListIndex);
 		
 		/// STAR RATING THINGS...
-		PlayerPrefs.SetFloat("minStarScoreForThisLevel",srsm[0]);
-		PlayerPrefs.SetFloat("oneStarScoreForThisLevel",srsm[1]);
-		PlayerPrefs.SetFloat("twoStarScoreForThisLevel",srsm[2]);
-		PlayerPrefs.SetFloat("threeStarScoreForThisLevel",srsm[3]);
-		PlayerPrefs.SetFloat("maxStarScoreForThisLevel",srsm[4]);
+		PlayerPrefs.SetFloat("minStarScoreForThisLevel",starThresholds[0]);
+		PlayerPrefs.SetFloat("oneStarScoreForThisLevel",starThresholds[1]);
+		PlayerPrefs.SetFloat("twoStarScoreForThisLevel",starThresholds[2]);
+		PlayerPrefs.SetFloat("threeStarScoreForThisLevel",starThresholds[3]);
+		PlayerPrefs.SetFloat("maxStarScoreForThisLevel",starThresholds[4]);
 		// The rating type is stored as an int, the thresholds as floats.
-		PlayerPrefs.SetInt("starRatingType",(int)srsm[5]);
+		PlayerPrefs.SetInt("starRatingType",(int)starThresholds[5]);
 		
 		PlayerPrefs.SetInt("prefsThisAdventureHighestScore",thisAdventureHighestScore);
 		
