@@ -95,7 +95,7 @@ public class PrefUtilities  {
 			
 			// Cricket thresholds are the per-shot values as they are, not multiplied by the number
 			// of shots.
-			if(gameType == 3)
+			if(gameType == Types.game_Cricket)
 			{
 				starThresholds = new float[6] { 0, defaultScoreTenOneStarPointsPerShot, 
 					defaultScoreTenTwoStarPointsPerShot, defaultScoreTenThreeStarPointsPerShot, 
@@ -106,7 +106,7 @@ public class PrefUtilities  {
 				// Example: 5 turns of 3 arrows at 8 points per shot gives a one-star score of 120.
 				turnsTimesArrows = levelM_numTurns * levelM_numArrowsPerTurn;
 				
-				if(targetType == 0)
+				if(targetType == Types.target_Archery)
 				{
 					starThresholds = new float[6] { 0, 
 						turnsTimesArrows * defaultScoreTenOneStarPointsPerShot, 
@@ -115,7 +115,7 @@ public class PrefUtilities  {
 						turnsTimesArrows * defaultScoreTenThreeStarPointsPerShot, 
 						1 };
 				}
-				else if(targetType == 1)
+				else if(targetType == Types.target_Darts)
 				{
 					// Target type 1 doubles every threshold; other target types leave starThresholds all
 					// zeros.
@@ -190,7 +190,7 @@ public class PrefUtilities  {
 		// 0 turns in level data means unlimited, stored as -1.
 		if(levelM_numTurns == 0)
 		{
-			changeNumTurns = -1;
+			changeNumTurns = Types.numberOfTurns_unlimited;
 		}
 		else
 		{
