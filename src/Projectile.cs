@@ -191,9 +191,9 @@ public class Projectile : MonoBehaviour {
 				GetComponent<BoxCollider>().enabled = false;
 				
 				// Moves the arrow past the hit point along its travel so it looks embedded.
-				Vector3 salamiOffset = (transform.position - intersectPoint).normalized*embedDistance;
+				Vector3 embedOffset = (transform.position - intersectPoint).normalized*embedDistance;
 				
-				transform.position = intersectPoint + salamiOffset;
+				transform.position = intersectPoint + embedOffset;
 				
 				if(numSecondsBeforeReuse != -1)
 				{
@@ -305,9 +305,9 @@ public class Projectile : MonoBehaviour {
 			// Rewinds to the last point before the collider, aims at the hit and sinks the arrow
 			// in by embedDistance.
 			transform.position = lastBeforeC;
-			Vector3 salamiOffset = (iPoint - transform.position).normalized*embedDistance;
+			Vector3 embedOffset = (iPoint - transform.position).normalized*embedDistance;
 			transform.LookAt(iPoint);
-			transform.position = iPoint + salamiOffset;
+			transform.position = iPoint + embedOffset;
 		}
 		
 		// Parenting lets the arrow move with whatever it hit.
