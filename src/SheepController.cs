@@ -59,8 +59,8 @@ public class SheepController : MonoBehaviour
 
 						// Random.Range with ints excludes the upper bound, so this yields 1, 2 or
 						// 3, matching the three cases.
-						int bulb = Random.Range (1, 4);
-						switch (bulb) {
+						int bleatNumber = Random.Range (1, 4);
+						switch (bleatNumber) {
 						case 1:
 								audioSource_Voice.PlayOneShot (audioClip_SheepBleat1, effectsVolumeLevel / maxVolumeLevel);
 								break;
