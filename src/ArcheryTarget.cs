@@ -67,7 +67,7 @@ public class ArcheryTarget : MonoBehaviour {
 	public void ShowHighlightForGivenValue(int v) {
 		
 		// Only the archery type skips highlights. An unset type of -1 still shows them.
-		if(targetType == 0) {
+		if(targetType == Types.target_Archery) {
 			return;	
 		}
 		
