@@ -32,14 +32,14 @@ public class AI_Archery_Darts : MonoBehaviour {
 		Vector3 target = (targetPosition - shootingPosition) + targetCenterPosition;
 		Vector3 finalShotLocationInTargetInNewCoords = Vector3.zero;
 
-		if(targetType == 0) {
+		if(targetType == Types.target_Archery) {
 			// In archery, 999 is aimed as 10.
-			if(nextIdealScore_Base == 999) {
+			if(nextIdealScore_Base == Types.highest) {
 				nextIdealScore_Base = 10;
 			}
 			
 			finalShotLocationInTargetInNewCoords = GetShotLocationForArcheryScore(targetRadius, nextIdealScore_Base);
-		}else if(targetType == 1) {
+		}else if(targetType == Types.target_Darts) {
 			finalShotLocationInTargetInNewCoords = GetShotLocationForDartsScore(targetRadius, nextIdealScore_Base, nextIdealScore_Modifier);
 		}
 				
@@ -128,7 +128,7 @@ public class AI_Archery_Darts : MonoBehaviour {
 		// 0.6 - 0.6/7 * 0.8 ≈ 0.53.
 		base_placementMultiplier_DistanceModifier = (distanceToTarget/10)/adjuster;
 		
-		if(targetType == 1) {
+		if(targetType == Types.target_Darts) {
 			//darts, more forgiving
 			base_placementMultiplier = 0.1f + base_placementMultiplier_DistanceModifier + applyMovement_DistanceModifier;
 			multiplier = base_placementMultiplier - (base_placementMultiplier/7) * (adjuster/2.5f);			
