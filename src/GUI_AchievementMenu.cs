@@ -390,13 +390,13 @@ public class GUI_AchievementMenu : MonoBehaviour
 	{
 		panel_FadeIn.Play();
 		// 1 records that the achievements menu is the current screen.
-		PlayerPrefs.SetInt("prefsStateOnQuit", 1); //whenever the user pauses and goes to the main menu, we need to know where to send them when they resume, since when they pause, they break out of this singleton. so when tey go back to the main menu, we set prefsAfterPauseReturnMenu to mainMenu, so when they resume, they go back to mainMenu
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqAchievementsMenu); //whenever the user pauses and goes to the main menu, we need to know where to send them when they resume, since when they pause, they break out of this singleton. so when tey go back to the main menu, we set prefsAfterPauseReturnMenu to mainMenu, so when they resume, they go back to mainMenu
 	}
 
 	void EnableAndShowRightAway()
 	{
 		panel.Opacity = 1f;
-		PlayerPrefs.SetInt("prefsStateOnQuit", 1); //whenever the user pauses and goes to the main menu, we need to know where to send them when they resume, since when they pause, they break out of this singleton. so when tey go back to the main menu, we set prefsAfterPauseReturnMenu to mainMenu, so when they resume, they go back to mainMenu
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqAchievementsMenu); //whenever the user pauses and goes to the main menu, we need to know where to send them when they resume, since when they pause, they break out of this singleton. so when tey go back to the main menu, we set prefsAfterPauseReturnMenu to mainMenu, so when they resume, they go back to mainMenu
 	}
 
 	void HideMenuRightAway()
