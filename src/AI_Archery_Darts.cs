@@ -193,10 +193,10 @@ public class AI_Archery_Darts : MonoBehaviour {
 		// Archery rings score the same all the way round, so any angle serves.
 		float randomScreenDegrees = Random.Range(0f, 360f);
 		
-		float degreesInUnityForm = randomScreenDegrees * Mathf.Deg2Rad;
+		float angleInRadians = randomScreenDegrees * Mathf.Deg2Rad;
 		
-		float cosOfAngle = Mathf.Cos(degreesInUnityForm);
-		float sinOfAngle = Mathf.Sin(degreesInUnityForm);
+		float cosOfAngle = Mathf.Cos(angleInRadians);
+		float sinOfAngle = Mathf.Sin(angleInRadians);
 		
 		float hypotenuse = 0;
 		
