@@ -179,7 +179,7 @@ public class GUI_PauseMenu : MonoBehaviour
 		canUseControl_Accelerometer = PlayerPrefs.GetInt("isControlAvailable_Accelerometer", 0);
 
 		// Grab which control the user chose. Default is Gyroscope.
-		int controlTypeChosen = PlayerPrefs.GetInt("controlTypeChosen", 1);
+		int controlTypeChosen = PlayerPrefs.GetInt("controlTypeChosen", Types.controlType_Gyroscope);
 
 
 		// All three boxes are cleared first so that at most one ends up checked, whatever was
@@ -192,7 +192,7 @@ public class GUI_PauseMenu : MonoBehaviour
 		{
 			gyroscopeCheckBox.Enable();
 
-			if (controlTypeChosen == 1)
+			if (controlTypeChosen == Types.controlType_Gyroscope)
 			{
 				gyroscopeCheckBox.IsChecked = true;
 			}
@@ -204,9 +204,9 @@ public class GUI_PauseMenu : MonoBehaviour
 
 			// If the gyroscope is unavailable but was the saved choice, the choice falls through
 			// to the accelerometer (2), which the next block may in turn push on to touch (3).
-			if (controlTypeChosen == 1)
+			if (controlTypeChosen == Types.controlType_Gyroscope)
 			{
-				controlTypeChosen = 2;
+				controlTypeChosen = Types.controlType_Accelerometer;
 			}
 		}
 
@@ -215,7 +215,7 @@ public class GUI_PauseMenu : MonoBehaviour
 			accelerometerCheckBox.Enable();
 
 			
-			if (controlTypeChosen == 2)
+			if (controlTypeChosen == Types.controlType_Accelerometer)
 			{
 				accelerometerCheckBox.IsChecked = true;
 			}
@@ -227,19 +227,19 @@ public class GUI_PauseMenu : MonoBehaviour
 
 			// An unavailable accelerometer pushes the choice on to touch, so a saved choice of 1
 			// with neither sensor available ends as 3.
-			if (controlTypeChosen == 2)
+			if (controlTypeChosen == Types.controlType_Accelerometer)
 			{
-				controlTypeChosen = 3;
+				controlTypeChosen = Types.controlType_Touch;
 			}
 		}
 
 		// Setting to touch as a default (if none are enabled)
-		if (canUseControl_Gyroscope == 0 && canUseControl_Accelerometer == 0 && controlTypeChosen != 3)
+		if (canUseControl_Gyroscope == 0 && canUseControl_Accelerometer == 0 && controlTypeChosen != Types.controlType_Touch)
 		{
-			controlTypeChosen = 3;
+			controlTypeChosen = Types.controlType_Touch;
 		}
 
-		if (controlTypeChosen == 3)
+		if (controlTypeChosen == Types.controlType_Touch)
 		{
 			touchCheckBox.IsChecked = true;
 		}
@@ -298,7 +298,7 @@ public class GUI_PauseMenu : MonoBehaviour
 		// picked triggers this too and must not overwrite the choice.
 		if (gyroscopeCheckBox.IsChecked == true)
 		{
-			PlayerPrefs.SetInt("controlTypeChosen", 1);		// 1 = Gyroscope
+			PlayerPrefs.SetInt("controlTypeChosen", Types.controlType_Gyroscope);		// 1 = Gyroscope
 
 			new Message("controlTypeChanged");
 			new Message("messageCheckBoxClicked");
@@ -310,7 +310,7 @@ public class GUI_PauseMenu : MonoBehaviour
 	{
 		if (accelerometerCheckBox.IsChecked == true)
 		{
-			PlayerPrefs.SetInt("controlTypeChosen", 2);		// 2 = Accelerometer
+			PlayerPrefs.SetInt("controlTypeChosen", Types.controlType_Accelerometer);		// 2 = Accelerometer
 
 			new Message("controlTypeChanged");
 			new Message("messageCheckBoxClicked");
@@ -322,7 +322,7 @@ public class GUI_PauseMenu : MonoBehaviour
 	{
 		if (touchCheckBox.IsChecked == true)
 		{
-			PlayerPrefs.SetInt("controlTypeChosen", 3);		// 3 = Touch
+			PlayerPrefs.SetInt("controlTypeChosen", Types.controlType_Touch);		// 3 = Touch
 
 			new Message("controlTypeChanged");
 			new Message("messageCheckBoxClicked");
