@@ -22,7 +22,7 @@ public class ScreenShot : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 
 		// create a texture to pass to encoding
-		Texture2D texture = new Texture2D((int)Screen.width, (int)Screen.height, TextureFormat.RGB24, false);
+		Texture2D texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 
 		// put buffer into texture
 		texture.ReadPixels(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), 0, 0);
