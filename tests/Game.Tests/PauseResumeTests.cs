@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue #7: pause, resume, restart and quit in a game, the in-game settings, quitting the app
+/// Pause, resume, restart and quit in a game, the in-game settings, quitting the app
 /// during a game and resuming it on the next start, the props that react to arrows, the
 /// screenshot key and the debug console; played through the host and read with show.
 /// </summary>

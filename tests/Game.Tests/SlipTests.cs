@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue #8: each test fails on one plain slip of the given code and passes with its mend.
+/// Each test fails on one plain slip of the given code and passes with its mend.
 /// </summary>
 public class SlipTests
 {
