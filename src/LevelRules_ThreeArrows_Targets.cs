@@ -524,7 +524,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 			break;
 			
 		case gLevelStateCutScene_HitCenter:
-			bool wasTouchedSingle0 = cameraController.Show_CutScene_Score( nonTargetHitPoint, 0 );
+			bool wasTouchedSingle0 = cameraController.Show_CutScene_Score( nonTargetHitPoint, Types.scoreType_Zero );
 			// A tap counts only if its press started in this state, so the release of a tap that
 			// ended the previous cutscene does not skip this one. The same pattern repeats in each
 			// score cutscene below.
@@ -543,7 +543,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 			// A non-target hit centres the score cutscene on the hit point instead of the target;
 			// the flag is cleared only after the tap.
 			if ( true == hitANonTarget ) {
-				bool wasTouchedSingle1 = cameraController.Show_CutScene_Score( nonTargetHitPoint, 1 );
+				bool wasTouchedSingle1 = cameraController.Show_CutScene_Score( nonTargetHitPoint, Types.scoreType_Bad );
 				if (Input.GetMouseButtonDown(0)) {
 					mouseWasPressedDownDuringThisState = true;
 				}
@@ -556,7 +556,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 					EndOfShotHitCutScene();
 				}
 			} else {
-				bool wasTouchedSingle1 = cameraController.Show_CutScene_Score(levelPropArranger.GetTargetPosition(), 1);
+				bool wasTouchedSingle1 = cameraController.Show_CutScene_Score(levelPropArranger.GetTargetPosition(), Types.scoreType_Bad);
 				if (Input.GetMouseButtonDown(0)) {
 					mouseWasPressedDownDuringThisState = true;
 				}
@@ -570,7 +570,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 			}
 			break;
 		case gLevelStateCutScene_NonBullseyeScore_NameIsX:
-			bool wasTouchedSingle2 = cameraController.Show_CutScene_Score(levelPropArranger.GetTargetPosition(), 2);
+			bool wasTouchedSingle2 = cameraController.Show_CutScene_Score(levelPropArranger.GetTargetPosition(), Types.scoreType_Normal);
 			if (Input.GetMouseButtonDown(0)) {
 				mouseWasPressedDownDuringThisState = true;
 			}
@@ -583,7 +583,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 			}
 			break;
 		case gLevelStateCutScene_Base_Modifier_TotalScore:
-			bool wasTouchedSingle3 = cameraController.Show_CutScene_Score(levelPropArranger.GetTargetPosition(), 3);
+			bool wasTouchedSingle3 = cameraController.Show_CutScene_Score(levelPropArranger.GetTargetPosition(), Types.scoreType_Good);
 			if (Input.GetMouseButtonDown(0)) {
 				mouseWasPressedDownDuringThisState = true;
 			}
@@ -597,7 +597,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 			break;
 		
 		case gLevelStateCutScene_NotDancingBase:
-			bool wasTouchedSingle4 = cameraController.Show_CutScene_Score(levelPropArranger.GetTargetPosition(), 4);
+			bool wasTouchedSingle4 = cameraController.Show_CutScene_Score(levelPropArranger.GetTargetPosition(), Types.scoreType_Great);
 			if (Input.GetMouseButtonDown(0)) {
 				mouseWasPressedDownDuringThisState = true;
 			}
@@ -611,7 +611,7 @@ public class LevelRules_ThreeArrows_Targets : MonoBehaviour
 			break;
 		
 		case gLevelStateCutScene_NotDancingBase_Modifier_TotalScore:
-			bool wasTouchedSingle5 = cameraController.Show_CutScene_Score(levelPropArranger.GetTargetPosition(), 5);
+			bool wasTouchedSingle5 = cameraController.Show_CutScene_Score(levelPropArranger.GetTargetPosition(), Types.scoreType_Excellent);
 			if (Input.GetMouseButtonDown(0)) {
 				mouseWasPressedDownDuringThisState = true;
 			}
