@@ -237,9 +237,8 @@ public class SoundEffectsController : MonoBehaviour
 								tempMusicVolumeLevelPlus = tempMusicVolumeLevelPlus + 1;
 								PlayerPrefs.SetInt ("prefsMusicVolume", tempMusicVolumeLevelPlus);
 					
-								// Creating the message is what broadcasts it; the variable itself
-								// is never used again.
-								Message message = new Message ("messageChangedMusicVolume");
+								// Creating the message is what broadcasts it.
+								new Message ("messageChangedMusicVolume");
 						}
 				
 						break;
@@ -250,7 +249,7 @@ public class SoundEffectsController : MonoBehaviour
 								tempMusicVolumeLevelMinus = tempMusicVolumeLevelMinus - 1;
 								PlayerPrefs.SetInt ("prefsMusicVolume", tempMusicVolumeLevelMinus);
 					
-								Message message = new Message ("messageChangedMusicVolume");
+								new Message ("messageChangedMusicVolume");
 						}
 						break;
 		
@@ -263,7 +262,7 @@ public class SoundEffectsController : MonoBehaviour
 					
 								// The broadcast lets this class and every sheep reread the new
 								// effects level.
-								Message message = new Message ("messageChangedEffectsVolume");
+								new Message ("messageChangedEffectsVolume");
 						}
 						break;
 	
@@ -273,7 +272,7 @@ public class SoundEffectsController : MonoBehaviour
 								tempEffectsVolumeLevelMinus = tempEffectsVolumeLevelMinus - 1;
 								PlayerPrefs.SetInt ("prefsEffectsVolume", tempEffectsVolumeLevelMinus);
 					
-								Message message = new Message ("messageChangedEffectsVolume");
+								new Message ("messageChangedEffectsVolume");
 						}
 						break;
 					
