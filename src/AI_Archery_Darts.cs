@@ -218,25 +218,25 @@ public class AI_Archery_Darts : MonoBehaviour {
 		
 		float distanceFromCenter = 0;
 		
-		if(nextIdealScore_Modifier == 5) {
+		if(nextIdealScore_Modifier == Types.darts_doubleBull) {
 			//bullseye
 			
 			return Vector3.zero;
-		}else if(nextIdealScore_Modifier == 4) {
-			//triple score
+		}else if(nextIdealScore_Modifier == Types.darts_bull) {
+			//outbull
 			
 			distanceFromCenter = targetRadius * 0.077f;
-		}else if(nextIdealScore_Modifier == 1) {
+		}else if(nextIdealScore_Modifier == Types.darts_outer) {
 			//outer circle
 			distanceFromCenter = targetRadius * 0.780f;
-		}else if(nextIdealScore_Modifier == 0) {
+		}else if(nextIdealScore_Modifier == Types.darts_inner) {
 			//inner circle
 			distanceFromCenter = targetRadius * 0.48f;
-		}else if(nextIdealScore_Modifier == 2) {
+		}else if(nextIdealScore_Modifier == Types.darts_double) {
 			//double score
 			distanceFromCenter = targetRadius * 0.965f;
-		}else if(nextIdealScore_Modifier == 3) {
-			//outbull
+		}else if(nextIdealScore_Modifier == Types.darts_triple) {
+			//triple score
 			
 			distanceFromCenter = targetRadius * 0.613f;
 		}
