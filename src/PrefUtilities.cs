@@ -117,8 +117,8 @@ public class PrefUtilities  {
 				}
 				else if(targetType == Types.target_Darts)
 				{
-					// Target type 1 doubles every threshold; other target types leave starThresholds all
-					// zeros.
+					// Target type 1 doubles every threshold; other target types leave
+					// starThresholds all zeros.
 					starThresholds = new float[6] { 0, 
 						turnsTimesArrows * defaultScoreTenOneStarPointsPerShot * 2f, 
 						turnsTimesArrows * defaultScoreTenTwoStarPointsPerShot * 2f, 
