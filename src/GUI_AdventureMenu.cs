@@ -135,7 +135,7 @@ public class GUI_AdventureMenu : MonoBehaviour
 		}
 
 		// 3 records the adventure menu as the current screen.
-		PlayerPrefs.SetInt("prefsStateOnQuit", 3); //whenever the user pauses and goes to the main menu, we need to know where to send them when they resume, since when they pause, they break out of this singleton. so when tey go back to the main menu, we set prefsAfterPauseReturnMenu to mainMenu, so when they resume, they go back to mainMenu
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqAdventureMenuChooseLevel); //whenever the user pauses and goes to the main menu, we need to know where to send them when they resume, since when they pause, they break out of this singleton. so when tey go back to the main menu, we set prefsAfterPauseReturnMenu to mainMenu, so when they resume, they go back to mainMenu
 	}
 
 	public void EnableAndShowRightAway(int p_ChosenPlayerMasterListIndex)
@@ -156,7 +156,7 @@ public class GUI_AdventureMenu : MonoBehaviour
 			UpdateLookOfLevelButtons();
 		}
 
-		PlayerPrefs.SetInt("prefsStateOnQuit", 3); //whenever the user pauses and goes to the main menu, we need to know where to send them when they resume, since when they pause, they break out of this singleton. so when tey go back to the main menu, we set prefsAfterPauseReturnMenu to mainMenu, so when they resume, they go back to mainMenu
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqAdventureMenuChooseLevel); //whenever the user pauses and goes to the main menu, we need to know where to send them when they resume, since when they pause, they break out of this singleton. so when tey go back to the main menu, we set prefsAfterPauseReturnMenu to mainMenu, so when they resume, they go back to mainMenu
 	}
 
 	public void HideMenuRightAway()

@@ -187,7 +187,7 @@ public class GUI_ChoosePlayerMenu : MonoBehaviour {
 	{
 		// The screen state is saved for the next launch: 12 for this menu, and 2 for the adventure
 		// screen in the adventure variants.
-		PlayerPrefs.SetInt("prefsStateOnQuit", 12); //Choose a Player
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqCustomGameMenuChoosePlayer); //Choose a Player
 		
 		//Fill the scroll panel with player buttons
 		RedrawScrollPanel_Humans();
@@ -211,7 +211,7 @@ public class GUI_ChoosePlayerMenu : MonoBehaviour {
 	
 	private void EnableAndShow_ForAdventure()
 	{
-		PlayerPrefs.SetInt("prefsStateOnQuit", 2); //Adventure screen
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqAdventureMenuChoosePlayer); //Adventure screen
 		
 		//Fill the scroll panel with player buttons
 		RedrawScrollPanel_Humans();
@@ -235,7 +235,7 @@ public class GUI_ChoosePlayerMenu : MonoBehaviour {
 	
 	private void EnableAndShowRightAway()
 	{
-		PlayerPrefs.SetInt("prefsStateOnQuit", 12); //Choose a Player
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqCustomGameMenuChoosePlayer); //Choose a Player
 		
 		//Fill the scroll panel with player buttons
 		RedrawScrollPanel_Humans();
@@ -260,7 +260,7 @@ public class GUI_ChoosePlayerMenu : MonoBehaviour {
 	
 	private void EnableAndShowRightAway_ForAdventure()
 	{
-		PlayerPrefs.SetInt("prefsStateOnQuit", 2); //Adventure screen
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqAdventureMenuChoosePlayer); //Adventure screen
 		
 		//Fill the scroll panel with player buttons
 		RedrawScrollPanel_Humans();

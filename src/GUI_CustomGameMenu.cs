@@ -217,7 +217,7 @@ public class GUI_CustomGameMenu : MonoBehaviour
 		
 		// We are also going to put into PlayerPrefs a record of what was just ACTUALLY saved 
 		// into PlayerPrefs, should the user decide to go back to the MainMenu screen during gameplay.
-		PlayerPrefs.SetInt("prefsStateOnQuit", 6);
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqCustomGameMenu);
 	}
 	
 	private void EnableAndShow_FromLevelsMenu()
@@ -236,7 +236,7 @@ public class GUI_CustomGameMenu : MonoBehaviour
 		
 		// We are also going to put into PlayerPrefs a record of what was just ACTUALLY saved 
 		// into PlayerPrefs, should the user decide to go back to the MainMenu screen during gameplay.
-		PlayerPrefs.SetInt("prefsStateOnQuit", 6);
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqCustomGameMenu);
 	}
 
 	public void EnableAndShow(int index)
@@ -290,7 +290,7 @@ public class GUI_CustomGameMenu : MonoBehaviour
 		
 		// We are also going to put into PlayerPrefs a record of what was just ACTUALLY saved 
 		// into PlayerPrefs, should the user decide to go back to the MainMenu screen during gameplay.
-		PlayerPrefs.SetInt("prefsStateOnQuit", 6);
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqCustomGameMenu);
 	}
 
 	public void HideMenuRightAway()
@@ -328,7 +328,7 @@ public class GUI_CustomGameMenu : MonoBehaviour
 		
 		// We are also going to put into PlayerPrefs a record of what was just ACTUALLY saved 
 		// into PlayerPrefs, should the user decide to go back to the MainMenu screen during gameplay.
-		PlayerPrefs.SetInt("prefsStateOnQuit", 6);
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqCustomGameMenu);
 	}
 	
 	public void EnableAndShowRightAway_FromLevelsMenu()
@@ -347,7 +347,7 @@ public class GUI_CustomGameMenu : MonoBehaviour
 		
 		// We are also going to put into PlayerPrefs a record of what was just ACTUALLY saved 
 		// into PlayerPrefs, should the user decide to go back to the MainMenu screen during gameplay.
-		PlayerPrefs.SetInt("prefsStateOnQuit", 6);
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqCustomGameMenu);
 	}
 
 	public void EnableAndShowRightAway(int index)
@@ -394,7 +394,7 @@ public class GUI_CustomGameMenu : MonoBehaviour
 		
 		// We are also going to put into PlayerPrefs a record of what was just ACTUALLY saved 
 		// into PlayerPrefs, should the user decide to go back to the MainMenu screen during gameplay.
-		PlayerPrefs.SetInt("prefsStateOnQuit", 6);
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqCustomGameMenu);
 	}
 	
 	

@@ -121,7 +121,7 @@ public class GUI_HelpMenu : MonoBehaviour
 		panel_FadeIn.Play();
 		
 		// Records this screen as the one open on quit; 5 is the value this menu writes.
-		PlayerPrefs.SetInt("prefsStateOnQuit", 5);
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqHelpMenu);
 	}
 	
 	

@@ -161,7 +161,7 @@ public class GUI_LevelsMenu : MonoBehaviour
 	public void EnableAndShow()
 	{						
 		// Records this screen as the one open on quit; 11 is the value this menu writes.
-		PlayerPrefs.SetInt("prefsStateOnQuit", 11);
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqCustomGameMenuChooseLevel);
 		
 		levelsMenu_Panel.Enable();
 		
@@ -175,7 +175,7 @@ public class GUI_LevelsMenu : MonoBehaviour
 	
 	public void EnableAndShowRightAway()
 	{						
-		PlayerPrefs.SetInt("prefsStateOnQuit", 11);
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqCustomGameMenuChooseLevel);
 		
 		levelsMenu_Panel.Enable();
 		

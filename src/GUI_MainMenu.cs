@@ -159,15 +159,15 @@ public class GUI_MainMenu : MonoBehaviour
 		// confirmation, 9 quits, and any other value asks the current screen to go back one step.
 		if(Input.GetKeyUp(KeyCode.Escape))
 		{
-			int stateOnQuit = PlayerPrefs.GetInt("prefsStateOnQuit", 0);
+			int stateOnQuit = PlayerPrefs.GetInt("prefsStateOnQuit", Types.soqMainMenu);
 			switch(stateOnQuit)
 			{
-			case 0: // in main menu
-				PlayerPrefs.SetInt("prefsStateOnQuit", 9);
+			case Types.soqMainMenu: // in main menu
+				PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqMainMenuDoYouWantToQuit);
 				areYouSureYouWantToQuitPanel.IsVisible = true;
 				break;
-			case 9: // are you sure you want to quit panel
-				PlayerPrefs.SetInt("prefsStateOnQuit", 0);
+			case Types.soqMainMenuDoYouWantToQuit: // are you sure you want to quit panel
+				PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqMainMenu);
 				Application.Quit();
 				break;
 			default: // in another screen
@@ -190,24 +190,24 @@ public class GUI_MainMenu : MonoBehaviour
 			{
 				// do the normal settings initialization
 				
-				int stateOnQuit = PlayerPrefs.GetInt("prefsStateOnQuit", 0);
+				int stateOnQuit = PlayerPrefs.GetInt("prefsStateOnQuit", Types.soqMainMenu);
 				
 				// Stays hidden unless the saved state is 3 or unknown, so the main menu does not
 				// flash before another menu appears.
-				if(stateOnQuit != 0)
+				if(stateOnQuit != Types.soqMainMenu)
 				{
 					mainMenu_Panel.Opacity = 0.0f;
 				}
 				
 				switch(stateOnQuit)
 				{
-				case 0: // regular start
+				case Types.soqMainMenu: // regular start
 					break;
-				case 3: // main menu
-					PlayerPrefs.SetInt("prefsStateOnQuit", 0);
+				case Types.soqAdventureMenuChooseLevel: // back to the main menu
+					PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqMainMenu);
 					mainMenu_Panel.Opacity = 1.0f;
 					break;
-				case 6: // custom game menu
+				case Types.soqCustomGameMenu: // custom game menu
 					// The load coroutine runs only after this frame, so the show message sent
 					// below arrives before the menu exists. The loaded menu presumably shows
 					// itself from its own Start, as the options menu does.
@@ -218,19 +218,19 @@ public class GUI_MainMenu : MonoBehaviour
 					mainMenu_Panel.IsVisible = false;
 					new Message("messageShowCustomGameMenu");
 					break;
-				case 8: // player was playing adventure when they quit, set up current adv level, menu, and player
+				case Types.soqPlayingAdventureGame: // player was playing adventure when they quit, set up current adv level, menu, and player
 					int levelBeingPlayed = PlayerPrefs.GetInt("prefsAdventureCurrentLevel", 1);
 					gui_adventureMenu.SetPrefsForAndRunThisLevel(levelBeingPlayed);
 					break;
 				// Sets up a fresh load of the game scene. This object first takes itself off the
 				// broadcast, so that the event no longer refers to it after the scene changes.
-				case 7: // custom game, player quit during intro for game (so no "in game" flag saved), just load regular custom game!
+				case Types.soqPlayingCustomGame: // custom game, player quit during intro for game (so no "in game" flag saved), just load regular custom game!
 					new Message("removeYourselfFromTheBroadcast");
 					PlayerPrefs.Save();
 					Application.LoadLevel("Scene1");
 					break;
 				default:
-					PlayerPrefs.SetInt("prefsStateOnQuit", 0);
+					PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqMainMenu);
 					mainMenu_Panel.Opacity = 1.0f;
 					break;
 				}
@@ -452,11 +452,11 @@ public class GUI_MainMenu : MonoBehaviour
 		// Both answers reset the state to 0 so that the next Escape behaves as on the main menu
 		// again.
 		case "areYouSure_Quit_Button_No":
-			PlayerPrefs.SetInt("prefsStateOnQuit", 0);
+			PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqMainMenu);
 			areYouSureYouWantToQuitPanel.IsVisible = false;
 			break;
 		case "areYouSure_Quit_Button_Yes":
-			PlayerPrefs.SetInt("prefsStateOnQuit", 0);
+			PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqMainMenu);
 			Application.Quit();
 			break;
 		default:
@@ -495,7 +495,7 @@ public class GUI_MainMenu : MonoBehaviour
 	private void EnableAndShow()
 	{
 		// State 0 means the main menu, which gives Escape its quit confirmation.
-		PlayerPrefs.SetInt("prefsStateOnQuit", 0);
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqMainMenu);
 		mainMenu_Panel.Enable();
 		mainMenu_Panel.IsVisible = true;
 		mainMenu_FadeIn.Play();

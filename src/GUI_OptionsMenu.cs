@@ -311,7 +311,7 @@ public class GUI_OptionsMenu : MonoBehaviour
 			// Broadcast straight after DeleteAll, so the main menu recreates the defaults and the
 			// default player before anything reads the emptied prefs.
 			PlayerPrefs.DeleteAll();
-			PlayerPrefs.SetInt("prefsStateOnQuit", 4);
+			PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqOptionsMenu);
 			new Message("allPreferencesWereJustReset");
 			ResetAllOptionsToDefaults();
 			areYouSure_DeleteAllRecords_FadeOut.Play();
@@ -334,7 +334,7 @@ public class GUI_OptionsMenu : MonoBehaviour
 		thisMenu_Panel.Enable();
 		thisMenu_FadeIn.Play();
 		// State 4 means options, so Escape sends "messageGoBackOneScreen" here.
-		PlayerPrefs.SetInt("prefsStateOnQuit", 4);
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqOptionsMenu);
 	}
 	
 	private void EnableAndShowRightAway()
@@ -343,7 +343,7 @@ public class GUI_OptionsMenu : MonoBehaviour
 		containerMenu_Panel.Opacity = 1.0f;
 		thisMenu_Panel.Enable();
 		thisMenu_Panel.Opacity = 1.0f;
-		PlayerPrefs.SetInt("prefsStateOnQuit", 4);
+		PlayerPrefs.SetInt("prefsStateOnQuit", Types.soqOptionsMenu);
 	}
 	
 	private void HideMenuRightAway()

@@ -439,7 +439,7 @@ public class LevelMaster : MonoBehaviour
 		
 		// Determine how the game state was when it ended, and if it was in a gameplay state,
 		// Then we are going to resurrect the players and scorekeeper and everyone from the quit state
-		int stateOnQuit = PlayerPrefs.GetInt ( "prefsStateOnQuit", 0 );
+		int stateOnQuit = PlayerPrefs.GetInt ( "prefsStateOnQuit", Types.soqMainMenu );
 		
 		
 		if(stateOnQuit == Types.soqPlayingCustomGame	||	stateOnQuit == Types.soqPlayingAdventureGame)
@@ -536,7 +536,7 @@ public class LevelMaster : MonoBehaviour
 		PlayerPrefs.SetInt ( "prefsEffectsVolume", (int)effectsVolumeLevel );
 		
 		
-		PlayerPrefs.SetInt ( "prefsStateOnQuit", 0 );
+		PlayerPrefs.SetInt ( "prefsStateOnQuit", Types.soqMainMenu );
 		
 		Time.timeScale = 1;
 		
